@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// This is the animation event target. It does nothing.
+/// </summary>
+public class FlipBoardAnims : MonoBehaviour {
+
+    
+    public void onAnimationCompleted()
+    {
+    }
+}

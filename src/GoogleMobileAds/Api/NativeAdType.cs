@@ -1,0 +1,13 @@
+namespace GoogleMobileAds.Api
+{
+    /// <summary>
+    /// Native ad format types.
+    /// </summary>
+    public enum NativeAdType
+    {
+        /// <summary>
+        /// Ad format with custom rendering.
+        /// </summary>
+        CustomTemplate = 0
+    }    
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class OrthographicCamera : MonoBehaviour 
+{
+	public Vector2 screenResolution;
+
+	void Awake () 
+	{
+		Camera camera = this.GetComponent<Camera>();
+		float OriginalCameraSize = camera.orthographicSize;
+		float ScreenRatio = screenResolution.y / screenResolution.x;
+		float newScreenRatio =(float)Screen.height / (float)Screen.width;
+		float newCameraSize= OriginalCameraSize / ScreenRatio * newScreenRatio;
+		camera.orthographicSize = newCameraSize;
+	}
+	// Use this for initialization
+	void Start () {
+	
+	}
+}
