@@ -1551,7 +1551,7 @@ public class GameManager : MonoBehaviour
         // above.
         if (_addOnManager.checkForAddOns() == true)
         {
-            if (GetComponent<UIController>().pauseMenuObj.GetComponent<IngamePause>().currentPauseState == IngamePause.PauseState.PAUSE_STATE_IDLE)
+            if (GetComponent<UIController>().pauseMenuObj.GetComponent<IngamePause>().currentPauseState == IngamePause.IngamePauseState.PAUSE_BTN)
             {
                 _addOnManager.showAddon();
                 setGameState(GameState.GAME_STATE_SHOW_ADD_ONS);

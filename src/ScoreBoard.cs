@@ -500,7 +500,7 @@ public class ScoreBoard : MonoBehaviour
             // from an earlier draw does not remain.
             if (userStats[battingOrder[i]].battingStatus != PlayerStats.BattingStatus.STILL_TO_BAT)
             {
-                if (userStats[battingOrder[i]].battingStatus == PlayerStats.BattingStatus.NOT_OUT)
+                if (userStats[battingOrder[i]].battingStatus == PlayerStats.BattingStatus.BATTING)
                 {
                     // In each row, child 1 holds the fielder or the dismissal kind and child 2
                     // holds the status or the bowler. Child 3 is runs and child 4 is balls faced.

@@ -7,7 +7,7 @@ public class UiImageLoader : MonoBehaviour
 	/// In multiplayer with a Facebook login, "you" and "opponent" load profile pictures from the
 	/// Graph API; every other case loads a bundled logo by name.
 	/// </summary>
-	public static void updateUiImageGraphic(string fileName, Image uiImage, int imageType)
+	public static void updateUiImageGraphic(string fileName, Image uiImage, int imageType = 0)
 	{
 		bool isLoadingFromthenet = false;
 

@@ -1,0 +1,33 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// A fresh start of the game for each test: an empty save folder, the engine cleared, and the
+/// scenes registered as the start registers them.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+	protected readonly string saveFolder = Path.Combine(Path.GetTempPath(), "cricket-tests-" + Guid.NewGuid().ToString("N"));
+
+	protected GameTest()
+	{
+		Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
+		Directory.CreateDirectory(saveFolder);
+		Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", saveFolder);
+		Host.Reset();
+		GooglePlayGames.PlayGamesPlatform.Reset();
+		Host.output = new StringWriter();
+	}
+
+	public void Dispose()
+	{
+		Directory.Delete(saveFolder, true);
+	}
+}
