@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class GameScene
+{
+	static void BuildMenus()
+	{
+	}
+}
