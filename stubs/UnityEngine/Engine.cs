@@ -102,8 +102,8 @@ namespace UnityEngine
 		internal static void FinishBuild(List<Component> made)
 		{
 			building = null;
-			HashSet<GameObject> objects = new HashSet<GameObject>(made.Select(c => c.gameObject));
-			foreach (GameObject go in objects) if (!Host.prefabs.Contains(go)) go.dormant = false;
+			foreach (GameObject root in roots.ToList())
+				foreach (GameObject go in Tree(root)) go.dormant = false;
 			foreach (Component c in made) AwakeObject(c);
 		}
 

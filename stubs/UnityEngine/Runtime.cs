@@ -121,7 +121,6 @@ namespace UnityEngine
 	public static class Host
 	{
 		public const float FrameTime = 0.02f;
-		internal static readonly HashSet<GameObject> prefabs = new HashSet<GameObject>();
 		internal static readonly List<Exception> errors = new List<Exception>();
 		internal static bool quitting;
 		public static TextWriter output = Console.Out;
@@ -130,7 +129,6 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			Engine.Reset();
-			prefabs.Clear();
 			errors.Clear();
 			Resources.registered.Clear();
 			SceneManager.Reset();
@@ -147,7 +145,7 @@ namespace UnityEngine
 		public static GameObject Prefab(GameObject go)
 		{
 			Engine.roots.Remove(go);
-			foreach (GameObject g in Engine.Tree(go)) { prefabs.Add(g); g.dormant = true; }
+			foreach (GameObject g in Engine.Tree(go)) g.dormant = true;
 			return go;
 		}
 
