@@ -111,6 +111,7 @@ public class UIController : MonoBehaviour {
 			flagIntroObj.SetActive (true);
 			flagIntroObj.GetComponent<TeamFlagsEntry> ().updateInfo ();
 			// From here Update waits on updateTime before the intro can be dismissed.
+			resetUpdateTime ();
 			setMenuState (MenuStates.MENU_STATE_FLAGS_INTRO);
 		}
 	}

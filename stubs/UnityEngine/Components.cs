@@ -157,7 +157,7 @@ namespace UnityEngine
 			float from = clipTime, to = clipTime + dt * speed;
 			clipTime = to;
 			foreach (AnimationEvent e in c.events.ToList())
-				if (e.time >= from && e.time < to && (e.time > 0 || from == 0) && playing == c && gameObject.live)
+				if (e.time >= from && (e.time < to || (to >= c.length && e.time <= c.length)) && playing == c && gameObject.live)
 					gameObject.SendMessage(e.functionName, e.intParameter);
 			if (playing == c && clipTime >= c.length) { if (c.loop) clipTime -= c.length; else playing = null; }
 		}

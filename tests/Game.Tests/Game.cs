@@ -26,6 +26,22 @@ public abstract class GameTest : IDisposable
 		Host.output = new StringWriter();
 	}
 
+	/// <summary>Starts the game as Program.Main does and runs frames until the main menu is up.</summary>
+	protected static void StartGame()
+	{
+		Program.Start();
+		Host.Frames(3);
+	}
+
+	/// <summary>What a button press does, then a frame.</summary>
+	protected static void Click(string method, string arg = null)
+	{
+		Host.Click(null, method, arg);
+		Host.Frame();
+	}
+
+	protected static string Screen { get { return Host.Show(); } }
+
 	public void Dispose()
 	{
 		Directory.Delete(saveFolder, true);
