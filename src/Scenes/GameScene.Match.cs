@@ -29,14 +29,13 @@ public static partial class GameScene
 		thrower.bowlerPositionRef = bowlerCrease;
 
 		PitchPointer pointer = At(Obj("pitch_pointer", world, typeof(PitchPointer)), 0, 0.8f).GetComponent<PitchPointer>();
-		// Where the AI pitches for a right-hander (mirrored for a left-hander): from short (y 0.55,
-		// the ball rises to about 0.2 at the bat) through a length (0.8, about 0.42) to full (1.1).
+		// Where the AI pitches for a right-hander (mirrored for a left-hander), by the ball's height
+		// at the bat: short (y 0.55, about 0.1), a length (0.8, about 0.42), full (1.1, about 0.18).
 		pointer.pitchPointerLimits_x = new Vector2(-0.45f, 0.15f);
 		pointer.pitchPointerLimits_y = new Vector2(0.55f, 1.1f);
-		pointer.smoothness = 3;
+		pointer.smoothness = 3; // eases to its mark in about 1.5 s rather than 4
 		pointer.enabled = false;
 		gm.pitchPointer = pointer.gameObject;
-		gm.pitchPointerLimits = pointer.pitchPointerLimits_x;
 
 		BuildFielders(world);
 		BuildRunning(world, bowlerCrease);
