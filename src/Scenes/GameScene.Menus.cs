@@ -49,6 +49,15 @@ public static partial class GameScene
 			Label("label", menu.totalMenuTabs[i].transform, tabs[i]);
 			menu.totalMenuObjects[i] = Inactive(Ui(tabs[i].ToLower() + "_menu", go.transform));
 		}
+		string[][] buttons = {
+			new[] { "Quick Play", "Net Practice", "High Scores", "Achievements", "Like Us" },
+			new[] { "World Cup", "World T20", "Asia Cup", "Champions Trophy", "Premier League" },
+			new string[0],
+			new[] { "Play Multiplayer", "Update Players" },
+			new[] { "1000 Coins", "2500 Coins", "10000 Coins", "Free Coins" } };
+		for (int i = 0; i < tabs.Length; i++)
+			foreach (string b in buttons[i])
+				Label("label", Ui(b.ToLower().Replace(' ', '_') + "_btn", menu.totalMenuObjects[i].transform, typeof(Button)).transform, b);
 		menu.coinsLabel = Label("coins_label", go.transform);
 
 		menu.tournamentUnlockConfirmation = Inactive(Ui("tournament_unlock", go.transform));

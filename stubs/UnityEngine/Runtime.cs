@@ -222,7 +222,7 @@ namespace UnityEngine
 			return Convert.ChangeType(arg, t, CultureInfo.InvariantCulture);
 		}
 
-		/// <summary>The screen as text: each active panel under the canvas, then every active Text and TextMesh.</summary>
+		/// <summary>The screen as text: each active panel under the canvas, then every active Text and TextMesh that shows something.</summary>
 		public static string Show()
 		{
 			StringWriter w = new StringWriter();
@@ -232,8 +232,8 @@ namespace UnityEngine
 			foreach (GameObject g in Live())
 				foreach (Component c in g.components)
 				{
-					if (c is UI.Text t && t.enabled) w.WriteLine(g.path + ": " + t.text + (t.color != Color.white ? " (" + ColorUtility.ToHtmlStringRGB(t.color) + ")" : ""));
-					if (c is TextMesh tm) w.WriteLine(g.path + ": " + tm.text);
+					if (c is UI.Text t && t.enabled && t.text != "") w.WriteLine(g.path + ": " + t.text + (t.color != Color.white ? " (" + ColorUtility.ToHtmlStringRGB(t.color) + ")" : ""));
+					if (c is TextMesh tm && tm.text != "") w.WriteLine(g.path + ": " + tm.text);
 				}
 			return w.ToString();
 		}
