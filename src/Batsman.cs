@@ -204,7 +204,7 @@ public class Batsman : MonoBehaviour
 		// match when the array holds 16 entries.
 		for(int i = 0; i < 16; i++ )
 		{
-			currentAnimationIndex = i;
+			currentAnimationIndex = i + 1;
 			_animator[i].gameObject.SetActive(false);
 			_animator[i].GetComponent<TextureColorManager>().changeColor(_animator[i].gameObject.name,jerseyValue,stripeValue);
 			yield return null;

@@ -252,7 +252,7 @@ public class Bowler : MonoBehaviour
         {
             // currentAnimationIndex is shown against totalAnimations so progress can be displayed
             // while loading.
-            currentAnimationIndex = i;
+            currentAnimationIndex = i + 1;
             _bowlingAnimations[i].gameObject.SetActive(false);
             _bowlingAnimations[i].GetComponent<TextureColorManager>().changeColor(_bowlingAnimations[i].gameObject.name,
                                                                                 CricketTeamInfo.getTeamInfo(teamId).HueValue,
@@ -262,6 +262,7 @@ public class Bowler : MonoBehaviour
         _lbwAnimation.GetComponent<TextureColorManager>().changeColor(_lbwAnimation.gameObject.name,
                                                                                 CricketTeamInfo.getTeamInfo(teamId).HueValue,
                                                                                 CricketTeamInfo.getTeamInfo(teamId).stripeValue);
+        currentAnimationIndex++;
         yield return null;
 
         isLoadingDone = true;

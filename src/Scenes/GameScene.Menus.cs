@@ -18,12 +18,21 @@ public static partial class GameScene
 		ui.autoplayObj = AutoplayPanel();
 		ui.teamSelectionObj = TeamSelectionPrefab();
 		ui.tossSelectionObj = TossSelectionPrefab();
-		ui.resumeConfirmationObj = Prefab(Ui("resume_confirmation", null, typeof(ResumeConfirmation)));
+		ui.resumeConfirmationObj = ResumeConfirmationPrefab();
 		ui.teamFlagsEntryPref = TeamFlagsEntryPrefab();
 		// The same assets: resetCricketGame and RmsManager use batsmanSelectionObj before the
 		// first createBatsmanSelection, and Instantiate carries those public fields to the copy.
 		ui.batsmanSelectionObj = ui.batsmanSelectionPref = BatsmanSelectionPrefab();
 		ui.bowlerselectionObj = ui.bowlerSelectionPref = BowlerSelectionPrefab();
+	}
+
+	static GameObject ResumeConfirmationPrefab()
+	{
+		GameObject go = Ui("resume_confirmation", null, typeof(ResumeConfirmation));
+		Label("label", go.transform, "Resume Your Saved Game?");
+		foreach (string b in new[] { "Resume", "New Game", "Main Menu" })
+			Label("label", Ui(b.ToLower().Replace(' ', '_') + "_btn", go.transform, typeof(Button)).transform, b);
+		return Prefab(go);
 	}
 
 	static Image MenuImage(string name, Transform parent, Sprite sprite)
