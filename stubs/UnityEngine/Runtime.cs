@@ -134,6 +134,8 @@ namespace UnityEngine
 			SceneManager.Reset();
 			Time.time = Time.realtimeSinceStartup = Time.fixedTime = Time.fixedAccumulated = 0;
 			Time.timeScale = 1;
+			Input.down = Input.held = Input.up = false;
+			Input.key = KeyCode.None;
 			quitting = false;
 			Random.InitState(Environment.TickCount);
 		}
