@@ -15,11 +15,11 @@ public class LeaderboardsMenu : MonoBehaviour
 	/// These ids also work as keys for the score-type buttons. updateUIItems maps them to
 	/// scoreTypeBtns indexes 0 to 4 in this order, so the five values must all differ.
 	/// </summary>
-	private const string leaderboard_playerpoints = "YOUR_LEADERBOARD_ID_PLAYER_POINTS";
-	private const string leaderboard_highestruns = "YOUR_LEADERBOARD_ID_HIGHEST_RUNS";
-	private const string leaderboard_numberoffours = "YOUR_LEADERBOARD_ID_NUMBER_OF_FOURS";
-	private const string leaderboard_numberofsixers = "YOUR_LEADERBOARD_ID_NUMBER_OF_SIXES";
-	private const string leaderboard_numberofwickets = "YOUR_LEADERBOARD_ID_NUMBER_OF_WICKETS";
+	private const string leaderboard_playerpoints = "LEADERBOARD_POINTS_ID";
+	private const string leaderboard_highestruns = "LEADERBOARD_RUNS_ID";
+	private const string leaderboard_numberoffours = "LEADERBOARD_FOURS_ID";
+	private const string leaderboard_numberofsixers = "LEADERBOARD_SIXES_ID";
+	private const string leaderboard_numberofwickets = "LEADERBOARD_WICKETS_ID";
 
 	public Sprite timeSpanSprite_Active;
 	public Sprite timeSpanSprite_Normal;
