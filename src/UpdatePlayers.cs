@@ -54,10 +54,7 @@ public class UpdatePlayers : MonoBehaviour {
 	{
 		coinsNotificationObj.SetActive(false);
 
-		if (playersData == null) {
-		
-			playersData = GameManager.getInstance()._rmsManager.userGameData.multiplayerPlayers;
-		}
+		playersData = GameManager.getInstance()._rmsManager.userGameData.multiplayerPlayers;
 		setUnSelected();
 
 		selectedPlayer = 0;
