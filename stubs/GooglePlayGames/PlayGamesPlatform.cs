@@ -1,4 +1,5 @@
-// Stand-in for Google Play Games: sign-in signs in one local player; achievements and leaderboard
+// Stand-in for Google Play Games: sign-in signs in one local player (unless PLAY_GAMES_DECLINE=N
+// has the player turn down the first N sign-in dialogs); achievements and leaderboard
 // scores are kept in memory for the run, and loading them returns what was reported. Real-time
 // multiplayer is in RealTime.cs.
 using System;
@@ -26,8 +27,17 @@ namespace GooglePlayGames
 			public string id { get; set; }
 			public Texture2D image { get { return null; } }
 			public bool authenticated { get; set; }
+			/// <summary>PLAY_GAMES_DECLINE=N: the player turns down the first N sign-in dialogs (the first is the splash's).</summary>
+			int declines = int.TryParse(Environment.GetEnvironmentVariable("PLAY_GAMES_DECLINE"), out int n) ? n : 0;
 			public void Authenticate(Action<bool> callback)
 			{
+				if (declines > 0)
+				{
+					declines--;
+					Host.Say("Play Games sign-in declined");
+					if (callback != null) callback(false);
+					return;
+				}
 				authenticated = true;
 				if (callback != null) callback(true);
 			}
