@@ -146,7 +146,17 @@ namespace UnityEngine
 			if (c != null && c != playing) Play(c);
 		}
 
-		void OnEnable() { Play(clips.FirstOrDefault(x => x.parameter == "" || x.value == GetInteger(x.parameter))); }
+		bool frozen;
+
+		/// <summary>Activation starts the clip of the current parameters; re-enabling the component alone goes on where it was frozen.</summary>
+		void OnEnable()
+		{
+			if (frozen) { frozen = false; return; }
+			Play(clips.FirstOrDefault(x => x.parameter == "" || x.value == GetInteger(x.parameter)));
+		}
+
+		/// <summary>Disabling the component while its object stays active freezes the clip; deactivating the object clears it.</summary>
+		void OnDisable() { frozen = gameObject.activeInHierarchy; }
 
 		void Play(AnimationClip c) { playing = c; clipTime = 0; }
 
