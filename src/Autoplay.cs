@@ -147,7 +147,7 @@ public class Autoplay : MonoBehaviour {
         // The projected final score is the current runs plus the remaining balls at the same
         // per-ball rate.
         int maxScore = currentStatus.runsScored;
-        float average = maxScore / currentStatus.ballsPlayed * GameManager.getInstance().ballsPerOver;
+        float average = (float) maxScore / currentStatus.ballsPlayed * GameManager.getInstance().ballsPerOver;
         maxScore += (int) (currentStatus.remainingBalls * average / GameManager.getInstance().ballsPerOver);
 
         // With no runs projected, the y scale would divide by zero, so the replay ends at once.
@@ -363,7 +363,7 @@ public class Autoplay : MonoBehaviour {
         GameManager.getInstance().inningStats[GameManager.getInstance().currentInningIndex].autoplayWickets += currentStatus.wicketsFallen - startingWicketsFallen;
 
         int maxScore = currentStatus.runsScored;
-        float average = maxScore / currentStatus.ballsPlayed * GameManager.getInstance().ballsPerOver;
+        float average = (float) maxScore / currentStatus.ballsPlayed * GameManager.getInstance().ballsPerOver;
         maxScore += (int) (currentStatus.remainingBalls * average / GameManager.getInstance().ballsPerOver);
 
 
