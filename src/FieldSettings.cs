@@ -321,8 +321,7 @@ public class FieldSettings : MonoBehaviour {
 		// Must stay the same formula as updateUnlockUI, or the price shown and the price checked
 		// differ.
 		int coins = ((innings * 100) + 100)/2;
-		// Only the comparison with coinsEarned is made here; coinsEarned itself is not changed in
-		// this method.
+		// The price is taken from coinsEarned only when there are enough coins.
 		if (coins > GameManager.getInstance()._rmsManager.userGameData.coinsEarned) {
 			updateFieldingObj.transform.GetChild (0).gameObject.SetActive (false);
 			notificationObj.SetActive (true);
@@ -333,6 +332,7 @@ public class FieldSettings : MonoBehaviour {
 			// The new match count is written before SaveData, and updateItems runs in between so
 			// the lock icon and labels reflect the new count.
 			GameManager.getInstance()._rmsManager.userGameData.fieldSettings [tempFieldSetting] = availableMatches;
+			GameManager.getInstance()._rmsManager.userGameData.coinsEarned -= coins;
 			updateFieldingObj.transform.GetChild (0).gameObject.SetActive (false);
 			updateFieldingObj.SetActive (false);
 			updateItems ();
