@@ -271,20 +271,23 @@ public static partial class GameScene
 		((RectTransform)settings.pitchObj.transform).sizeDelta = new Vector2(400, 400);
 		for (int i = 0; i < 11; i++)
 			settings._fielderObjs.Add((RectTransform)Ui("fielder_dot_" + i, settings.pitchObj.transform).transform);
-		settings.leftArrowBtn = Ui("left_arrow_btn", panel, typeof(Button));
-		settings.rightArrowBtn = Ui("right_arrow_btn", panel, typeof(Button));
-		settings.doneBtn = Ui("done_btn", panel, typeof(Button));
-		settings.cancelFieldSettingsBtn = Ui("cancel_btn", panel, typeof(Button));
+		settings.leftArrowBtn = MenuButton("left_arrow_btn", panel, "<");
+		settings.rightArrowBtn = MenuButton("right_arrow_btn", panel, ">");
+		settings.doneBtn = MenuButton("done_btn", panel, "Done");
+		settings.cancelFieldSettingsBtn = MenuButton("cancel_btn", panel, "Cancel");
 		settings.lockIconObj = Ui("lock_icon", panel, typeof(Image));
-		settings.unlockFieldSettingsBtn = Ui("unlock_btn", panel, typeof(Button));
-		settings.updateFieldSettingsBtn = Ui("update_btn", panel, typeof(Button));
+		settings.unlockFieldSettingsBtn = MenuButton("unlock_btn", panel, "Unlock");
+		settings.updateFieldSettingsBtn = Inactive(MenuButton("update_btn", panel, "Buy Matches"));
 		settings.unlockHeadingLable = Label("unlock_heading", panel);
 		settings.availableMatchesLabel = Label("available_matches", panel);
 		settings.updateFieldingObj = Ui("update_fielding", panel);
 		Transform purchase = Ui("purchase_panel", settings.updateFieldingObj.transform).transform;
-		settings.updateLeftArrowBtn = Ui("fewer_matches_btn", purchase, typeof(Button));
+		settings.updateLeftArrowBtn = MenuButton("fewer_matches_btn", purchase, "-");
+		MenuButton("more_matches_btn", purchase, "+");
 		settings.updateMatchesLabel = Label("matches_label", purchase);
 		settings.coinsToPayLabel = Label("coins_to_pay", purchase);
+		MenuButton("buy_btn", purchase, "Buy");
+		MenuButton("cancel_btn", purchase, "Cancel");
 		settings.notificationObj = Label("not_enough_coins", settings.updateFieldingObj.transform, "Not enough coins").gameObject;
 		ui.fieldSettings = go;
 	}

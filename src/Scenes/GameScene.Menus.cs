@@ -18,12 +18,20 @@ public static partial class GameScene
 		ui.autoplayObj = AutoplayPanel();
 		ui.teamSelectionObj = TeamSelectionPrefab();
 		ui.tossSelectionObj = TossSelectionPrefab();
-		ui.resumeConfirmationObj = Prefab(Ui("resume_confirmation", null, typeof(ResumeConfirmation)));
+		ui.resumeConfirmationObj = ResumeConfirmationPrefab();
 		ui.teamFlagsEntryPref = TeamFlagsEntryPrefab();
 		// The same assets: resetCricketGame and RmsManager use batsmanSelectionObj before the
 		// first createBatsmanSelection, and Instantiate carries those public fields to the copy.
 		ui.batsmanSelectionObj = ui.batsmanSelectionPref = BatsmanSelectionPrefab();
 		ui.bowlerselectionObj = ui.bowlerSelectionPref = BowlerSelectionPrefab();
+	}
+
+	/// <summary>A button: its graphic, and its caption as child 0. Its OnClick calls the panel's own component.</summary>
+	static GameObject MenuButton(string name, Transform parent, string text)
+	{
+		GameObject b = Ui(name, parent, typeof(Image), typeof(Button));
+		Label("label", b.transform, text);
+		return b;
 	}
 
 	static Image MenuImage(string name, Transform parent, Sprite sprite)
@@ -128,6 +136,9 @@ public static partial class GameScene
 	{
 		GameObject go = Inactive(Ui("exit_confirmation", canvas, typeof(ExitConfirmation)));
 		go.GetComponent<ExitConfirmation>().enabled = false;
+		Label("label", go.transform, "Do You Want To Exit?");
+		MenuButton("yes_btn", go.transform, "Yes");
+		MenuButton("no_btn", go.transform, "No");
 		return go;
 	}
 
@@ -140,7 +151,14 @@ public static partial class GameScene
 		pause.pauseMenuContainer = Inactive(Ui("pause_menu_container", go.transform));
 		Label("label", pause.pauseMenuContainer.transform, "Paused");
 		pause.netsPauseMenu = Ui("nets_pause_menu", pause.pauseMenuContainer.transform);
+		MenuButton("resume_btn", pause.netsPauseMenu.transform, "Resume");
+		MenuButton("exit_btn", pause.netsPauseMenu.transform, "Exit");
 		pause.gamePauseMenu = Ui("game_pause_menu", pause.pauseMenuContainer.transform);
+		MenuButton("resume_btn", pause.gamePauseMenu.transform, "Resume");
+		MenuButton("batting_details_btn", pause.gamePauseMenu.transform, "Batting Scorecard");
+		MenuButton("bowling_details_btn", pause.gamePauseMenu.transform, "Bowling Scorecard");
+		MenuButton("autoplay_btn", pause.gamePauseMenu.transform, "Autoplay");
+		MenuButton("exit_btn", pause.gamePauseMenu.transform, "Exit");
 		return go;
 	}
 
@@ -151,8 +169,13 @@ public static partial class GameScene
 		autoplay.mainBg = MenuImage("autoplay_bg", go.transform, Art("ui/autoplay/bg")).gameObject;
 		autoplay.autoplayBtnsObj = Ui("autoplay_btns", go.transform);
 		Label("label", autoplay.autoplayBtnsObj.transform, "Autoplay 5 Overs Or The Innings");
+		MenuButton("overs_btn", autoplay.autoplayBtnsObj.transform, "5 Overs");
+		MenuButton("innings_btn", autoplay.autoplayBtnsObj.transform, "Innings");
+		MenuButton("cancel_btn", autoplay.autoplayBtnsObj.transform, "Cancel");
 		autoplay.autoplayConfirmationObj = Inactive(Ui("autoplay_confirmation", go.transform));
 		Label("label", autoplay.autoplayConfirmationObj.transform, "Start Autoplay?");
+		MenuButton("yes_btn", autoplay.autoplayConfirmationObj.transform, "Yes");
+		MenuButton("no_btn", autoplay.autoplayConfirmationObj.transform, "No");
 
 		autoplay.autoplayUpdateObj = Inactive(Ui("autoplay_update", go.transform));
 		Transform update = autoplay.autoplayUpdateObj.transform;
@@ -275,6 +298,17 @@ public static partial class GameScene
 		Animated(go, Anim("coin_toss", 1.5f, "anim_id", 1, (1.45f, "onTossShown")));
 		Label("label", go.transform, face);
 		return go;
+	}
+
+	/// <summary>The prompt MainMenu shows when a saved match can be resumed.</summary>
+	static GameObject ResumeConfirmationPrefab()
+	{
+		GameObject go = Ui("resume_confirmation", null, typeof(ResumeConfirmation));
+		Label("label", go.transform, "Resume The Saved Match?");
+		MenuButton("resume_btn", go.transform, "Resume");
+		MenuButton("new_game_btn", go.transform, "New Game");
+		MenuButton("main_menu_btn", go.transform, "Main Menu");
+		return Prefab(go);
 	}
 
 	static GameObject TeamFlagsEntryPrefab()
