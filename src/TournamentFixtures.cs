@@ -115,10 +115,9 @@ public class TournamentFixtures : MonoBehaviour {
 			fixTable.gameObject.SetActive (false);
 		}
 
-		showCurrentTable (false);
-		// Opens the page holding the current match, e.g. match index 7 at 6 rows is page 1. The
-		// first call hides whatever page was open before.
-		currentActiveTable = tManager.getCurrentMatchIndex () / totalRowsPerTable;
+		// Opens the page holding the current match, e.g. match index 7 at 6 rows is page 1; once
+		// every match is played, the page of the last one. The loop above has hidden every page.
+		currentActiveTable = Mathf.Min (tManager.getCurrentMatchIndex (), totMatchs - 1) / totalRowsPerTable;
 		showCurrentTable (true);
 
 

@@ -215,6 +215,8 @@ public class TournamentManager : MonoBehaviour {
 		// Parsing ignores case, but an unknown type name throws, and nothing here catches it.
 		currentTournamentType = (TournamentType)Enum.Parse(typeof(TournamentType),tournamentData[1].Attributes["TournamentType"].Value,true);
 		tournamentOvers = 20;
+		currentMatchIndex = 0;
+		isTournamentCompleted = false;
 		currentTournamentRms = new TournamentRMSData ();
 		currentTournamentRms.qualifierStatistics = new List<TournamentStandings> ();
 
@@ -249,6 +251,15 @@ public class TournamentManager : MonoBehaviour {
 		else
 		{
 			eliminatorMatches = 0;
+		}
+
+		if(currentTournamentType == TournamentType.QUARTER_FINAL)
+		{
+			totalQuarterFinalMatches = 4;
+		}
+		else
+		{
+			totalQuarterFinalMatches = 0;
 		}
 
 		totalTournamentGroups = int.Parse(tournamentData[0].Attributes["Groups"].Value);

@@ -213,6 +213,7 @@ public class TournamentMenu : MonoBehaviour {
 		GameManager.getInstance().GetComponent<TournamentManager>().saveTournamentRms(false);
 		GameManager.getInstance().GetComponent<TournamentManager>().rescheduleLastTournament();
 		GameManager.getInstance().GetComponent<UIController>().showTeamSelection();
+		Destroy(this.gameObject);
 	}
 
 	public void hideTournamentWin()

@@ -64,7 +64,10 @@ public static partial class GameScene
 		Transform unlock = menu.tournamentUnlockConfirmation.transform;
 		menu.tournamentUnlockText = Label("unlock_text", unlock);
 		menu.unlockBtsObj = Ui("unlock_btns", unlock);
+		ServiceButton("yes_btn", menu.unlockBtsObj.transform, "Yes");
+		ServiceButton("cancel_btn", menu.unlockBtsObj.transform, "Cancel");
 		menu.unlockSuccessObj = Inactive(Ui("unlock_ok", unlock));
+		ServiceButton("ok_btn", menu.unlockSuccessObj.transform, "OK");
 
 		menu.signInNotificationObj = Inactive(Ui("sign_in_notification", go.transform));
 		Label("label", menu.signInNotificationObj.transform, "Sign In To Google Play Games To Play Multiplayer");
