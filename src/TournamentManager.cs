@@ -791,7 +791,9 @@ public class TournamentManager : MonoBehaviour {
 
 		tournamentMatchWinners.Add (winner);
 		
-		updateTournamentStandings (getTeamIndex(winner), getTeamIndex(loser), winnerRuns, winnerBalls, loserRuns, loserBalls);
+		if (currentMatchIndex < totalLeagueMatches) {
+			updateTournamentStandings (getTeamIndex(winner), getTeamIndex(loser), winnerRuns, winnerBalls, loserRuns, loserBalls);
+		}
 		
 		updateGroupRankings ();
 		

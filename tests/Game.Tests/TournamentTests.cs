@@ -303,6 +303,36 @@ public class TournamentTests : GameTest
 	}
 
 	[Fact]
+	public void AResumedRunKeepsItsFixturesIntoThePlayoffs()
+	{
+		SaveUser(5000, 999);
+		StartGame();
+		UnityEngine.Random.InitState(15);
+		StartRun("onIplBtn", "Bangalore");
+		int played = 0;
+		while (!Tm.getIstournamentCompleted())
+		{
+			Team opponent = Tm.getOpponentTeam();
+			int index = Tm.currentMatchIndex;
+			List<TournamentManager.MatchSchedule> fixtures = Tm.getTournamentSchedule().ToList();
+			Host.Reset();
+			StartGame();
+			UnityEngine.Random.InitState(played);
+			Click("setCurrentTab", "1");
+			Click("onIplBtn");
+			Host.Click("resume_confirmation", "onResume");
+			Host.Frame();
+			Assert.Equal(index, Tm.currentMatchIndex);
+			Assert.Equal(opponent, Tm.getOpponentTeam());
+			Assert.NotEqual(Team.BANGALORE, opponent);
+			Assert.Equal(fixtures, Tm.getTournamentSchedule());
+			// The first league match lost, the rest won.
+			if (played++ == 0) EndUserMatch(90, 100); else EndUserMatch(100, 90);
+		}
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
 	public void ATournamentPickedAfterAnotherStartsAtItsFirstMatch()
 	{
 		SaveUser(5000, 999);
