@@ -408,6 +408,10 @@ public class UIController : MonoBehaviour {
 			GameObject batObjEntry= createAndShowMenuItem(batsmanEntryPref);
 			batObjEntry.SetActive (true);
 			break;
+		case InfoStates.INFO_STATE_BATSMAN_CELEBRATION:
+			GameObject batObjCelebration = createAndShowMenuItem(batsmanCelebrationPref);
+			batObjCelebration.SetActive (true);
+			break;
 		}
 	}
 

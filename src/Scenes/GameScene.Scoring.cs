@@ -22,6 +22,10 @@ public static partial class GameScene
 		ui.batsmanOutPref = BuildBatsmanOut();
 		ui.batsmanEntryPref = BuildBatsmanEntry();
 		ui.batsmanCelebrationPref = BuildBatsmanCelebration();
+		// A hidden copy of each card waits under the canvas, where createAndShowMenuItem finds it by
+		// name: updateInfoState fills it, showInfoState and hideInfoState show and hide it.
+		foreach (GameObject card in new[] { ui.batsmanOutPref, ui.batsmanEntryPref, ui.batsmanCelebrationPref })
+			Inactive(UnityEngine.Object.Instantiate(card, canvas)).name = card.name;
 	}
 
 	static GameObject ScoringButton(string name, Transform parent, string text)
@@ -286,7 +290,7 @@ public static partial class GameScene
 	}
 
 	/// <summary>
-	/// The batsman card prefabs, copied under the canvas by UIController.createAndShowMenuItem. They
+	/// The batsman card prefabs; BuildScoring leaves a hidden copy of each under the canvas. They
 	/// stay active so that UIController.changeColors finds their jersey images.
 	/// </summary>
 	static GameObject BuildBatsmanOut()
