@@ -713,6 +713,7 @@ public class GameManager : MonoBehaviour
 
                         if (isUserBatting == true)
                         {
+                            _achievementManager.onRunsScored(runs);
                             if (_rmsManager.currentMatchRms.userTeamPartnership != null)
                             {
                                 _rmsManager.currentMatchRms.userTeamPartnership[batsman.currentPartnershipIndex].totalRuns += (runs);
@@ -858,6 +859,9 @@ public class GameManager : MonoBehaviour
 
     void onMatchCompleted()
     {
+        // The user wins by passing the target when batting second, and on a tie when batting
+        // first, as MatchSummary words the result.
+        _achievementManager.onMatchCompleted(isUserBatting == (inningStats[1].runsScored > inningStats[0].runsScored));
         if (currentGameMode != GameModes.QUICK_PLAY &&
             currentGameMode != GameModes.MULTIPLAYER)
         {

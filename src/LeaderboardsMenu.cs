@@ -15,11 +15,11 @@ public class LeaderboardsMenu : MonoBehaviour
 	/// These ids also work as keys for the score-type buttons. updateUIItems maps them to
 	/// scoreTypeBtns indexes 0 to 4 in this order, so the five values must all differ.
 	/// </summary>
-	private const string leaderboard_playerpoints = "YOUR_LEADERBOARD_ID_PLAYER_POINTS";
-	private const string leaderboard_highestruns = "YOUR_LEADERBOARD_ID_HIGHEST_RUNS";
-	private const string leaderboard_numberoffours = "YOUR_LEADERBOARD_ID_NUMBER_OF_FOURS";
-	private const string leaderboard_numberofsixers = "YOUR_LEADERBOARD_ID_NUMBER_OF_SIXES";
-	private const string leaderboard_numberofwickets = "YOUR_LEADERBOARD_ID_NUMBER_OF_WICKETS";
+	private const string leaderboard_playerpoints = GPGSId.leaderboard_totalpoins;
+	private const string leaderboard_highestruns = GPGSId.leaderboard_totoal_runs;
+	private const string leaderboard_numberoffours = GPGSId.leaderboard_total_fours;
+	private const string leaderboard_numberofsixers = GPGSId.leaderboard_total_sixes;
+	private const string leaderboard_numberofwickets = GPGSId.leaderboard_total_wickets;
 
 	public Sprite timeSpanSprite_Active;
 	public Sprite timeSpanSprite_Normal;

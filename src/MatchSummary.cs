@@ -877,11 +877,11 @@ public class MatchSummary : MonoBehaviour {
 
 		//leaderboard
 
-		LeaderBoards.submitLeaderBoardScore("LEADERBOARD_FOURS_ID",GameManager.getInstance()._rmsManager.userGameData.totalFours);
-		LeaderBoards.submitLeaderBoardScore("LEADERBOARD_SIXES_ID",GameManager.getInstance()._rmsManager.userGameData.totalSixes);
-		LeaderBoards.submitLeaderBoardScore("LEADERBOARD_WICKETS_ID",GameManager.getInstance()._rmsManager.userGameData.totalWickets);
-		LeaderBoards.submitLeaderBoardScore("LEADERBOARD_POINTS_ID",GameManager.getInstance()._rmsManager.userGameData.totalPoints);
-		LeaderBoards.submitLeaderBoardScore("LEADERBOARD_RUNS_ID",GameManager.getInstance()._rmsManager.userGameData.totalRuns);
+		LeaderBoards.submitLeaderBoardScore(GPGSId.leaderboard_total_fours,GameManager.getInstance()._rmsManager.userGameData.totalFours);
+		LeaderBoards.submitLeaderBoardScore(GPGSId.leaderboard_total_sixes,GameManager.getInstance()._rmsManager.userGameData.totalSixes);
+		LeaderBoards.submitLeaderBoardScore(GPGSId.leaderboard_total_wickets,GameManager.getInstance()._rmsManager.userGameData.totalWickets);
+		LeaderBoards.submitLeaderBoardScore(GPGSId.leaderboard_totalpoins,GameManager.getInstance()._rmsManager.userGameData.totalPoints);
+		LeaderBoards.submitLeaderBoardScore(GPGSId.leaderboard_totoal_runs,GameManager.getInstance()._rmsManager.userGameData.totalRuns);
 
 
 

@@ -582,27 +582,29 @@ public class UIController : MonoBehaviour {
 		String id = string.Empty;
 		switch (ach) {
 		case Achievemnts.ACHIEVEMENT_10000_RUNS:
-			id = "YOUR_ACHIEVEMENT_ID_10000_RUNS";
+			id = GPGSId.achievement_10000_runs;
 			break; 
 		case Achievemnts.ACHIEVEMENT_1000_RUNS:
-			id = "YOUR_ACHIEVEMENT_ID_1000_RUNS";
+			id = GPGSId.achievement_1000_runs_milestone;
 			break; 
 		case Achievemnts.ACHIEVEMENT_1000_WICKETS:
-			id = "YOUR_ACHIEVEMENT_ID_1000_WICKETS";
+			id = GPGSId.achievement_1000_wickets;
 			break; 
 		case Achievemnts.ACHIEVEMENT_100_WICKETS:
-			id = "YOUR_ACHIEVEMENT_ID_100_WICKETS";
+			id = GPGSId.achievement_100_wickets;
 			break;
 		case Achievemnts.ACHIEVEMENT_5000_RUNS:
-			id = "YOUR_ACHIEVEMENT_ID_5000_RUNS";
+			id = GPGSId.achievement_5000_runs;
 			break; 
 		case Achievemnts.ACHIEVEMENT_500_WICKETS:
-			id = "YOUR_ACHIEVEMENT_ID_500_WICKETS";
+			id = GPGSId.achievement_500_wickets;
 			break;
 		case Achievemnts.ACHIEVEMENT_WIN_10_MATCHES:
-			id = "YOUR_ACHIEVEMENT_ID_WIN_10_MATCHES";
+			id = GPGSId.achievement_win_10_matches;
 			break;
 		}
+		PlayGamesPlatform.Instance.IncrementAchievement(id, steps, (bool success) => {
+		});
 	}
 
 	/// <summary>
@@ -612,31 +614,31 @@ public class UIController : MonoBehaviour {
 		String id = string.Empty;
 		switch (ach) {
 		case Achievemnts.ACHIEVEMENT_FIRST_100:
-			id = "YOUR_ACHIEVEMENT_ID_FIRST_100";
+			id = GPGSId.achievement_maiden_century;
 			break;
 		case Achievemnts.ACHIEVEMENT_FIRST_50:
-			id = "YOUR_ACHIEVEMENT_ID_FIRST_50";
+			id = GPGSId.achievement_maiden_half_century;
 			break;
 		case Achievemnts.ACHIEVEMENT_HATTRICK_FOUR:
-			id = "YOUR_ACHIEVEMENT_ID_HAT_TRICK_FOUR";
+			id = GPGSId.achievement_hattrick_four;
 			break;
 		case Achievemnts.ACHIEVEMENT_HATTRICK_SIX:
-			id = "YOUR_ACHIEVEMENT_ID_HAT_TRICK_SIX";
+			id = GPGSId.achievement_hattrick_six;
 			break;
 		case Achievemnts.ACHIEVEMENT_HATTRICK_WICKET:
-			id = "YOUR_ACHIEVEMENT_ID_HAT_TRICK_WICKET";
+			id = GPGSId.achievement_hattrick_wicket;
 			break;
 		case Achievemnts.ACHIEVEMENT_TAKE_10_WICKETS:
-			id = "YOUR_ACHIEVEMENT_ID_TAKE_10_WICKETS";
+			id = GPGSId.achievement_make_all_out;
 			break;
 		case Achievemnts.ACHIEVEMENT_WIN_FIRST_MATCH:
-			id = "YOUR_ACHIEVEMENT_ID_WIN_FIRST_MATCH";
+			id = GPGSId.achievement_win_first_match;
 			break;
 		case Achievemnts.ACHIEVEMENT_WIN_WITH_10_WICKETS:
-			id = "YOUR_ACHIEVEMENT_ID_WIN_WITH_10_WICKETS";
+			id = GPGSId.achievement_win_with_10_wickets;
 			break;
 		case Achievemnts.ACHIEVEMENT_WIN_WITH_150_RUNS:
-			id = "YOUR_ACHIEVEMENT_ID_WIN_WITH_150_RUNS";
+			id = GPGSId.achievement_win_with_150_runs;
 			break;
 		}
 		Social.ReportProgress(id, 100, (bool success) => {

@@ -43,6 +43,7 @@ namespace GooglePlayGames
 
 		internal readonly ILocalUser localUser = new LocalUser { userName = Environment.GetEnvironmentVariable("PLAYER_NAME") ?? "Player", id = "local" };
 		readonly Dictionary<string, double> achievements = new Dictionary<string, double>();
+		readonly Dictionary<string, int> steps = new Dictionary<string, int>();
 		readonly List<Score> scores = new List<Score>();
 
 		public IRealTimeMultiplayerClient RealTime { get; } = new RealTimeClient();
@@ -55,6 +56,13 @@ namespace GooglePlayGames
 			if (callback != null) callback(IsAuthenticated());
 		}
 
+		/// <summary>Play Games' own call for incremental achievements: the steps add up.</summary>
+		public void IncrementAchievement(string id, int steps, Action<bool> callback)
+		{
+			if (IsAuthenticated()) this.steps[id] = steps + (this.steps.TryGetValue(id, out int s) ? s : 0);
+			if (callback != null) callback(IsAuthenticated());
+		}
+
 		internal void ReportScore(long score, string board, Action<bool> callback)
 		{
 			if (IsAuthenticated()) scores.Add(new Score { leaderboardID = board, value = score, userID = localUser.id });
@@ -63,7 +71,7 @@ namespace GooglePlayGames
 
 		internal void ShowAchievementsUI()
 		{
-			Host.Say("achievements: " + (achievements.Count == 0 ? "none" : string.Join(", ", achievements.Select(a => a.Key + " " + a.Value + "%"))));
+			Host.Say("achievements: " + (achievements.Count + steps.Count == 0 ? "none" : string.Join(", ", achievements.Select(a => a.Key + " " + a.Value + "%").Concat(steps.Select(s => s.Key + " " + s.Value + " steps")))));
 		}
 
 		internal void LoadUsers(string[] ids, Action<IUserProfile[]> callback)
