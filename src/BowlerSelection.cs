@@ -89,6 +89,7 @@ public class BowlerSelection : MonoBehaviour {
                 Debug.Log("node" + bowlerRowsContainer.GetChild(totalBowlers).GetComponent<BatsmaSelectionRow>().name);
                 Debug.Log("name " + playerData.playerName);
                 Debug.Log("name text " + bowlerRowsContainer.GetChild(totalBowlers).GetComponent<BatsmaSelectionRow>().name.text);
+                bowlerRowsContainer.GetChild(totalBowlers).gameObject.SetActive(true);
                 bowlerRowsContainer.GetChild(totalBowlers).GetComponent<BatsmaSelectionRow>().name.text = playerData.playerName;
                 if (GameManager.getInstance().getGameMode() != GameManager.GameModes.MULTIPLAYER)
                 {

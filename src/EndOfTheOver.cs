@@ -107,17 +107,17 @@ public class EndOfTheOver : MonoBehaviour
             string name = "This Over : ";
             foreach (var item in ballStatus)
             {
-                // Status codes: -1 wicket, -2 wide, below -10 a no-ball with runs encoded as
-                // -(runs+11), e.g. -13 shows "2Nb".
+                // Status codes: -1 wicket, -2 wide, -10 or below a no-ball with runs encoded as
+                // -(runs+10), e.g. -12 shows "2Nb".
                 if (item == -1)
                 {
                     name += "wk ";
                 }else if(item == - 2)
                 {
                     name += "wd ";
-                }else if(item < -10)
+                }else if(item <= -10)
                 {
-                    name += (Mathf.Abs((item + 10)) - 1) + "Nb ";
+                    name += (Mathf.Abs((item + 10))) + "Nb ";
                 }
                 else
                 {

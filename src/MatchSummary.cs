@@ -197,8 +197,7 @@ public class MatchSummary : MonoBehaviour {
 			teamName2 = opponentTeamName;
 
 			UiImageLoader.updateUiImageGraphic(CricketTeamInfo.getTeamInfo(GameManager.getInstance().userTeamId).flagFile, firstInnFlag, 0);
-			// The second-innings flag shows the user's team in both branches.
-			UiImageLoader.updateUiImageGraphic(CricketTeamInfo.getTeamInfo(GameManager.getInstance().userTeamId).flagFile, secondInnFlag, 0);
+			UiImageLoader.updateUiImageGraphic(CricketTeamInfo.getTeamInfo(GameManager.getInstance().opponentTeamId).flagFile, secondInnFlag, 0);
 
 		}
 		else
@@ -294,9 +293,9 @@ public class MatchSummary : MonoBehaviour {
 			// Assumes exactly 11 entries per team's stats array.
 			for(int indx =0;indx <11;indx++)
 			{
-				// Strictly more than 100 counts as a hundred. A score of exactly 100 falls into
-				// the fifty branch. Each player counts toward at most one of the two.
-				if(secondInn_BatTeamStats[indx].runsScored > 100)
+				// 100 or more counts as a hundred, 50 to 99 as a fifty. Each player counts toward
+				// at most one of the two.
+				if(secondInn_BatTeamStats[indx].runsScored >= 100)
 				{
 					_hundred ++;
 				}
@@ -371,7 +370,7 @@ public class MatchSummary : MonoBehaviour {
 
 			for(int indx =0;indx <11;indx++)
 			{
-				if(firstInn_BatTeamStats[indx].runsScored > 100)
+				if(firstInn_BatTeamStats[indx].runsScored >= 100)
 				{
 					_hundred ++;
 				}

@@ -126,8 +126,8 @@ public class Scorebar : MonoBehaviour
 
                     infoText1 = "This Over : ";
 
-                    // Ball codes: -1 and -2 both print as "wk". Values of -10 or below encode
-                    // no-balls as |value + 10| - 1 runs, so -11 gives "0Nb" and -15 gives "4Nb".
+                    // Ball codes: -1 prints as "wk" and -2 as "wd". Values of -10 or below encode
+                    // no-balls as |value + 10| runs, so -10 gives "0Nb" and -14 gives "4Nb".
                     // Any other value is printed as the runs scored.
                     foreach (int value in ballByBall)
                     {
@@ -137,11 +137,11 @@ public class Scorebar : MonoBehaviour
                         }
                         else if (value == -2)
                         {
-                            infoText1 += "wk ";
+                            infoText1 += "wd ";
                         }
                         else if (value <= -10)
                         {
-                            infoText1 += (Mathf.Abs(value + 10) - 1) + "Nb  ";
+                            infoText1 += Mathf.Abs(value + 10) + "Nb  ";
                         }
                         else
                         {

@@ -233,6 +233,7 @@ public class UIController : MonoBehaviour {
 		batsmanRunningObj.SetActive (false);
 		pauseMenuObj.SetActive (false);
 		battingControls.SetActive (false);
+		batsmanTimingObj.SetActive (false);
 		matchCompletedObj.GetComponent<MatchSummary> ().showMatchSummary ();
 	}
 
