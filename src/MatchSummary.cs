@@ -197,8 +197,7 @@ public class MatchSummary : MonoBehaviour {
 			teamName2 = opponentTeamName;
 
 			UiImageLoader.updateUiImageGraphic(CricketTeamInfo.getTeamInfo(GameManager.getInstance().userTeamId).flagFile, firstInnFlag, 0);
-			// The second-innings flag shows the user's team in both branches.
-			UiImageLoader.updateUiImageGraphic(CricketTeamInfo.getTeamInfo(GameManager.getInstance().userTeamId).flagFile, secondInnFlag, 0);
+			UiImageLoader.updateUiImageGraphic(CricketTeamInfo.getTeamInfo(GameManager.getInstance().opponentTeamId).flagFile, secondInnFlag, 0);
 
 		}
 		else
@@ -294,9 +293,9 @@ public class MatchSummary : MonoBehaviour {
 			// Assumes exactly 11 entries per team's stats array.
 			for(int indx =0;indx <11;indx++)
 			{
-				// Strictly more than 100 counts as a hundred. A score of exactly 100 falls into
-				// the fifty branch. Each player counts toward at most one of the two.
-				if(secondInn_BatTeamStats[indx].runsScored > 100)
+				// 100 or more counts as a hundred, 50 to 99 as a fifty. Each player counts toward
+				// at most one of the two.
+				if(secondInn_BatTeamStats[indx].runsScored >= 100)
 				{
 					_hundred ++;
 				}
@@ -371,7 +370,7 @@ public class MatchSummary : MonoBehaviour {
 
 			for(int indx =0;indx <11;indx++)
 			{
-				if(firstInn_BatTeamStats[indx].runsScored > 100)
+				if(firstInn_BatTeamStats[indx].runsScored >= 100)
 				{
 					_hundred ++;
 				}
@@ -877,11 +876,11 @@ public class MatchSummary : MonoBehaviour {
 
 		//leaderboard
 
-		LeaderBoards.submitLeaderBoardScore("LEADERBOARD_FOURS_ID",GameManager.getInstance()._rmsManager.userGameData.totalFours);
-		LeaderBoards.submitLeaderBoardScore("LEADERBOARD_SIXES_ID",GameManager.getInstance()._rmsManager.userGameData.totalSixes);
-		LeaderBoards.submitLeaderBoardScore("LEADERBOARD_WICKETS_ID",GameManager.getInstance()._rmsManager.userGameData.totalWickets);
-		LeaderBoards.submitLeaderBoardScore("LEADERBOARD_POINTS_ID",GameManager.getInstance()._rmsManager.userGameData.totalPoints);
-		LeaderBoards.submitLeaderBoardScore("LEADERBOARD_RUNS_ID",GameManager.getInstance()._rmsManager.userGameData.totalRuns);
+		LeaderBoards.submitLeaderBoardScore(GPGSId.leaderboard_total_fours,GameManager.getInstance()._rmsManager.userGameData.totalFours);
+		LeaderBoards.submitLeaderBoardScore(GPGSId.leaderboard_total_sixes,GameManager.getInstance()._rmsManager.userGameData.totalSixes);
+		LeaderBoards.submitLeaderBoardScore(GPGSId.leaderboard_total_wickets,GameManager.getInstance()._rmsManager.userGameData.totalWickets);
+		LeaderBoards.submitLeaderBoardScore(GPGSId.leaderboard_totalpoins,GameManager.getInstance()._rmsManager.userGameData.totalPoints);
+		LeaderBoards.submitLeaderBoardScore(GPGSId.leaderboard_totoal_runs,GameManager.getInstance()._rmsManager.userGameData.totalRuns);
 
 
 

@@ -54,8 +54,8 @@ public class ServicesTests : GameTest
 	static void ReportAsAMatchEnd(int points, int runs)
 	{
 		GameManager.getInstance().GetComponent<UIController>().onAchievement(UIController.Achievemnts.ACHIEVEMENT_WIN_FIRST_MATCH);
-		LeaderBoards.submitLeaderBoardScore("LEADERBOARD_POINTS_ID", points);
-		LeaderBoards.submitLeaderBoardScore("LEADERBOARD_RUNS_ID", runs);
+		LeaderBoards.submitLeaderBoardScore(GPGSId.leaderboard_totalpoins, points);
+		LeaderBoards.submitLeaderBoardScore(GPGSId.leaderboard_totoal_runs, runs);
 	}
 
 	[Fact]
@@ -66,7 +66,7 @@ public class ServicesTests : GameTest
 		Assert.Contains("achievements: none", Said);
 		ReportAsAMatchEnd(120, 45);
 		Click("onShowAllAchievements");
-		Assert.Contains("achievements: YOUR_ACHIEVEMENT_ID_WIN_FIRST_MATCH 100%", Said);
+		Assert.Contains("achievements: " + GPGSId.achievement_win_first_match + " 100%", Said);
 	}
 
 	[Fact]
