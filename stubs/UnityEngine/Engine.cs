@@ -139,10 +139,14 @@ namespace UnityEngine
 				if (b is MonoBehaviour mb) mb.coroutines.RemoveAll(c => c.done);
 		}
 
+		/// <summary>
+		/// As Unity's behaviour lists: a behaviour enabled or activated during the pass waits for the
+		/// next frame; one disabled during it is skipped.
+		/// </summary>
 		static void Send(string message)
 		{
-			foreach (Behaviour b in behaviours.ToArray())
-				if (b.started && b.enabled && b.gameObject.live) Messages.Call(b, message, null);
+			foreach (Behaviour b in behaviours.Where(b => b.started && b.enabled && b.gameObject.live).ToArray())
+				if (b.enabled && b.gameObject.live) Messages.Call(b, message, null);
 		}
 	}
 
