@@ -58,6 +58,18 @@ public static partial class GameScene
 		gm._cameraController.enabled = false;
 
 		gm.soundIncreaseSpeed = 2;
+
+		// The match record as the Inspector holds it: ten partnerships a side with no batsmen (-1),
+		// as resetCurrentMatchRms leaves them. Net practice loads no match, yet every ball checks the
+		// partnership add-on against it.
+		RmsManager.CricketMatchRms match = managerObj.GetComponent<RmsManager>().currentMatchRms;
+		match.userTeamPartnership = new RmsManager.Partnership[10];
+		match.aiTeamPartnership = new RmsManager.Partnership[10];
+		for (int i = 0; i < 10; i++)
+		{
+			match.userTeamPartnership[i].batsman_1 = match.userTeamPartnership[i].batsman_2 = -1;
+			match.aiTeamPartnership[i].batsman_1 = match.aiTeamPartnership[i].batsman_2 = -1;
+		}
 	}
 
 	static GameObject At(GameObject go, float x, float y)
@@ -166,10 +178,13 @@ public static partial class GameScene
 
 		Umpire umpire = At(Obj("umpire", world, typeof(Umpire)), 0.6f, ReleaseY - 0.4f).GetComponent<Umpire>();
 		string[] signals = { "idle", "no_ball", "not_out", "out", "wide" };
+		// Each signal's pose is blank art; its name, in text, lets the screen show the signal made.
+		string[] shown = { "", "No Ball", "Not Out", "Out", "Wide" };
 		umpire.umpireAnimations = new GameObject[signals.Length];
 		for (int i = 0; i < signals.Length; i++)
 		{
-			umpire.umpireAnimations[i] = Obj("umpire_" + signals[i], umpire.transform);
+			umpire.umpireAnimations[i] = Obj("umpire_" + signals[i], umpire.transform, typeof(TextMesh));
+			umpire.umpireAnimations[i].GetComponent<TextMesh>().text = shown[i];
 			if (i > 0) Inactive(umpire.umpireAnimations[i]);
 		}
 		gm._umpire = umpire;
