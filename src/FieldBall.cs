@@ -172,6 +172,7 @@ public class FieldBall : MonoBehaviour
         ballDirection = GameManager.getInstance().batsman._controls.shotDirection * Mathf.Deg2Rad;
         ballFieldingTime = float.MaxValue;
         totalBallTime = 0.0f;
+        projectileUpdateTime = 0.0f;
         ballVelocity = new Vector2(_controls.velocity * Mathf.Cos(_controls.heightAngle * Mathf.Deg2Rad), _controls.velocity * Mathf.Sin(_controls.heightAngle * Mathf.Deg2Rad));
 
         ballInitialHeight = ballObject.transform.localPosition.y;
