@@ -40,9 +40,8 @@ public class WicketKeeper : MonoBehaviour {
         gameObject.transform.position = pos;
 
 
-        // Stops once within two frames of travel of the target. This uses signed velocity, so it
-        // relies on the distance sign.
-        if (Mathf.Abs((pos.x - targetPosition)) < (keeperVelocity * Time.deltaTime * 2f))
+        // Stops once within two frames of travel of the target, whichever way the keeper moves.
+        if (Mathf.Abs((pos.x - targetPosition)) < (Mathf.Abs(keeperVelocity) * Time.deltaTime * 2f))
         {
             this.enabled = false;
         }
