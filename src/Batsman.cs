@@ -290,8 +290,8 @@ public class Batsman : MonoBehaviour
 		
 		batsmanInfo[index].playerId = id;
 		// Worse batsmen get a larger guessFactor: skill 50 or more gives 0, skill 20 gives 0.6 and
-		// skill 0 gives 1. Skill is always read from the user team here, even when the AI bats.
-		batsmanInfo[index].guessFactor = ( 50.0f - Mathf.Clamp( GameManager.getInstance().userTeamPlayersData[id].battingSkill ,0,50 ) ) / 50.0f; 
+		// skill 0 gives 1. Skill is read from the batting side's team.
+		batsmanInfo[index].guessFactor = ( 50.0f - Mathf.Clamp( (GameManager.getInstance().isUserBatting ? GameManager.getInstance().userTeamPlayersData : GameManager.getInstance().aiTeamPlayersData)[id].battingSkill ,0,50 ) ) / 50.0f; 
 		batsmanInfo[index].info_runs	= 10;
 		batsmanInfo[index].celbration_runs = 50;
 
