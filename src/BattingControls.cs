@@ -209,7 +209,7 @@ public class BattingControls : MonoBehaviour {
 		float yLimit = GameManager.getInstance().boundarySize.y;
 		float y1 = batsmanPosition.y;
 
-		float slope = Mathf.Atan(shotDirection * Mathf.Deg2Rad);
+		float slope = Mathf.Tan(shotDirection * Mathf.Deg2Rad);
 		Vector2 perfectShotPos = Vector2.zero;
 		float biggestRegion = xLimit * xLimit * slope * slope + yLimit * yLimit;
 		perfectShotPos.x = (-xLimit * xLimit * slope * y1 - xLimit * yLimit * Mathf.Sqrt(biggestRegion - y1 * y1)) / biggestRegion;
@@ -463,7 +463,7 @@ public class BattingControls : MonoBehaviour {
 							aiAngle2 = 275f;
 							battingShotId = 15;
 						}
-						if(rightLeftCheck < 10){
+						else if(rightLeftCheck < 10){
 							aiAngle1 = 280f;
 							aiAngle2 = 310f;
 							battingShotId = 6;
