@@ -256,7 +256,7 @@ public class FielderManager : MonoBehaviour
             totalFielders[i - 2].GetComponent<FielderActions>().setFielderPosition(_fielderPos);
         }
         int fieldingTeamPlayerRemainingIndex = 0;
-        for (int i = 0; i < 9; i++)
+        for (int i = 0; i < 11 && fieldingTeamPlayerRemainingIndex < totalFielders.Count; i++)
         {
             // The bowler and the keeper are skipped, so the remaining team indices fill the
             // fielder slots in order.
