@@ -133,6 +133,7 @@ public class BallTests : GameTest
 		Assert.Equal(1, Innings.ballsPlayed);
 		Assert.Equal(1, Innings.totalFours);
 		Assert.Equal(4, Gm.playersStats.userTeamStats[striker].runsScored);
+		Assert.StartsWith("sounds/commentary/four_", Gm._commentary.GetComponent<AudioSource>().clip.name);
 		Assert.Contains("score_bar/overs_label: Ovrs 0.1/2", Screen);
 		Assert.Contains(" 4/0", Screen);
 		Assert.Empty(Host.Errors);
