@@ -26,14 +26,6 @@ public static partial class GameScene
 		ui.bowlerselectionObj = ui.bowlerSelectionPref = BowlerSelectionPrefab();
 	}
 
-	/// <summary>A button: its graphic, and its caption as child 0. Its OnClick calls the panel's own component.</summary>
-	static GameObject MenuButton(string name, Transform parent, string text)
-	{
-		GameObject b = Ui(name, parent, typeof(Image), typeof(Button));
-		Label("label", b.transform, text);
-		return b;
-	}
-
 	static Image MenuImage(string name, Transform parent, Sprite sprite)
 	{
 		Image image = Ui<Image>(name, parent);
@@ -65,17 +57,17 @@ public static partial class GameScene
 			new[] { "1000 Coins", "2500 Coins", "10000 Coins", "Free Coins" } };
 		for (int i = 0; i < tabs.Length; i++)
 			foreach (string b in buttons[i])
-				Label("label", Ui(b.ToLower().Replace(' ', '_') + "_btn", menu.totalMenuObjects[i].transform, typeof(Button)).transform, b);
+				MenuButton(b.ToLower().Replace(' ', '_') + "_btn", menu.totalMenuObjects[i].transform, b);
 		menu.coinsLabel = Label("coins_label", go.transform);
 
 		menu.tournamentUnlockConfirmation = Inactive(Ui("tournament_unlock", go.transform));
 		Transform unlock = menu.tournamentUnlockConfirmation.transform;
 		menu.tournamentUnlockText = Label("unlock_text", unlock);
 		menu.unlockBtsObj = Ui("unlock_btns", unlock);
-		ServiceButton("yes_btn", menu.unlockBtsObj.transform, "Yes");
-		ServiceButton("cancel_btn", menu.unlockBtsObj.transform, "Cancel");
+		MenuButton("yes_btn", menu.unlockBtsObj.transform, "Yes");
+		MenuButton("cancel_btn", menu.unlockBtsObj.transform, "Cancel");
 		menu.unlockSuccessObj = Inactive(Ui("unlock_ok", unlock));
-		ServiceButton("ok_btn", menu.unlockSuccessObj.transform, "OK");
+		MenuButton("ok_btn", menu.unlockSuccessObj.transform, "OK");
 
 		menu.signInNotificationObj = Inactive(Ui("sign_in_notification", go.transform));
 		Label("label", menu.signInNotificationObj.transform, "Sign In To Google Play Games To Play Multiplayer");

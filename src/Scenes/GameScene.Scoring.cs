@@ -28,13 +28,6 @@ public static partial class GameScene
 			Inactive(UnityEngine.Object.Instantiate(card, canvas)).name = card.name;
 	}
 
-	static GameObject ScoringButton(string name, Transform parent, string text)
-	{
-		GameObject b = Ui(name, parent, typeof(Image), typeof(Button));
-		Label("label", b.transform, text);
-		return b;
-	}
-
 	static Scorebar BuildScoreBar()
 	{
 		Scorebar bar = Inactive(Ui("score_bar", canvas, typeof(Image), typeof(Scorebar))).GetComponent<Scorebar>();
@@ -193,8 +186,8 @@ public static partial class GameScene
 			Label("total", row);
 		}
 
-		sb.backBtn = ScoringButton("back_btn", t, "Back");
-		sb.nextBtn = ScoringButton("next_btn", t, "Next");
+		sb.backBtn = MenuButton("back_btn", t, "Back");
+		sb.nextBtn = MenuButton("next_btn", t, "Next");
 		return sb.gameObject;
 	}
 
@@ -223,7 +216,7 @@ public static partial class GameScene
 		// The over's replay, in world units: one line per ball, more copied from the first.
 		eo._ballPaths = Obj("ball_paths", t).transform;
 		Obj("ball_path", eo._ballPaths, typeof(LineRenderer));
-		ScoringButton("continue_btn", t, "Tap To Continue");
+		MenuButton("continue_btn", t, "Tap To Continue");
 		return eo.gameObject;
 	}
 
@@ -249,15 +242,15 @@ public static partial class GameScene
 		ms.secondInnOvers = Label("second_inn_overs", t);
 		ms.secondInnTable = SummaryTable("second_inn_table", t);
 		ms.winStatusLabel = Label("win_status_label", t);
-		ScoringButton("next_btn", t, "Next");
+		MenuButton("next_btn", t, "Next");
 
 		ms.multiplayerMatchCompletedObj = Inactive(Ui("multiplayer_match_completed", ms.transform, typeof(Image)));
 		Transform mp = ms.multiplayerMatchCompletedObj.transform;
 		ms.multiplayerWinStatusLabel = Label("win_status_label", mp);
-		ScoringButton("rematch_btn", mp, "Rematch");
-		ScoringButton("new_search_btn", mp, "New Match");
-		ScoringButton("match_summary_btn", mp, "Match Summary");
-		ScoringButton("main_menu_btn", mp, "Main Menu");
+		MenuButton("rematch_btn", mp, "Rematch");
+		MenuButton("new_search_btn", mp, "New Match");
+		MenuButton("match_summary_btn", mp, "Match Summary");
+		MenuButton("main_menu_btn", mp, "Main Menu");
 		ms.notificationObj = Inactive(Ui("rematch_notification", mp, typeof(Image)));
 		Label("label", ms.notificationObj.transform, "Rematch Request Sent");
 
@@ -272,7 +265,7 @@ public static partial class GameScene
 		ms.totalWickets = Label("total_wickets", c);
 		ms.coinsFromWickets = Label("coins_from_wickets", c);
 		ms.coinsTotal = Label("coins_total", c);
-		ScoringButton("next_btn", c, "Next");
+		MenuButton("next_btn", c, "Next");
 		// Its Next button calls onCoinsNext, which only hides this panel and moves on; the card's
 		// own MatchSummary is inactive by then, so the panel carries a disabled one for the press.
 		MatchSummary coins = ms.coinsSummaryObj.GetComponent<MatchSummary>();

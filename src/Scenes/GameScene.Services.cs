@@ -15,16 +15,8 @@ public static partial class GameScene
 		BuildMultiplayer();
 
 		FBHandler fb = Obj<FBHandler>("fb_handler", null);
-		fb.loginBtn = ServiceButton("fb_login_btn", ui.mainMenuObj.transform, "Login With Facebook");
+		fb.loginBtn = MenuButton("fb_login_btn", ui.mainMenuObj.transform, "Login With Facebook");
 		Obj<ZedoIntegration>("zedo_ads", null);
-	}
-
-	/// <summary>A button: its graphic, and its caption as child 0.</summary>
-	static GameObject ServiceButton(string name, Transform parent, string text)
-	{
-		GameObject b = Ui(name, parent, typeof(Image), typeof(Button));
-		Label("label", b.transform, text);
-		return b;
 	}
 
 	/// <summary>
@@ -45,16 +37,16 @@ public static partial class GameScene
 		tm.aiFlag = Ui<Image>("opponent_flag", menu);
 		tm.btnsContainer = Ui("buttons", menu);
 		Transform btns = tm.btnsContainer.transform;
-		tm.playBtn = ServiceButton("play_btn", btns, "Play");
-		tm.playAgainBtn = Inactive(ServiceButton("play_again_btn", btns, "Play Again"));
-		ServiceButton("fixtures_btn", btns, "Fixtures");
-		ServiceButton("exit_btn", btns, "Exit");
+		tm.playBtn = MenuButton("play_btn", btns, "Play");
+		tm.playAgainBtn = Inactive(MenuButton("play_again_btn", btns, "Play Again"));
+		MenuButton("fixtures_btn", btns, "Fixtures");
+		MenuButton("exit_btn", btns, "Exit");
 		tm.resumeOptions = Inactive(Ui("resume_options", menu));
-		ServiceButton("resume_btn", tm.resumeOptions.transform, "Resume");
+		MenuButton("resume_btn", tm.resumeOptions.transform, "Resume");
 		tm.exitConfirmation = Inactive(Ui("exit_confirmation", menu));
 		Label("question", tm.exitConfirmation.transform, "Quit To Main Menu?");
-		ServiceButton("yes_btn", tm.exitConfirmation.transform, "Yes");
-		ServiceButton("no_btn", tm.exitConfirmation.transform, "No");
+		MenuButton("yes_btn", tm.exitConfirmation.transform, "Yes");
+		MenuButton("no_btn", tm.exitConfirmation.transform, "No");
 
 		tm.tournamentFixtures = BuildFixtures(t);
 
@@ -62,16 +54,16 @@ public static partial class GameScene
 		Transform fee = tm.matchFeeConfirmationObj.transform;
 		tm.matchFeeInfoObj = Ui("match_fee_info", fee);
 		Label("info", tm.matchFeeInfoObj.transform, "Match Fee: 25 Coins");
-		ServiceButton("pay_btn", tm.matchFeeInfoObj.transform, "Pay 25 Coins");
-		ServiceButton("watch_video_btn", tm.matchFeeInfoObj.transform, "Watch A Video");
-		ServiceButton("cancel_btn", tm.matchFeeInfoObj.transform, "Cancel");
+		MenuButton("pay_btn", tm.matchFeeInfoObj.transform, "Pay 25 Coins");
+		MenuButton("watch_video_btn", tm.matchFeeInfoObj.transform, "Watch A Video");
+		MenuButton("cancel_btn", tm.matchFeeInfoObj.transform, "Cancel");
 		tm.noCoinsInfoObj = Inactive(Ui("no_coins_info", fee));
 		Label("info", tm.noCoinsInfoObj.transform, "Not Enough Coins");
-		ServiceButton("ok_btn", tm.noCoinsInfoObj.transform, "OK");
+		MenuButton("ok_btn", tm.noCoinsInfoObj.transform, "OK");
 
 		tm.tournamentWinObj = Inactive(Ui("tournament_won", t));
 		Label("info", tm.tournamentWinObj.transform, "Congratulations! You Won The Tournament. Prize Coins Added");
-		ServiceButton("ok_btn", tm.tournamentWinObj.transform, "OK");
+		MenuButton("ok_btn", tm.tournamentWinObj.transform, "OK");
 		return Prefab(tm.gameObject);
 	}
 
@@ -91,9 +83,9 @@ public static partial class GameScene
 		for (int i = 0; i < f.totalRowsPerTable; i++) FixtureRow(page.transform);
 		f.fixtureTable = Prefab(page);
 		f.fixtureRow = Prefab(FixtureRow(null));
-		ServiceButton("left_btn", t, "<");
-		ServiceButton("right_btn", t, ">");
-		ServiceButton("back_btn", t, "Back");
+		MenuButton("left_btn", t, "<");
+		MenuButton("right_btn", t, ">");
+		MenuButton("back_btn", t, "Back");
 		Inactive(f.gameObject);
 		return f;
 	}
@@ -132,13 +124,13 @@ public static partial class GameScene
 		string[] scoreTypes = { "Points", "Runs", "Fours", "Sixes", "Wickets" };
 		menu.scoreTypeBtns = new Image[scoreTypes.Length];
 		for (int i = 0; i < scoreTypes.Length; i++)
-			menu.scoreTypeBtns[i] = ServiceButton(scoreTypes[i].ToLower() + "_btn", t, scoreTypes[i]).GetComponent<Image>();
+			menu.scoreTypeBtns[i] = MenuButton(scoreTypes[i].ToLower() + "_btn", t, scoreTypes[i]).GetComponent<Image>();
 		string[] timeSpans = { "All Time", "Weekly", "Daily" };
 		menu.timeSpanBtns = new Image[timeSpans.Length];
 		for (int i = 0; i < timeSpans.Length; i++)
-			menu.timeSpanBtns[i] = ServiceButton(timeSpans[i].ToLower().Replace(' ', '_') + "_btn", t, timeSpans[i]).GetComponent<Image>();
-		menu.collectionGlobalBtn = ServiceButton("global_btn", t, "Global").GetComponent<Image>();
-		menu.collectionFriendsBtn = ServiceButton("friends_btn", t, "Friends").GetComponent<Image>();
+			menu.timeSpanBtns[i] = MenuButton(timeSpans[i].ToLower().Replace(' ', '_') + "_btn", t, timeSpans[i]).GetComponent<Image>();
+		menu.collectionGlobalBtn = MenuButton("global_btn", t, "Global").GetComponent<Image>();
+		menu.collectionFriendsBtn = MenuButton("friends_btn", t, "Friends").GetComponent<Image>();
 
 		boards.leaderBoardContainer = Ui("rows", t).transform;
 		boards.leaderBoardRow_1 = Art("ui/leaderboards/row_1");
@@ -150,7 +142,7 @@ public static partial class GameScene
 		Ui<Image>("picture", row.transform);
 		boards.leadeBoardRow = Prefab(row);
 
-		ServiceButton("back_btn", t, "Back");
+		MenuButton("back_btn", t, "Back");
 		return Prefab(panel);
 	}
 
@@ -169,9 +161,9 @@ public static partial class GameScene
 		Label("title", w, "Searching For An Opponent");
 		mc.waitingIconObj = Ui("waiting_icon", w, typeof(Image));
 		mc.waitingTimeLabel = Label("waiting_time", w);
-		mc.waitingCancelBtn = ServiceButton("cancel_btn", w, "Cancel");
-		mc.waitingMainmenuBtn = Inactive(ServiceButton("main_menu_btn", w, "Main Menu"));
-		mc.waitingSearchAgainBtn = Inactive(ServiceButton("search_again_btn", w, "Search Again"));
+		mc.waitingCancelBtn = MenuButton("cancel_btn", w, "Cancel");
+		mc.waitingMainmenuBtn = Inactive(MenuButton("main_menu_btn", w, "Main Menu"));
+		mc.waitingSearchAgainBtn = Inactive(MenuButton("search_again_btn", w, "Search Again"));
 
 		ui.multiplayerGameviewOpponentInfo = Inactive(Ui("opponent_info", canvas));
 		mc.gameViewProfilePic = Ui<Image>("opponent_picture", ui.multiplayerGameviewOpponentInfo.transform);
@@ -198,14 +190,14 @@ public static partial class GameScene
 
 		GameObject challenge = Ui("multiplayer_challenge", null, typeof(MultiplayerChallenge));
 		Label("info", challenge.transform, "Your Opponent Wants A Rematch");
-		ServiceButton("accept_btn", challenge.transform, "Accept");
-		ServiceButton("reject_btn", challenge.transform, "Reject");
+		MenuButton("accept_btn", challenge.transform, "Accept");
+		MenuButton("reject_btn", challenge.transform, "Reject");
 		mc.multiplayerChallengePref = Prefab(challenge);
 
 		GameObject opponentLeft = Ui("multiplayer_opponent_left", null, typeof(MultiplayerOpponentLeft));
 		Label("info", opponentLeft.transform, "Your Opponent Left The Match");
-		ServiceButton("new_match_btn", opponentLeft.transform, "New Match");
-		ServiceButton("main_menu_btn", opponentLeft.transform, "Main Menu");
+		MenuButton("new_match_btn", opponentLeft.transform, "New Match");
+		MenuButton("main_menu_btn", opponentLeft.transform, "Main Menu");
 		mc.multiplayerOpponentLeftPref = Prefab(opponentLeft);
 
 		// null means no score message yet (GameManager:807 reads the fields of any non-null array).

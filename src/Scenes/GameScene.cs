@@ -73,6 +73,14 @@ public static partial class GameScene
 		return t;
 	}
 
+	/// <summary>A button: its graphic, and its caption as child 0. Its OnClick calls the panel's own component.</summary>
+	static GameObject MenuButton(string name, Transform parent, string text)
+	{
+		GameObject b = Ui(name, parent, typeof(Image), typeof(Button));
+		Label("label", b.transform, text);
+		return b;
+	}
+
 	/// <summary>An object built as a prefab asset: outside the scene, woken only in its copies.</summary>
 	static GameObject Prefab(GameObject go) { return Host.Prefab(go); }
 
