@@ -84,8 +84,8 @@ public class BatsmanSelection : MonoBehaviour {
 				}
 			}
 			// isStrickIndex is taken before the first pick, so this second pass runs only when
-			// openers were already selected at the start of the frame.
-			if (!isStrickIndex) {
+			// the openers were not yet selected at the start of the frame: it picks the second opener.
+			if (isStrickIndex) {
 				for (int i = 0; i < userPlayerStats.Length; i++) {
 					if (userPlayerStats [i].battingStatus == PlayerStats.BattingStatus.STILL_TO_BAT) {
 						selectedBatsman = i;

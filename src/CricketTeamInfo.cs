@@ -54,13 +54,13 @@ public class CricketTeamInfo
         switch (teamId)
         {
             // Name lookup order: the Facebook first name first, then the social name held by
-            // GameManager, then the literal "You". Only an empty string moves on to the next
-            // source.
+            // GameManager, then the literal "You". A null (FBHandler.userName before a Facebook
+            // login) or empty name moves on to the next source.
             case TournamentManager.TournamentTeamIds.MULTIPLAYER_YOU:
 
                 teamInfo.displayName = FBHandler.userName;
 
-                if (teamInfo.displayName == string.Empty) {
+                if (string.IsNullOrEmpty(teamInfo.displayName)) {
                     teamInfo.displayName = GameManager.getInstance().userSocialName;
                 }
                 if (teamInfo.displayName == string.Empty) {

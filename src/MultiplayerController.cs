@@ -183,16 +183,15 @@ public class MultiplayerController : MonoBehaviour {
 		case MultiplayerStates.MULTIPLAYER_WAITING_FOR_TOSS_SELECTION:
 			if(updateTime > 1f)
 			{
-				TossSelection.TossSelectionStates tossState = GameManager.getInstance().GetComponent<UIController>().tossSelectionObj.
-											GetComponent<TossSelection>()._currentState;
+				// The live toss screen is the copy under the canvas; once goToGame has destroyed it the toss is COMPLETED.
+				Transform liveToss = ObjectCreator.getExistingObj (GameManager.getInstance().GetComponent<UIController>().tossSelectionObj, canvas_2d.transform);
+				TossSelection.TossSelectionStates tossState = liveToss == null ? TossSelection.TossSelectionStates.COMPLETED : liveToss.GetComponent<TossSelection>()._currentState;
 
 				if(_mpManager.isActingAsServer == true)
 				{
 					if(tossState == TossSelection.TossSelectionStates.TOSS_BAT_OR_BOWL &&
-						GameManager.getInstance().GetComponent<UIController>().tossSelectionObj.
-						GetComponent<TossSelection>().isUserWonToss == false && 
-						GameManager.getInstance().GetComponent<UIController>().tossSelectionObj.
-						GetComponent<TossSelection>().isUserWonToss == false)
+						liveToss.GetComponent<TossSelection>().isUserWonToss == false && 
+						liveToss.GetComponent<TossSelection>().isUserWonToss == false)
 					{
 						string sendMsg = MessageIds.MULTIPLAYER_TOSS_SELECTION_REQUEST.ToString() + ":1";
 						_mpManager.sendMultiplayerData(sendMsg);
@@ -207,8 +206,7 @@ public class MultiplayerController : MonoBehaviour {
 					}
 					// When user made to toss and opponent decides
 					else if(tossState == TossSelection.TossSelectionStates.TOSS_BAT_OR_BOWL &&
-						GameManager.getInstance().GetComponent<UIController>().tossSelectionObj.
-						GetComponent<TossSelection>().isUserWonToss == false)
+						liveToss.GetComponent<TossSelection>().isUserWonToss == false)
 					{
 						string sendMsg = MessageIds.MULTIPLAYER_TOSS_SELECTION_REQUEST.ToString() + ":1";
 						_mpManager.sendMultiplayerData(sendMsg);
@@ -511,11 +509,11 @@ public class MultiplayerController : MonoBehaviour {
 		case MessageIds.MULTIPLAYER_TOSS_SELECTION_REQUEST:
 			if(dat[0] == "0")
 			{
-				if(GameManager.getInstance().GetComponent<UIController>().tossSelectionObj.GetComponent<TossSelection>()._currentState == TossSelection.TossSelectionStates.TOSS_BAT_OR_BOWL)
+				Transform liveToss = ObjectCreator.getExistingObj (GameManager.getInstance().GetComponent<UIController>().tossSelectionObj, canvas_2d.transform);
+				if(liveToss != null && liveToss.GetComponent<TossSelection>()._currentState == TossSelection.TossSelectionStates.TOSS_BAT_OR_BOWL)
 				{
 					string tossString;
-					if(GameManager.getInstance().GetComponent<UIController>().tossSelectionObj.
-					GetComponent<TossSelection>().isUserWonToss ==true)
+					if(liveToss.GetComponent<TossSelection>().isUserWonToss ==true)
 					{
 						tossString = MessageIds.MULTIPLAYER_TOSS_SELECTION.ToString() + ":0";
 					}

@@ -63,21 +63,28 @@ namespace GooglePlayGames
 			int myRoom = ++room;
 			IPAddress host = IPAddress.Parse(Environment.GetEnvironmentVariable("MULTIPLAYER_HOST") ?? "127.0.0.1");
 			int port = int.Parse(Environment.GetEnvironmentVariable("MULTIPLAYER_PORT") ?? "47621");
-			try
+			// Two games searching at once may both find nobody listening; the one that then fails
+			// to listen connects to the other.
+			for (int attempt = 0; ; attempt++)
 			{
-				TcpClient c = new TcpClient();
-				c.Connect(host, port);
-				Start(c, false, myRoom);
-			}
-			catch (SocketException)
-			{
-				server = new TcpListener(host, port);
-				server.Start();
-				server.BeginAcceptTcpClient(ar =>
+				try
 				{
-					try { TcpClient c = server.EndAcceptTcpClient(ar); server.Stop(); Start(c, true, myRoom); }
+					TcpClient c = new TcpClient();
+					c.Connect(host, port);
+					Start(c, false, myRoom);
+					return;
+				}
+				catch (SocketException) { }
+				TcpListener s = new TcpListener(host, port);
+				try { s.Start(); }
+				catch (SocketException) when (attempt < 10) { Thread.Sleep(50); continue; }
+				server = s;
+				s.BeginAcceptTcpClient(ar =>
+				{
+					try { TcpClient c = s.EndAcceptTcpClient(ar); s.Stop(); Start(c, true, myRoom); }
 					catch (Exception) { }
 				}, null);
+				return;
 			}
 		}
 
