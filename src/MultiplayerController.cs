@@ -102,6 +102,8 @@ public class MultiplayerController : MonoBehaviour {
 						_mpManager.sendMultiplayerData (message);
 					}
 				}
+				// The opponent's name comes back as MULTIPLAYER_OPPONENT_INFO.
+				_mpManager.sendMultiplayerData (MessageIds.MULTIPLAYER_OPPONENT_INFO_REQUEST.ToString () + ":0");
 				setCurrentState(MultiplayerStates.MULTIPLAYER_PLAYERS_INTRO);
 			}
 			break;
@@ -775,6 +777,11 @@ public class MultiplayerController : MonoBehaviour {
 
 	public void onAcceptMultiplayerChallenge(bool accepted)
 	{
+		if(!accepted)
+		{
+			ObjectCreator.findAndDestroyObj(multiplayerChallengePref, canvas_2d.transform);
+			return;
+		}
 		setCurrentState (MultiplayerStates.MULTIPLAYER_PLAYERS_INTRO_DONE);
 		if(isConnectedWithFakeUser)
 		{

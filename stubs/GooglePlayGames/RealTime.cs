@@ -92,6 +92,8 @@ namespace GooglePlayGames
 		void Start(TcpClient c, bool isServer, int myRoom)
 		{
 			peer = c;
+			// Each message goes out at once, as the service sends it, not held back to fill a packet.
+			c.NoDelay = true;
 			writer = new BinaryWriter(c.GetStream());
 			string myName = PlayGamesPlatform.Instance.localUser.userName;
 			writer.Write(myName);
