@@ -68,8 +68,13 @@ public static partial class GameScene
 
 		menu.signInNotificationObj = Inactive(Ui("sign_in_notification", go.transform));
 		Label("label", menu.signInNotificationObj.transform, "Sign In To Google Play Games To Play Multiplayer");
+		// onSignInToGoogle and onCancelSignIn; onGetCoins and onCancelCoins.
+		Label("label", Ui("sign_in_btn", menu.signInNotificationObj.transform, typeof(Button)).transform, "Sign In");
+		Label("label", Ui("cancel_btn", menu.signInNotificationObj.transform, typeof(Button)).transform, "Cancel");
 		menu.coinsNotificationObj = Inactive(Ui("coins_notification", go.transform));
 		Label("label", menu.coinsNotificationObj.transform, "You Need 200 Coins To Play Multiplayer");
+		Label("label", Ui("get_coins_btn", menu.coinsNotificationObj.transform, typeof(Button)).transform, "Get Coins");
+		Label("label", Ui("cancel_btn", menu.coinsNotificationObj.transform, typeof(Button)).transform, "Cancel");
 		menu.playersObj = PlayersEditor(go.transform);
 		return go;
 	}

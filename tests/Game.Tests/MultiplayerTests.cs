@@ -200,10 +200,13 @@ public class MultiplayerTests : GameTest, IDisposable
 		Click("setCurrentTab", "3");
 		Click("onMultiplayerFullMatch");
 		Assert.Contains("canvas/main_menu/sign_in_notification/label: Sign In To Google Play Games To Play Multiplayer", Screen);
+		Assert.Contains("canvas/main_menu/sign_in_notification/sign_in_btn/label: Sign In", Screen);
 		Click("onSignInToGoogle");
 		Assert.DoesNotContain("sign_in_notification", Screen);
 		Click("onMultiplayerFullMatch");
 		Assert.Contains("canvas/main_menu/coins_notification/label: You Need 200 Coins To Play Multiplayer", Screen);
+		Click("onCancelCoins");
+		Assert.DoesNotContain("coins_notification", Screen);
 
 		RmsManager.SaveData("UserData", new RmsManager.UserData { coinsEarned = 200 });
 		GameManager.getInstance()._rmsManager.loadUserGameData();
