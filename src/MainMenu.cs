@@ -54,7 +54,7 @@ public class MainMenu : MonoBehaviour
 
 		tournamentUnlockConfirmation.SetActive (false);
 
-		if (!PlayGamesPlatform.Instance.IsAuthenticated ()) {
+		if (PlayGamesPlatform.Instance.IsAuthenticated ()) {
 			GameManager.getInstance ().userSocialName = Social.localUser.userName;
 		}
 	}

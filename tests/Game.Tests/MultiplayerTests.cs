@@ -113,12 +113,11 @@ public class MultiplayerTests : GameTest, IDisposable
 		if (m == "MULTIPLAYER_OPPONENT_INFO_REQUEST:0") peer.Send("MULTIPLAYER_OPPONENT_INFO:Bob");
 	}
 
-	/// <summary>Signs in, opens the multiplayer tab and starts a full match.</summary>
+	/// <summary>Signed in by the splash, opens the multiplayer tab and starts a full match.</summary>
 	void StartSearch()
 	{
 		StartGame();
 		UnityEngine.Random.InitState(7);
-		Click("onSignInToGoogle");
 		Click("setCurrentTab", "3");
 		Click("onMultiplayerFullMatch");
 	}
