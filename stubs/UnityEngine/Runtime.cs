@@ -218,13 +218,19 @@ namespace UnityEngine
 			catch (TargetInvocationException e) { Debug.LogException(e.InnerException); return null; }
 		}
 
+		/// <summary>What typing does: sets the text of the active InputField.</summary>
+		public static void Type(string text)
+		{
+			Live().SelectMany(g => g.components.OfType<UI.InputField>()).Single(f => f.enabled).text = text;
+		}
+
 		static object Parse(string arg, Type t)
 		{
 			if (t.IsEnum) return int.TryParse(arg, out int i) ? Enum.ToObject(t, i) : Enum.Parse(t, arg);
 			return Convert.ChangeType(arg, t, CultureInfo.InvariantCulture);
 		}
 
-		/// <summary>The screen as text: each active panel under the canvas, then every active Text and TextMesh that shows something.</summary>
+		/// <summary>The screen as text: each active panel under the canvas, then every active Text, InputField and TextMesh that shows something.</summary>
 		public static string Show()
 		{
 			StringWriter w = new StringWriter();
@@ -235,6 +241,7 @@ namespace UnityEngine
 				foreach (Component c in g.components)
 				{
 					if (c is UI.Text t && t.enabled && t.text != "") w.WriteLine(g.path + ": " + t.text + (t.color != Color.white ? " (" + ColorUtility.ToHtmlStringRGB(t.color) + ")" : ""));
+					if (c is UI.InputField f && f.enabled && f.text != "") w.WriteLine(g.path + ": " + f.text);
 					if (c is TextMesh tm && tm.text != "") w.WriteLine(g.path + ": " + tm.text);
 				}
 			return w.ToString();
@@ -261,6 +268,7 @@ namespace UnityEngine
 					case "tap": Tap(F(a[1]), F(a[2])); break;
 					case "swipe": Swipe(F(a[1]), F(a[2]), F(a[3]), F(a[4])); break;
 					case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), a[1])); break;
+					case "type": Type(line.Trim().Substring(4).Trim()); Frame(); break;
 					case "seed": Random.InitState(int.Parse(a[1])); break;
 					case "show": output.Write(Show()); output.WriteLine("--"); break;
 					case "quit": quitting = true; break;

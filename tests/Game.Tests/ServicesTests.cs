@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -7,7 +8,6 @@ public class ServicesTests : GameTest
 {
 	static RmsManager.UserData Saved { get { return (RmsManager.UserData)RmsManager.loadUserGameData("UserData"); } }
 	static RmsManager.UserData Live { get { return GameManager.getInstance()._rmsManager.userGameData; } }
-	static UpdatePlayers Squad { get { return GameManager.getInstance().GetComponent<UIController>().mainMenuObj.GetComponent<MainMenu>().playersObj.GetComponent<UpdatePlayers>(); } }
 	static string Said { get { return Host.output.ToString(); } }
 
 	[Fact]
@@ -128,17 +128,17 @@ public class ServicesTests : GameTest
 		Click("onUpdatePlayers");
 		Click("onSelectPlayer", "2");
 		Click("onUpdatePlayer");
-		Squad.playerNameLabel.text = "Opener";
+		Host.Run(new StringReader("type New Opener"));
 		Click("setPalyerName");
 		Click("onUpdateBattingHand");
 		Click("onUpdateBattingSkill");
 		// 100 base, 100 for the hand, 10 x the new batting skill (41 + 5).
 		Assert.Contains("coins_to_pay: Coins To Pay: 660", Screen);
 		Click("onSaveBtn");
-		Assert.Contains("rows/row_2/name: Opener", Screen);
+		Assert.Contains("rows/row_2/name: New Opener", Screen);
 		Assert.Contains("rows/row_2/batting: 92", Screen);
 		Assert.Equal(4340, Saved.coinsEarned);
-		Assert.Equal("Opener", Saved.multiplayerPlayers[2].playerName);
+		Assert.Equal("New Opener", Saved.multiplayerPlayers[2].playerName);
 		Click("onClosePlayersUpdate");
 		Assert.Contains("coins_label: 4340", Screen);
 	}
