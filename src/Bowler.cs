@@ -88,6 +88,8 @@ public class Bowler : MonoBehaviour
             _bowlingAnimations[i].gameObject.SetActive(false);
         }
         currentBowlerId = bowlerId;
+        // The fielders are named again, leaving out the new bowler.
+        GameManager.getInstance()._fielderManager.updateFielderPositions();
 
         System.Collections.Generic.List<GameManager.TeamPlayersData> tempPlayerData;
         // In multiplayer the bowling team is always read from aiTeamPlayersData, whatever

@@ -373,6 +373,7 @@ public class GameManager : MonoBehaviour
                             playersStats.updateBatsmanOutType(batsman.batsmanInfo[batsman.currentStrikeId].playerId, PlayerStats.OutType.OUT_LBW);
                             playersStats.updateBatsmanBowledBy(batsman.batsmanInfo[batsman.currentStrikeId].playerId, bowler.currentBowlerId);
                             playersStats.updateBatsmanBallsPlayed(batsman.batsmanInfo[batsman.currentStrikeId].playerId, 1);
+                            GetComponent<UIController>().updateInfoState(UIController.InfoStates.INFO_STATE_BATSMAN_OUT);
                             // An LBW counts as a legal ball and a wicket, mirroring the out path
                             // in upateRunsScored.
                             inningStats[currentInningIndex].ballsPlayed++;
@@ -676,7 +677,6 @@ public class GameManager : MonoBehaviour
                         if (canBallHitWicket == true)
                         {
                             _umpire.playUmpireAnimation(3);
-                            GetComponent<UIController>().updateInfoState(UIController.InfoStates.INFO_STATE_BATSMAN_OUT);
                         }
                         else
                         {
@@ -751,11 +751,11 @@ public class GameManager : MonoBehaviour
             // Wicket path: the runs recorded on the dismissal ball are still added to the innings
             // total, and the ball counts as played.
             _partnershipAddon.resetAchievement();
-            GetComponent<UIController>().updateInfoState(UIController.InfoStates.INFO_STATE_BATSMAN_OUT);
             playersStats.updateBatsmanStatus(batsman.batsmanInfo[batsman.currentStrikeId].playerId, PlayerStats.BattingStatus.OUT);
             playersStats.updateBatsmanOutType(batsman.batsmanInfo[batsman.currentStrikeId].playerId, lastBallOutStatus);
             playersStats.updateBatsmanBowledBy(batsman.batsmanInfo[batsman.currentStrikeId].playerId, bowler.currentBowlerId);
             playersStats.updateBatsmanBallsPlayed(batsman.batsmanInfo[batsman.currentStrikeId].playerId, 1);
+            GetComponent<UIController>().updateInfoState(UIController.InfoStates.INFO_STATE_BATSMAN_OUT);
             if (lastBallOutStatus == PlayerStats.OutType.OUT_CATCH)
             {
                 // Only a catch records a fielder, taken from whichever fielder is currently

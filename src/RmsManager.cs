@@ -278,6 +278,11 @@ public class RmsManager : MonoBehaviour {
 			for (int a = 0; a < 11; a++) {
 				currentMatchRms.battingOrder [a] = a;
 			}
+			// No batsmen yet (-1), as resetCurrentMatchRms leaves them.
+			for (int a = 0; a < 10; a++) {
+				currentMatchRms.userTeamPartnership [a].batsman_1 = currentMatchRms.userTeamPartnership [a].batsman_2 = -1;
+				currentMatchRms.aiTeamPartnership [a].batsman_1 = currentMatchRms.aiTeamPartnership [a].batsman_2 = -1;
+			}
 		}
 		for (int a = 0; a < 11; a++) {
 			if (currentMatchRms.playerStatistics.aiTeamStats [a].wagonWheelPoint == null) {

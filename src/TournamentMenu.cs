@@ -86,6 +86,7 @@ public class TournamentMenu : MonoBehaviour {
 				if(tManager.currentTournamentRms.isCoinsCollected != 999)
 				{
 					GameManager.getInstance()._rmsManager.userGameData.coinsEarned +=coins;
+					GameManager.getInstance()._rmsManager.SaveData();
 					tManager.currentTournamentRms.isCoinsCollected = 999;
 					tManager.saveTournamentRms(true);
 				}

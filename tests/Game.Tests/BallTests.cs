@@ -433,5 +433,10 @@ public class BallTests : GameTest
 		Assert.Equal(expected, named);
 		Assert.Equal(Enumerable.Range(0, 11).Where(i => i != bowler && i != keeper),
 			Gm._fielderManager.totalFielders.Select(f => f.GetComponent<FielderActions>().fielderId));
+
+		// The user bowling: the bowler picked is not among the fielders.
+		Restart();
+		Assert.False(StartMatch(2, false));
+		Assert.DoesNotContain(Gm.bowler.currentBowlerId, Gm._fielderManager.totalFielders.Select(f => f.GetComponent<FielderActions>().fielderId));
 	}
 }

@@ -65,11 +65,13 @@ public class MatchEndTests : GameTest
 		Wicket();
 		Assert.Contains("panel batsman_out_info", Screen);
 		Assert.Contains("batsman_out_info/batsman_name_label: " + Ai(0), Screen);
+		Assert.Contains("batsman_out_info/batsman_balls_label: Balls  1", Screen);
 
 		Host.Frames(3);
 		Assert.DoesNotContain("panel batsman_out_info", Screen);
 		Assert.Contains("panel score_card", Screen);
 		Assert.Contains("batting_row_0/status: b " + Gm.userTeamPlayersData[Gm.bowler.currentBowlerId].playerName, Screen);
+		Assert.Contains("batting_row_0/balls: ( 1 )", Screen);
 
 		// The computer sends its next batsman in, and his card shows for three seconds.
 		ClickOn("score_card", "onNextBtn");

@@ -134,6 +134,10 @@ public class PauseTests : GameTest
 		Assert.DoesNotContain("batting_row_0", Screen);
 		Click("onPreviousScoreCardBtn");
 		Assert.Contains("batting_row_0/status: Not Out", Screen);
+		// Back past the first page: the partnerships, only the openers' on a new save.
+		Click("onPreviousScoreCardBtn");
+		Assert.Contains("partnership_row_0/total: ", Screen);
+		Assert.DoesNotContain("partnership_row_1", Screen);
 		Host.Click("score_card", "onBackBtn");
 		Host.Frame();
 		Assert.DoesNotContain("panel score_card", Screen);

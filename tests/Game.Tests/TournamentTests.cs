@@ -273,6 +273,25 @@ public class TournamentTests : GameTest
 	}
 
 	[Fact]
+	public void ThePrizeIsInTheSavedCoinsAfterARestart()
+	{
+		SaveUser(1000, 999);
+		StartGame();
+		UnityEngine.Random.InitState(2);
+		StartRun("onChampionsCupBtn", "India");
+		while (!Tm.getIstournamentCompleted()) EndUserMatch(100, 90);
+		GameManager.getInstance().GetComponent<UIController>().showTournamentMenu();
+		Click("onExitBtn");
+		Click("onExitYesBtn");
+		Assert.Contains("main_menu/coins_label: 16000", Screen);
+
+		Host.Reset();
+		StartGame();
+		Assert.Contains("main_menu/coins_label: 16000", Screen);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
 	public void AResumedRunContinuesAtTheSavedMatch()
 	{
 		SaveUser(5000, 999);
