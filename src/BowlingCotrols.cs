@@ -221,7 +221,7 @@ public class BowlingCotrols : MonoBehaviour
         bool isRightHandBowler = GameManager.getInstance().bowler.isRightHandBowler;
         bool _isOverTheWicket = GameManager.getInstance().bowler.isOverTheWicket;
         // Field order for the opponent: pitch x, pitch y, speed, spin, right-hand flag,
-        // over-the-wicket flag, field setting. The receiver must parse them in this order.
+        // over-the-wicket flag, field setting, no-ball flag. The receiver must parse them in this order.
         string messageString = MultiplayerController.MessageIds.MULTIPLAYER_BOWLING_PARAMS
             + ":" + GameManager.getInstance().pitchPointer.transform.position.x
             + "," + GameManager.getInstance().pitchPointer.transform.position.y
@@ -230,6 +230,7 @@ public class BowlingCotrols : MonoBehaviour
             + "," + (isRightHandBowler ? "1" : "0")
             + "," + (_isOverTheWicket ? "1" : "0")
             + "," + GameManager.getInstance().GetComponent<UIController>().fieldSettings.GetComponent<FieldSettings>().currentFieldSetting
+            + "," + (GameManager.getInstance().isNoBall ? "1" : "0")
             ;
         GameManager.getInstance()._mpManager.sendMultiplayerData(messageString);
         speedLabel.text = currentBallSpeed.ToString("F2") + " Kmph";

@@ -69,6 +69,7 @@ public class MultiplayerController : MonoBehaviour {
 	MultiplayerManager _mpManager;
 	bool isConnectedWithFakeUser = false;
 	public string[] lastBallScoreMsg;
+	string lastBowlingParamsMsg;
 	float multiplyerWaitingTime;
 	public Image gameViewProfilePic;
 	public Text gameViewOpponentName;
@@ -438,6 +439,13 @@ public class MultiplayerController : MonoBehaviour {
 			ObjectCreator.findAndDestroyObj(notification_1_pref, canvas_2d.transform);
 			break;
 		case MessageIds.MULTIPLAYER_BOWLING_PARAMS:
+			// The bowler answers every request until this side's shot reaches it, so the ball just
+			// played can come again once this side waits for the next one.
+			if(currentState != MultiplayerStates.MULTIPLAYER_WAITING_FOR_BOWLING_PARAMS || data == lastBowlingParamsMsg)
+			{
+				break;
+			}
+			lastBowlingParamsMsg = data;
 			GameManager.getInstance().isMultiplayerScoreAvailable = 0;
 			Vector2 bowlPos = new Vector2(
 				float.Parse(dat[0]),
@@ -448,6 +456,7 @@ public class MultiplayerController : MonoBehaviour {
 			string hand = dat[4];
 			string overOrAroundTheWicket = dat[5];
 			GameManager.getInstance().resetGameManager();
+			GameManager.getInstance().isNoBall = (dat[7] == "1")?true:false;
 			GameManager.getInstance().setGameState(GameManager.GameState.GAME_STATE_IDLE);
             setCurrentState(MultiplayerStates.MULTIPLAYER_IDLE);
 			GameManager.getInstance().pitchPointer.GetComponent<PitchPointer>().enabled = false;
@@ -598,7 +607,7 @@ public class MultiplayerController : MonoBehaviour {
 							GameManager.getInstance().pitchPointer.transform.position.y + "," +
 							GameManager.getInstance().GetComponent<UIController>().bowlingControls.GetComponent<BowlingCotrols>().speedValue + "," +
 							GameManager.getInstance().GetComponent<UIController>().bowlingControls.GetComponent<BowlingCotrols>().spinValue + "," + (h?"1":"0") + "," + (o?"1":"0") + "," +
-							GameManager.getInstance().GetComponent<UIController>().fieldSettings.GetComponent<FieldSettings>().currentFieldSetting;
+							GameManager.getInstance().GetComponent<UIController>().fieldSettings.GetComponent<FieldSettings>().currentFieldSetting + "," + (GameManager.getInstance().isNoBall?"1":"0");
 
 				GameManager.getInstance()._mpManager.sendMultiplayerData(message);
 			}
@@ -612,7 +621,7 @@ public class MultiplayerController : MonoBehaviour {
 							GameManager.getInstance().pitchPointer.transform.position.y + "," +
 							GameManager.getInstance().GetComponent<UIController>().bowlingControls.GetComponent<BowlingCotrols>().speedValue + "," +
 							GameManager.getInstance().GetComponent<UIController>().bowlingControls.GetComponent<BowlingCotrols>().spinValue + "," + (h?"1":"0") + "," + (o?"1":"0") + "," +
-							GameManager.getInstance().GetComponent<UIController>().fieldSettings.GetComponent<FieldSettings>().currentFieldSetting;
+							GameManager.getInstance().GetComponent<UIController>().fieldSettings.GetComponent<FieldSettings>().currentFieldSetting + "," + (GameManager.getInstance().isNoBall?"1":"0");
 				
 				onMultiplayerDataRecieved(message);
 			}

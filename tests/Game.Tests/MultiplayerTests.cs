@@ -265,7 +265,7 @@ public class MultiplayerTests : GameTest, IDisposable
 		Assert.True(RunUntil(() => score != null, 30, m =>
 		{
 			if (m == "MULTIPLAYER_BOWLER_REQUEST:0") peer.Send("MULTIPLAYER_BOWLER_INFO:10");
-			if (m == "MULTIPLAYER_BOWLING_PARAMS_REQUEST:0") peer.Send("MULTIPLAYER_BOWLING_PARAMS:-0.2,0.8,1.8,0,1,1,0");
+			if (m == "MULTIPLAYER_BOWLING_PARAMS_REQUEST:0") peer.Send("MULTIPLAYER_BOWLING_PARAMS:-0.2,0.8,1.8,0,1,1,0,0");
 			if (m == "MULTIPLAYER_OPPONENT_INFO_REQUEST:0") peer.Send("MULTIPLAYER_OPPONENT_INFO:Bob");
 			if (m.StartsWith("MULTIPLAYER_SCORE:")) score = m;
 		}), sent.ToString() + Screen);
@@ -274,6 +274,51 @@ public class MultiplayerTests : GameTest, IDisposable
 		Assert.True(RunUntil(() => Screen.Contains("canvas/score_bar/batting_team_score_label: You " + f[3] + "/" + f[5]), 5), score + "\n" + Screen);
 		Assert.Contains("canvas/score_bar/overs_label: Ovrs 0." + f[4] + "/3", Screen);
 		Assert.Contains("canvas/opponent_info/opponent_name: Bob", Screen);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void RepeatedBowlingParamsPlayTheBallOnce()
+	{
+		Pair();
+		ToFirstBall(true);
+		// The peer sends its ball's params twice, and again for each request, as a bowler does
+		// until the batsman's shot reaches it.
+		const string ball = "MULTIPLAYER_BOWLING_PARAMS:-0.2,0.8,1.8,0,1,1,0,0";
+		int scores = 0, requests = 0;
+		string score = null;
+		Action<string> bowl = m =>
+		{
+			if (m == "MULTIPLAYER_BOWLER_REQUEST:0") peer.Send("MULTIPLAYER_BOWLER_INFO:10");
+			if (m == "MULTIPLAYER_BOWLING_PARAMS_REQUEST:0") { requests++; peer.Send(ball); peer.Send(ball); }
+			if (m.StartsWith("MULTIPLAYER_SCORE:")) { scores++; requests = 0; score = m; }
+		};
+		Assert.True(RunUntil(() => scores == 1, 30, bowl), sent.ToString());
+		// Waiting for the next ball, the game hears the same params again and plays nothing.
+		Assert.False(RunUntil(() => scores > 1, 10, bowl), sent.ToString());
+		Assert.True(requests > 5, sent.ToString());
+		string[] f = score.Split(':')[1].Split(',');
+		Assert.Contains("canvas/score_bar/batting_team_score_label: You " + f[3] + "/" + f[5], Screen);
+		Assert.Contains("canvas/score_bar/overs_label: Ovrs 0." + f[4] + "/3", Screen);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void PeersNoBallIsScoredAsANoBall()
+	{
+		Pair();
+		ToFirstBall(true);
+		string score = null;
+		Assert.True(RunUntil(() => score != null, 30, m =>
+		{
+			if (m == "MULTIPLAYER_BOWLER_REQUEST:0") peer.Send("MULTIPLAYER_BOWLER_INFO:10");
+			if (m == "MULTIPLAYER_BOWLING_PARAMS_REQUEST:0") peer.Send("MULTIPLAYER_BOWLING_PARAMS:-0.2,0.8,2.4,0,1,1,0,1");
+			if (m.StartsWith("MULTIPLAYER_SCORE:")) score = m;
+		}), sent.ToString());
+		string[] f = score.Split(':')[1].Split(',');
+		Assert.Equal("BALL_STATUS_NOBALL", f[2]);
+		Assert.Equal("0", f[4]);
+		Assert.Equal(int.Parse(f[0]) + 1, int.Parse(f[3]));
 		Assert.Empty(Host.Errors);
 	}
 
@@ -315,7 +360,7 @@ public class MultiplayerTests : GameTest, IDisposable
 		Assert.True(RunUntil(() => outBall != null, 120, m =>
 		{
 			if (m == "MULTIPLAYER_BOWLER_REQUEST:0") peer.Send("MULTIPLAYER_BOWLER_INFO:10");
-			if (m == "MULTIPLAYER_BOWLING_PARAMS_REQUEST:0") peer.Send("MULTIPLAYER_BOWLING_PARAMS:-0.35,0.7,1.8,0,1,1,0");
+			if (m == "MULTIPLAYER_BOWLING_PARAMS_REQUEST:0") peer.Send("MULTIPLAYER_BOWLING_PARAMS:-0.35,0.7,1.8,0,1,1,0,0");
 			if (m.StartsWith("MULTIPLAYER_SCORE:") && m.Contains("BALL_STATUS_OUT")) outBall = m;
 		}), sent.ToString());
 		Assert.True(RunUntil(() => Screen.Contains("panel batsman_selection"), 15), Screen);
