@@ -400,7 +400,8 @@ public class GameManager : MonoBehaviour
                     {
                         if (_addOnManager.hideAddOn() == false)
                         {
-                            setGameState(GameState.GAME_STATE_SELECT_PITCHPOINTER);
+                            // The multiplayer batting side waits for the opponent's ball instead.
+                            setGameState((currentGameMode == GameModes.MULTIPLAYER && isUserBatting) ? GameState.GAME_STATE_IDLE : GameState.GAME_STATE_SELECT_PITCHPOINTER);
                         }
                         else
                         {

@@ -455,7 +455,10 @@ public class MultiplayerController : MonoBehaviour {
 			float spinValue = float.Parse(dat[3]);
 			string hand = dat[4];
 			string overOrAroundTheWicket = dat[5];
+			// The reset at the end of the last ball has already made a free hit of it.
+			bool isFreeHit = GameManager.getInstance().isFreeHit;
 			GameManager.getInstance().resetGameManager();
+			GameManager.getInstance().isFreeHit = isFreeHit;
 			GameManager.getInstance().isNoBall = (dat[7] == "1")?true:false;
 			GameManager.getInstance().setGameState(GameManager.GameState.GAME_STATE_IDLE);
             setCurrentState(MultiplayerStates.MULTIPLAYER_IDLE);
