@@ -69,7 +69,6 @@ public class MultiplayerController : MonoBehaviour {
 	MultiplayerManager _mpManager;
 	bool isConnectedWithFakeUser = false;
 	public string[] lastBallScoreMsg;
-	string lastBowlingParamsMsg;
 	float multiplyerWaitingTime;
 	public Image gameViewProfilePic;
 	public Text gameViewOpponentName;
@@ -439,13 +438,10 @@ public class MultiplayerController : MonoBehaviour {
 			ObjectCreator.findAndDestroyObj(notification_1_pref, canvas_2d.transform);
 			break;
 		case MessageIds.MULTIPLAYER_BOWLING_PARAMS:
-			// The bowler answers every request until this side's shot reaches it, so the ball just
-			// played can come again once this side waits for the next one.
-			if(currentState != MultiplayerStates.MULTIPLAYER_WAITING_FOR_BOWLING_PARAMS || data == lastBowlingParamsMsg)
+			if(currentState != MultiplayerStates.MULTIPLAYER_WAITING_FOR_BOWLING_PARAMS)
 			{
 				break;
 			}
-			lastBowlingParamsMsg = data;
 			GameManager.getInstance().isMultiplayerScoreAvailable = 0;
 			Vector2 bowlPos = new Vector2(
 				float.Parse(dat[0]),
@@ -502,6 +498,8 @@ public class MultiplayerController : MonoBehaviour {
 		case MessageIds.MULTIPLAYER_SCORE:
 			GameManager.getInstance()._mpManager.setDebugMessage(data);
 			lastBallScoreMsg = dat;
+			// The ball is played out: a later request is for the next ball.
+			GameManager.getInstance().GetComponent<UIController>().bowlingControls.GetComponent<BowlingCotrols>().ballParamsstatus = 0;
 			if(currentState == MultiplayerStates.MULTIPLAYER_WAITING_FOR_SCORE)
 			{
 				int runsTaken = int.Parse(dat[0]);

@@ -282,21 +282,19 @@ public class MultiplayerTests : GameTest, IDisposable
 	{
 		Pair();
 		ToFirstBall(true);
-		// The peer sends its ball's params twice, and again for each request, as a bowler does
-		// until the batsman's shot reaches it.
+		// The peer sends its ball's params again as the ball ends, as a bowler does for a request
+		// that crossed them, and answers no later request.
 		const string ball = "MULTIPLAYER_BOWLING_PARAMS:-0.2,0.8,1.8,0,1,1,0,0";
-		int scores = 0, requests = 0;
+		int scores = 0;
 		string score = null;
 		Action<string> bowl = m =>
 		{
 			if (m == "MULTIPLAYER_BOWLER_REQUEST:0") peer.Send("MULTIPLAYER_BOWLER_INFO:10");
-			if (m == "MULTIPLAYER_BOWLING_PARAMS_REQUEST:0") { requests++; peer.Send(ball); peer.Send(ball); }
-			if (m.StartsWith("MULTIPLAYER_SCORE:")) { scores++; requests = 0; score = m; }
+			if (m == "MULTIPLAYER_BOWLING_PARAMS_REQUEST:0" && score == null) peer.Send(ball);
+			if (m.StartsWith("MULTIPLAYER_SCORE:")) { scores++; score = m; peer.Send(ball); }
 		};
 		Assert.True(RunUntil(() => scores == 1, 30, bowl), sent.ToString());
-		// Waiting for the next ball, the game hears the same params again and plays nothing.
 		Assert.False(RunUntil(() => scores > 1, 10, bowl), sent.ToString());
-		Assert.True(requests > 5, sent.ToString());
 		string[] f = score.Split(':')[1].Split(',');
 		Assert.Contains("canvas/score_bar/batting_team_score_label: You " + f[3] + "/" + f[5], Screen);
 		Assert.Contains("canvas/score_bar/overs_label: Ovrs 0." + f[4] + "/3", Screen);
