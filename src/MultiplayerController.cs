@@ -438,6 +438,10 @@ public class MultiplayerController : MonoBehaviour {
 			ObjectCreator.findAndDestroyObj(notification_1_pref, canvas_2d.transform);
 			break;
 		case MessageIds.MULTIPLAYER_BOWLING_PARAMS:
+			if(currentState != MultiplayerStates.MULTIPLAYER_WAITING_FOR_BOWLING_PARAMS)
+			{
+				break;
+			}
 			GameManager.getInstance().isMultiplayerScoreAvailable = 0;
 			Vector2 bowlPos = new Vector2(
 				float.Parse(dat[0]),
@@ -447,7 +451,11 @@ public class MultiplayerController : MonoBehaviour {
 			float spinValue = float.Parse(dat[3]);
 			string hand = dat[4];
 			string overOrAroundTheWicket = dat[5];
+			// The reset at the end of the last ball has already made a free hit of it.
+			bool isFreeHit = GameManager.getInstance().isFreeHit;
 			GameManager.getInstance().resetGameManager();
+			GameManager.getInstance().isFreeHit = isFreeHit;
+			GameManager.getInstance().isNoBall = (dat[7] == "1")?true:false;
 			GameManager.getInstance().setGameState(GameManager.GameState.GAME_STATE_IDLE);
             setCurrentState(MultiplayerStates.MULTIPLAYER_IDLE);
 			GameManager.getInstance().pitchPointer.GetComponent<PitchPointer>().enabled = false;
@@ -490,6 +498,8 @@ public class MultiplayerController : MonoBehaviour {
 		case MessageIds.MULTIPLAYER_SCORE:
 			GameManager.getInstance()._mpManager.setDebugMessage(data);
 			lastBallScoreMsg = dat;
+			// The ball is played out: a later request is for the next ball.
+			GameManager.getInstance().GetComponent<UIController>().bowlingControls.GetComponent<BowlingCotrols>().ballParamsstatus = 0;
 			if(currentState == MultiplayerStates.MULTIPLAYER_WAITING_FOR_SCORE)
 			{
 				int runsTaken = int.Parse(dat[0]);
@@ -598,7 +608,7 @@ public class MultiplayerController : MonoBehaviour {
 							GameManager.getInstance().pitchPointer.transform.position.y + "," +
 							GameManager.getInstance().GetComponent<UIController>().bowlingControls.GetComponent<BowlingCotrols>().speedValue + "," +
 							GameManager.getInstance().GetComponent<UIController>().bowlingControls.GetComponent<BowlingCotrols>().spinValue + "," + (h?"1":"0") + "," + (o?"1":"0") + "," +
-							GameManager.getInstance().GetComponent<UIController>().fieldSettings.GetComponent<FieldSettings>().currentFieldSetting;
+							GameManager.getInstance().GetComponent<UIController>().fieldSettings.GetComponent<FieldSettings>().currentFieldSetting + "," + (GameManager.getInstance().isNoBall?"1":"0");
 
 				GameManager.getInstance()._mpManager.sendMultiplayerData(message);
 			}
@@ -612,7 +622,7 @@ public class MultiplayerController : MonoBehaviour {
 							GameManager.getInstance().pitchPointer.transform.position.y + "," +
 							GameManager.getInstance().GetComponent<UIController>().bowlingControls.GetComponent<BowlingCotrols>().speedValue + "," +
 							GameManager.getInstance().GetComponent<UIController>().bowlingControls.GetComponent<BowlingCotrols>().spinValue + "," + (h?"1":"0") + "," + (o?"1":"0") + "," +
-							GameManager.getInstance().GetComponent<UIController>().fieldSettings.GetComponent<FieldSettings>().currentFieldSetting;
+							GameManager.getInstance().GetComponent<UIController>().fieldSettings.GetComponent<FieldSettings>().currentFieldSetting + "," + (GameManager.getInstance().isNoBall?"1":"0");
 				
 				onMultiplayerDataRecieved(message);
 			}
