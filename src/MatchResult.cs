@@ -15,16 +15,18 @@ public class MatchResult : MonoBehaviour {
 		// Index 1 means the second innings has finished, so a winner is decided; otherwise the
 		// chase target is shown.
 		if (GameManager.getInstance ().currentInningIndex == 1) {
-			if (GameManager.getInstance ().isUserBatting) {
+			if (teamStatus [0].runsScored == teamStatus [1].runsScored) {
+				matchResultString = "Match Tied";
+			}else if (GameManager.getInstance ().isUserBatting) {
 				if (teamStatus [0].runsScored < teamStatus [1].runsScored) {
 					isUserWon = true;
-					// The user batted second here, so teamStatus[1] is the team that batted first
-					// and the margin is in runs.
-					matchResultString = userTeamDisplayName + " Won By " + (teamStatus [1].runsScored - teamStatus [0].runsScored) + " Runs";
+					// The user batted second here and chased the total, so the margin is the
+					// wickets left out of ten, e.g. 3 fallen gives 7.
+					matchResultString = userTeamDisplayName + " Won By " + (10 - teamStatus[1].wicketsFallen) + " Wickets";
 				}else {
 					isUserWon = false;
-					// Wickets margin counts wickets left out of ten, e.g. 3 fallen gives 7.
-					matchResultString = opponentTeamDisplayName + " Won By " + (10 - teamStatus[1].wicketsFallen) + " Wickets"; 
+					// The opponent batted first and defended its total, so the margin is in runs.
+					matchResultString = opponentTeamDisplayName + " Won By " + (teamStatus [0].runsScored - teamStatus [1].runsScored) + " Runs"; 
 				}
 			}else {
 				if (teamStatus [0].runsScored < teamStatus [1].runsScored) {
