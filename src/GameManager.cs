@@ -860,9 +860,9 @@ public class GameManager : MonoBehaviour
 
     void onMatchCompleted()
     {
-        // The user wins by passing the target when batting second, and on a tie when batting
-        // first, as MatchSummary words the result.
-        _achievementManager.onMatchCompleted(isUserBatting == (inningStats[1].runsScored > inningStats[0].runsScored));
+        // The user wins by passing the target when batting second, and by keeping the chase short
+        // when batting first; a tie is a win for neither side, as MatchSummary words the result.
+        _achievementManager.onMatchCompleted(inningStats[1].runsScored != inningStats[0].runsScored && isUserBatting == (inningStats[1].runsScored > inningStats[0].runsScored));
         if (currentGameMode != GameModes.QUICK_PLAY &&
             currentGameMode != GameModes.MULTIPLAYER)
         {

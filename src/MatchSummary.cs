@@ -432,9 +432,12 @@ public class MatchSummary : MonoBehaviour {
 		//win status
 		bool isUserBatting = GameManager.getInstance().isUserBatting;
 
-		// A chase wins only by passing the target. Equal totals fall to the else branch and are
-		// credited to the side that batted first.
-		if(_totRunsInn0 < _totRunsInn1)
+		// A chase wins only by passing the target. Equal totals are a tie, a win for neither side.
+		if(_totRunsInn0 == _totRunsInn1)
+		{
+			_statusStr = "MATCH TIED";
+		}
+		else if(_totRunsInn0 < _totRunsInn1)
 		{
 
 			if(isUserBatting)
@@ -519,6 +522,10 @@ public class MatchSummary : MonoBehaviour {
 
 				multiplayerWinStatusLabel.text = "You Won The Match";
 
+			}
+			else if(_totRunsInn0 == _totRunsInn1)
+			{
+				multiplayerWinStatusLabel.text = "Match Tied";
 			}
 			else
 			{

@@ -193,12 +193,12 @@ public class NewBallBatsmanInfo : MonoBehaviour, AddOnItem
 
             // Angle from the line's local origin (the prefab position) to the mapped point.
             float rotation = CricketUtils.getRotation(obj.transform.localPosition, actualPos) * Mathf.Rad2Deg;
-            // Shifts negative angles by 180; the check below adds another 180 when testingPoint
-            // lies below the origin.
+            // Shifts negative angles by 180; the check below adds another 180 when the mapped
+            // point lies below the origin.
             if (rotation < 0.0f)
                 rotation = 180.0f + rotation;
 
-            if (testingPoint.y < obj.transform.localPosition.y)
+            if (actualPos.y < obj.transform.localPosition.y)
             {
                 rotation = 180.0f + rotation;
             }

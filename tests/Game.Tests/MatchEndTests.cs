@@ -140,6 +140,8 @@ public class MatchEndTests : GameTest
 	public void SixShowsItsDistanceThenThePartnershipAndTheStrikersWagonWheel()
 	{
 		UserBowls("0");
+		// Both sixes land behind the batsman, to his left.
+		Gm._fielderManager.ballEndPoint = new Vector2(-20, -15);
 		Ball(6);
 		Assert.Contains("panel six_distance_addon", Screen);
 		Host.Frames(1);
@@ -156,7 +158,9 @@ public class MatchEndTests : GameTest
 		Host.Frames(3.1f);
 		Assert.Contains("panel batsman_info_addon", Screen);
 		Assert.Contains("batsman_info_addon/info/batsman_runs_label: 12   Runs", Screen);
-		Assert.Equal(3, Gm.GetComponent<AddOnsManager>()._addOnItems[3].GetComponent<NewBallBatsmanInfo>().groundObj.childCount);
+		Transform ground = Gm.GetComponent<AddOnsManager>()._addOnItems[3].GetComponent<NewBallBatsmanInfo>().groundObj;
+		Assert.Equal(3, ground.childCount);
+		Assert.InRange(ground.GetChild(1).eulerAngles.z, 180, 270);
 		Host.Frames(3.1f);
 		Assert.Equal(GameManager.GameState.GAME_STATE_IDLE, Gm.getGameState());
 		Assert.Empty(Host.Errors);
@@ -277,6 +281,42 @@ public class MatchEndTests : GameTest
 		Host.Reset();
 		StartGame();
 		Assert.Contains("coins_label: " + (before + coins), Screen);
+	}
+
+	/// <summary>The user bats first (autoplay) and bowls the chase, whose last ball levels the scores.</summary>
+	[Fact]
+	public void EqualTotalsTieTheMatchAndNobodyWins()
+	{
+		QuickMatch("0", true);
+		Click("onBatsmanSelect", "0");
+		Click("onSelect");
+		Click("onBatsmanSelect", "1");
+		Click("onSelect");
+		Click("showPauseMenu");
+		Click("onAutoplayBtn");
+		Click("onInningsBtn");
+		Click("autoplayYes");
+		Host.Frames(8);
+		Click("onTapToContinue");
+		Host.Frames(1);
+		ClickOn("match_completed", "onNextBtn");
+		Host.Frames(5);
+		Host.Tap(640, 360);
+		Click("onBowlerSelect", "4");
+		Click("onSelect");
+		foreach (int runs in new[] { 0, 0, 0, 0, 0 }) Ball(runs);
+		Gm.inningStats[1].runsScored = Gm.inningStats[0].runsScored - 1;
+		Ball(1);
+
+		Assert.Contains("win_status_label: MATCH TIED", Screen);
+		ClickOn("match_completed", "onNextBtn");
+		AchievementManager.UserAchievmentData records = (AchievementManager.UserAchievmentData)RmsManager.loadUserGameData("achievement_file");
+		Assert.Equal(1, records.total_matches);
+		Assert.Equal(0, records.total_wins);
+		ClickOn("coins_summary", "onCoinsNext");
+		Click("onShowAllAchievements");
+		Assert.DoesNotContain(GPGSId.achievement_win_first_match, Host.output.ToString());
+		Assert.Empty(Host.Errors);
 	}
 
 	[Fact]
