@@ -227,6 +227,8 @@ public class ScoreBoard : MonoBehaviour
     {
 
         bool isUserBatting = GameManager.getInstance().isUserBatting;
+        // Each page writes the score text, so it is shown again after the bowling view hid it.
+        battingTeamScore.gameObject.SetActive(true);
 
         if (GameManager.getInstance().currentInningIndex == 0)
         {
@@ -330,7 +332,9 @@ public class ScoreBoard : MonoBehaviour
                 currentTable = 5;
             }
 
-            if (currentTable == 0 || currentTable == 3 || currentTable == 4)
+            // A partnership page without partnership data falls back to table 0 below, so it takes
+            // table 0's team.
+            if (currentTable == 0 || currentTable == 3 || currentTable == 4 || (currentTable == 5 && GameManager.getInstance()._rmsManager.currentMatchRms.userTeamPartnership == null))
             {
                 if (isUserBatting)
                 {
@@ -369,7 +373,7 @@ public class ScoreBoard : MonoBehaviour
             }
 
             // This runs after the fallback above, so a skipped partnership page shows the batting
-            // table. The team name was already chosen from the original index, though.
+            // table, under the team named for it above.
             if (currentTable == 0 || currentTable == 2)
             {
 
@@ -514,6 +518,7 @@ public class ScoreBoard : MonoBehaviour
                     if (userStats[battingOrder[i]].outType == PlayerStats.OutType.OUT_RUN_OUT)
                     {
                         battingScoreCardRows[i].transform.GetChild(2).GetComponent<Text>().text = "Run Out";
+                        battingScoreCardRows[i].transform.GetChild(1).GetComponent<Text>().text = " ";
                     }
 
                     if (userStats[battingOrder[i]].outType == PlayerStats.OutType.OUT_BOWLED)
@@ -697,7 +702,7 @@ public class ScoreBoard : MonoBehaviour
 
         // The first time a partnership page is reached in this opening, an interstitial is
         // requested. In multiplayer the flag is still set, with no ad shown.
-        if (currentTable == 2 || currentTable == 4)
+        if ((currentTable == 2 && GameManager.getInstance().currentInningIndex == 0) || currentTable == 4)
         {
             if (!isAdShown)
             {

@@ -185,6 +185,43 @@ public class PauseTests : GameTest
 		Assert.Empty(Host.Errors);
 	}
 
+	/// <summary>
+	/// In the second innings, the user bowling: the third page is the first innings' batting, and
+	/// the score that the bowling view hides comes back on the scorecard after a wicket.
+	/// </summary>
+	[Fact]
+	public void SecondInningsScorecardPagesAndTheScoreAfterAWicket()
+	{
+		StartBatting();
+		RunAutoplay("onInningsBtn");
+		Host.Frames(3);
+		Click("onTapToContinue");
+		Click("onNextBtn");
+		Host.Frames(8);
+		Host.Tap(640, 360);
+		Click("onSelect");
+		Click("showPauseMenu");
+		Click("onBattingDetails");
+		Click("onNextScoreCardBtn");
+		int ads = Host.output.ToString().Split("ad shown: interstitial").Length;
+		Click("onNextScoreCardBtn");
+		Assert.Contains("batting_row_0/name: " + Gm.userTeamPlayersData[0].playerName, Screen);
+		Assert.DoesNotContain("partnership_heading", Screen);
+		Assert.Equal(ads, Host.output.ToString().Split("ad shown: interstitial").Length);
+		Host.Click("score_card", "onBackBtn");
+		Host.Frame();
+
+		Click("onBowlingDetails");
+		Assert.DoesNotContain("batting_team_score:", Screen);
+		Host.Key(KeyCode.Escape);
+		Host.Click("pause_menu", "onResume");
+		Host.Frame();
+		Gm.onRunsRecieved(0, PlayerStats.OutType.OUT_BOWLED, GameManager.BallStatus.BALL_STATUS_OUT);
+		FramesUntil(() => Ui.scoreCard.activeSelf, 6);
+		Assert.Contains("score_card/batting_team_score: 0/1", Screen);
+		Assert.Empty(Host.Errors);
+	}
+
 	[Fact]
 	public void ChosenLayoutMovesTheFieldersAndCloseReverts()
 	{
