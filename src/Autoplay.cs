@@ -22,7 +22,7 @@ public class Autoplay : MonoBehaviour {
 
     float updateTime = 0.0f;
 
-    List<int> runsList;
+    List<int> runsList, wicketsList;
 
     bool isSavingDone = false;
 
@@ -171,10 +171,12 @@ public class Autoplay : MonoBehaviour {
         _graphLine.positionCount = points;
         _graphLine.SetPositions(positions);
 
-        teamScoreLabel.text = runsList[currentPoint] + "/ 0";
+        teamScoreLabel.text = runsList[currentPoint] + "/" + wicketsList[currentPoint];
 
-        int overs = currentPoint / 6;
-        int balls = currentPoint % 6;
+        // Point 0 is the first simulated ball, which followed the balls played before autoplay.
+        int ballsPlayed = currentStatus.ballsPlayed - runsList.Count + currentPoint + 1;
+        int overs = ballsPlayed / 6;
+        int balls = ballsPlayed % 6;
 
         overLabel.text = overs + "." + balls;
 
@@ -297,6 +299,7 @@ public class Autoplay : MonoBehaviour {
         // Stores the running total after each ball; each entry becomes one graph point in the
         // replay.
         runsList.Add(GameManager.getInstance().inningStats[currentInning].runsScored);
+        wicketsList.Add(GameManager.getInstance().inningStats[currentInning].wicketsFallen);
         ballsCompleted++;
 
         // Overs mode stops after 30 balls, which is 5 overs of 6 balls.
@@ -334,6 +337,7 @@ public class Autoplay : MonoBehaviour {
         ballsCompleted = 0;
         currentPoint = 0;
         runsList = new List<int>();
+        wicketsList = new List<int>();
         isSavingDone = false;
 
         graphOrigin = new Vector2(graph_x_obj.transform.position.x - graph_x_obj.bounds.size.x * 0.5f, graph_x_obj.transform.position.y);

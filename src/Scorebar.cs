@@ -103,10 +103,9 @@ public class Scorebar : MonoBehaviour
                     int bId = GameManager.getInstance().bowler.currentBowlerId;
                     int batsmanId_1 = GameManager.getInstance().batsman.getCurrentBatsmanInfo().playerId;
                     
-                    // The batsman check is "> 0", so a batsman with playerId 0 leaves this line
-                    // empty, unlike the "> -1" bowler check. The bowler comes from the fielding
-                    // side, the opposite team's data.
-                    if (batsmanId_1 > 0 && bId > -1)
+                    // A playerId of -1 marks an empty slot, for the batsman as for the bowler. The
+                    // bowler comes from the fielding side, the opposite team's data.
+                    if (batsmanId_1 > -1 && bId > -1)
                     {
                         if (isUserBatting)
                         {
