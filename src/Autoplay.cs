@@ -309,8 +309,9 @@ public class Autoplay : MonoBehaviour {
 
         Debug.Log("wickets  = " + GameManager.getInstance().inningStats[currentInning].wicketsFallen);
 
-        // The innings ends when no balls remain or 10 wickets have fallen, whichever comes first.
-        if( GameManager.getInstance().inningStats[currentInning].remainingBalls < 1 || GameManager.getInstance().inningStats[currentInning].wicketsFallen > 9 ){
+        // The innings ends when no balls remain, 10 wickets have fallen or the chase has passed the
+        // first innings' total, whichever comes first.
+        if( GameManager.getInstance().inningStats[currentInning].remainingBalls < 1 || GameManager.getInstance().inningStats[currentInning].wicketsFallen > 9 || (currentInning == 1 && GameManager.getInstance().inningStats[1].runsScored > GameManager.getInstance().inningStats[0].runsScored) ){
             onSavingCompleted();
         }
     }

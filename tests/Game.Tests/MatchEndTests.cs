@@ -320,6 +320,32 @@ public class MatchEndTests : GameTest
 	}
 
 	[Fact]
+	public void AutoplayOfAChaseStopsOnceTheTotalIsPassed()
+	{
+		UserBowls("0");
+		foreach (int runs in new[] { 0, 0, 0, 0, 0, 0 }) Ball(runs);
+		ClickOn("match_completed", "onNextBtn");
+		Host.Frames(5);
+		Host.Tap(640, 360);
+		Click("onBatsmanSelect", "0");
+		Click("onSelect");
+		Click("onBatsmanSelect", "1");
+		Click("onSelect");
+		Click("showPauseMenu");
+		Click("onAutoplayBtn");
+		Click("onInningsBtn");
+		Click("autoplayYes");
+		GameManager.TeamStatus chase = Gm.inningStats[1];
+		Assert.InRange(chase.runsScored, 1, 6);
+		Assert.True(chase.remainingBalls > 0, "the chase went on after it was won");
+		Host.Frames(8);
+		Click("onTapToContinue");
+		Host.Frames(1);
+		Assert.Contains("win_status_label: " + CricketTeamInfo.getTeamInfo(Gm.userTeamId).displayName + " WON BY " + (10 - chase.wicketsFallen) + " WICKETS", Screen);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
 	public void BowlerSelectionShowsEveryRowOfALaterSideWithMoreBowlers()
 	{
 		QuickMatch("0", false);
