@@ -990,7 +990,7 @@ public class GameManager : MonoBehaviour
                         GetComponent<UIController>().showMatchCompleted();
                         return;
                     }
-                    if (isUserBatting == true)
+                    if (isUserBatting == true && currentGameMode != GameModes.MULTIPLAYER)
                     {
                         GetComponent<UIController>().bowlerselectionObj.GetComponent<BowlerSelection>().selectAiBowler();
                     }

@@ -46,13 +46,13 @@ public class TossSelection : MonoBehaviour  {
 
 	/// <summary>
 	/// Online only: a 5-second timeout. A server that has not picked yet is treated as having lost;
-	/// a pending bat/bowl choice defaults to bowling.
+	/// the winner's pending bat/bowl choice defaults to bowling.
 	/// </summary>
 	void Update()
 	{
 
-		// updateTime is never reset here, so once past 5 seconds the timeout fires on the next
-		// frame that is in a matching state.
+		// updateTime restarts when the toss is thrown, so the winner's bat/bowl choice gets its
+		// own 5 seconds.
 		if( updateTime > 5.0f  && GameManager.getInstance().getGameMode() ==  GameManager.GameModes.MULTIPLAYER)
 		{
 			if (_currentState == TossSelectionStates.HEADS_OR_TAILS && GameManager.getInstance ()._mpManager.isActingAsServer) {
@@ -87,7 +87,7 @@ public class TossSelection : MonoBehaviour  {
 				// Stops the timeout until onMultiplayerMsg re-enables it.
 				this.enabled = false;
 			}
-			else if ( _currentState == TossSelectionStates.TOSS_BAT_OR_BOWL)
+			else if ( _currentState == TossSelectionStates.TOSS_BAT_OR_BOWL && isUserWonToss)
 			{
 				onBowlBtn ();
 			}
@@ -197,6 +197,7 @@ public class TossSelection : MonoBehaviour  {
 	void onTossThrown()
 	{
 		_currentState = TossSelectionStates.TOSS_BAT_OR_BOWL;
+		resetUpdatetime ();
 
 		headsBtn.GetComponent<Animator> ().enabled = true;
 		tailsBtn.GetComponent<Animator> ().enabled = true;

@@ -122,11 +122,13 @@ public class MultiplayerTests : GameTest, IDisposable
 		Click("onMultiplayerFullMatch");
 	}
 
-	/// <summary>Pairs with a listening peer, which sends what its game sends on connecting, up to the players intro.</summary>
-	void Pair()
+	/// <summary>Pairs with a listening peer (or, gameListens, a peer that joins the game as the client), which sends what its game sends on connecting, up to the players intro.</summary>
+	void Pair(bool gameListens = false)
 	{
-		peer = Peer.Listening("Bob");
+		if (gameListens) Environment.SetEnvironmentVariable("MULTIPLAYER_PORT", "" + FreePort());
+		else peer = Peer.Listening("Bob");
 		StartSearch();
+		if (gameListens) peer = Peer.Connecting("Bob");
 		Assert.True(RunUntil(() => Screen.Contains("canvas/game_info: OnRoomConnected True"), 2), Screen);
 		peer.Send("MULTPLAYER_USER_FACEBOOK_INFO:");
 		for (int i = 0; i < 11; i++) peer.Send(PeerPlayer(i));
@@ -317,6 +319,60 @@ public class MultiplayerTests : GameTest, IDisposable
 		Assert.Equal("BALL_STATUS_NOBALL", f[2]);
 		Assert.Equal("0", f[4]);
 		Assert.Equal(int.Parse(f[0]) + 1, int.Parse(f[3]));
+		Assert.Empty(Host.Errors);
+	}
+
+	/// <summary>The game is the server: it throws the toss after 4 s (heads wins on seed 1, loses on seed 2).</summary>
+	void ServerThrowsTheToss(int seed)
+	{
+		Pair(true);
+		Assert.True(RunUntil(() => Screen.Contains("toss_selection_obj/heads_btn"), 5, AnswerIntro), Screen);
+		RunUntil(() => false, 4, AnswerIntro);
+		UnityEngine.Random.InitState(seed);
+		Click("onHeadsBtn");
+	}
+
+	[Fact]
+	public void ServerThatWinsTheTossLateStillChooses()
+	{
+		ServerThrowsTheToss(1);
+		Assert.False(RunUntil(() => Sent("MULTIPLAYER_TOSS_SELECTION:3"), 3), sent.ToString());
+		Assert.Contains("You Won The Toss", Screen);
+		Click("onBatBtn");
+		Assert.True(RunUntil(() => Sent("MULTIPLAYER_TOSS_SELECTION:2"), 1), sent.ToString());
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void ServerThatLosesTheTossWaitsForThePeersChoice()
+	{
+		ServerThrowsTheToss(2);
+		Assert.True(RunUntil(() => Sent("MULTIPLAYER_TOSS_SELECTION:1"), 1), sent.ToString());
+		Assert.False(RunUntil(() => Sent("MULTIPLAYER_TOSS_SELECTION:3") || !Screen.Contains("panel toss_selection_obj"), 8), sent.ToString());
+		peer.Send("MULTIPLAYER_TOSS_SELECTION:2");
+		Assert.True(RunUntil(() => Screen.Contains("panel team_flags_entry"), 10), Screen);
+		Assert.False(GameManager.getInstance().isUserBatting);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void WicketOnTheOversLastBallLeavesTheBowlerToThePeer()
+	{
+		Pair();
+		ToFirstBall(true);
+		GameManager gm = GameManager.getInstance();
+		gm.inningStats[0].ballsPlayed = 5;
+		gm.inningStats[0].remainingBalls = 13;
+		string outBall = null;
+		Assert.True(RunUntil(() => outBall != null, 30, m =>
+		{
+			if (m == "MULTIPLAYER_BOWLER_REQUEST:0") peer.Send("MULTIPLAYER_BOWLER_INFO:10");
+			if (m == "MULTIPLAYER_BOWLING_PARAMS_REQUEST:0") peer.Send("MULTIPLAYER_BOWLING_PARAMS:-0.35,0.7,1.8,0,1,1,0,0");
+			if (m.StartsWith("MULTIPLAYER_SCORE:")) outBall = m;
+		}), sent.ToString());
+		Assert.Contains("BALL_STATUS_OUT", outBall);
+		Assert.True(RunUntil(() => Screen.Contains("panel batsman_selection"), 15), Screen);
+		Assert.DoesNotContain("MULTIPLAYER_BOWLER_INFO", sent.ToString());
 		Assert.Empty(Host.Errors);
 	}
 
