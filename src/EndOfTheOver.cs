@@ -56,7 +56,7 @@ public class EndOfTheOver : MonoBehaviour
         {
             // A line stops growing once it reaches its last point; when all have stopped,
             // multiplayer continues on its own.
-            if (pathIndex[i] < ballPaths[i].Count - 1)
+            if (pathIndex[i] < ballPaths[i].Count)
             {
 
                 _ballPaths.GetChild(i).GetComponent<LineRenderer>().positionCount = pathIndex[i] + 1;

@@ -1266,8 +1266,7 @@ public class GameManager : MonoBehaviour
         _cricketBall.onOverCompleted();
         ballByBallStatus.Clear();
         batsman._controls.initializeBattingControls();
-        // Both innings are cleared and given the full ball count; fours and sixes are not reset
-        // here.
+        // Both innings are cleared, fours and sixes too, and given the full ball count.
         for (int i = 0; i < 2; i++)
         {
             inningStats[i].ballsPlayed = 0;
@@ -1278,6 +1277,8 @@ public class GameManager : MonoBehaviour
             inningStats[i].wicketsFallen = 0;
             inningStats[i].autoplayRuns = 0;
             inningStats[i].autoplayWickets = 0;
+            inningStats[i].totalFours = 0;
+            inningStats[i].totalSixes = 0;
         }
         batsman.currentPartnershipIndex = 0;
         batsman.currentStrikeId = -1;
