@@ -33,12 +33,13 @@ public class BatsmanSelection : MonoBehaviour {
 		battingOrder = new int[11];
 		currentBattingOrder = GameManager.getInstance ()._rmsManager.currentMatchRms.currentBattingOrder;
 		// A record without a saved order takes the new array, which gets the default order below.
-		if (GameManager.getInstance ()._rmsManager.currentMatchRms.battingOrder == null) {
+		bool isOrderSaved = GameManager.getInstance ()._rmsManager.currentMatchRms.battingOrder != null;
+		if (!isOrderSaved) {
 			GameManager.getInstance ()._rmsManager.currentMatchRms.battingOrder = battingOrder;
 		}
 		battingOrder = GameManager.getInstance ()._rmsManager.currentMatchRms.battingOrder;
 		// Without a saved order, or when the opponent bats, the default order is player 0 to 10.
-		if (battingOrder == null || !GameManager.getInstance ().isUserBatting) {
+		if (!isOrderSaved || !GameManager.getInstance ().isUserBatting) {
 			for (int j = 0; j < 11; j++) {
 				battingOrder [j] = j;
 			}
