@@ -89,14 +89,15 @@ public class CricketBall : MonoBehaviour
         pos.x = ballStartPosition.x + ballVelocity.x * projectileUpdateTime;
 
         // Swing is a constant-deceleration offset; with the values set in throwBall it peaks at
-        // swingOffsetDistance halfway to the bounce.
+        // swingOffsetDistance halfway to the bounce and ends there, as the predictions assume.
         float offset = swingVelocity * swingTime - 0.5f * swingAcceleration * swingTime * swingTime;
         pos.x -= offset * swingDirection;
         swingTime += Time.fixedDeltaTime;
         if (swingTime > swingLimitTime)
         {
             swingTime = 0.0f;
-            offset *= -1;
+            swingVelocity = 0.0f;
+            swingAcceleration = 0.0f;
         }
 
         transform.position = pos;
@@ -117,14 +118,14 @@ public class CricketBall : MonoBehaviour
             projectileUpdateTime = 0.0f;
             ballInitialHeight = 0.0f;
             ballDirection *= 0.5f;
-            // Airtime after the bounce is taken as 2·vy·gravity, not 2·vy/gravity; the predictions
-            // below assume this same flight.
-            timeToReach = Mathf.Abs(2.0f * ballVelocity.y * gravity);
+            // Airtime after the bounce: the height vy·t + ½g·t² is back at zero after 2·vy/|g|.
+            timeToReach = Mathf.Abs(2.0f * ballVelocity.y / gravity);
 
 
-            // Spin only applies after the first bounce, added to the sideways speed once per
-            // bounce.
+            // Spin only applies after the first bounce, added to the sideways speed once, as the
+            // predictions in throwBall assume.
             ballVelocity.x += spinDirection;
+            spinDirection = 0.0f;
             ballStartPosition = transform.position;
         }
 

@@ -284,10 +284,10 @@ public class GameManager : MonoBehaviour
                         }
                         else
                         {
-                            // A missed shot whose ball passes within 0.1 of the batsman in x is
-                            // treated as hitting the pad and deflected slowly behind at 270
-                            // degrees.
-                            if (Mathf.Abs(_cricketBall.transform.position.x - batsman.transform.position.x) < 0.1f)
+                            // A missed shot whose ball passes within 0.1 of the batsman in x,
+                            // short of the stumps' line, is treated as hitting the pad and
+                            // deflected slowly behind at 270 degrees.
+                            if (Mathf.Abs(_cricketBall.transform.position.x - batsman.transform.position.x) < 0.1f && _cricketBall.transform.position.y < wicketPositionY)
                             {
                                 _cricketBall.enableCricketBall(false);
                                 _cricketBall.playBatHitSound();

@@ -377,6 +377,21 @@ public class BallTests : GameTest
 	}
 
 	[Fact]
+	public void ABallLeftAloneBouncesOnAlongThePitchAndIsCalledWide()
+	{
+		Assert.True(StartMatch(1, true));
+		WaitForRelease();
+		Transform sprite = Gm._cricketBall.tennisBall.transform;
+		float lowest = 0;
+		FramesUntil(() => { lowest = Mathf.Min(lowest, sprite.localPosition.y); return !Gm._cricketBall.enabled; });
+		// No lower than a frame's fall below the pitch where it bounces.
+		Assert.InRange(lowest, -0.25f, 0);
+		Settle();
+		Assert.Equal(1, Innings.runsScored);
+		Assert.Equal(new[] { -2 }, Gm.getBallByBallStatus());
+	}
+
+	[Fact]
 	public void KeeperMovesToABallWideOfOffAndStops()
 	{
 		Assert.False(StartMatch(2, false));
