@@ -268,7 +268,7 @@ public class CricketBall : MonoBehaviour
         {
             // Batsman meets it before it pitches, so this is marked a toss ball.
             ballPerfectPosition.x = ballInitialPosition.x + ballVelocity.x * ballReachTime;
-            ballPerfectPosition.y = ballVelocity.y * ballReachTime + 0.5f * gravity * ballReachTime * ballReachTime;
+            ballPerfectPosition.y = ballInitialHeight + ballVelocity.y * ballReachTime + 0.5f * gravity * ballReachTime * ballReachTime;
             isTossBall = true;
         }
 
@@ -292,7 +292,7 @@ public class CricketBall : MonoBehaviour
         else
         {
             ballKeeperPos.x = ballInitialPosition.x + ballVelocity.x * keeperReachTime;
-            ballKeeperPos.y = ballVelocity.y * keeperReachTime + 0.5f * gravity * keeperReachTime * keeperReachTime;
+            ballKeeperPos.y = ballInitialHeight + ballVelocity.y * keeperReachTime + 0.5f * gravity * keeperReachTime * keeperReachTime;
         }
 
 
@@ -316,7 +316,7 @@ public class CricketBall : MonoBehaviour
         else
         {
             wicketBallPos.x = ballInitialPosition.x + ballVelocity.x * wicketReachTime;
-            wicketBallPos.y = ballVelocity.y * wicketReachTime + 0.5f * gravity * wicketReachTime * wicketReachTime;
+            wicketBallPos.y = ballInitialHeight + ballVelocity.y * wicketReachTime + 0.5f * gravity * wicketReachTime * wicketReachTime;
         }
 
         // Within 0.1 either side of the stumps' x counts as heading for the wicket.
