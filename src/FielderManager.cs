@@ -187,11 +187,11 @@ public class FielderManager : MonoBehaviour
                 }
                 
             }
-            else
+            else if (i == 0)
             {
-                // With no targets the commentary call runs on every pass of the loop, and it
-                // indexes ballPath without the bounds check used above.
-                GameManager.getInstance()._commentary.playCommentary(cricketBall.boundaryRuns, cricketBall.ballPath[cricketBall.boundaryPointIndex].time);
+                // With no targets the commentary plays once, and ballPath is indexed with the
+                // bounds check used above.
+                GameManager.getInstance()._commentary.playCommentary(cricketBall.boundaryRuns, cricketBall.ballPath.Count > cricketBall.boundaryPointIndex ? cricketBall.ballPath[cricketBall.boundaryPointIndex].time : 0.0f);
             }
         }
         
