@@ -105,9 +105,8 @@ public class FielderPostionsReader : MonoBehaviour
                 pData.fieldingType = new int[fieldingTypes.Length];
                 for(int i = 0; i < fieldingTypes.Length; i++)
                 {
-                    // Every slot reads the Powerplay1 node, so all fielding types receive the same
-                    // value.
-                    int.TryParse(node.SelectSingleNode("Powerplay1").InnerText, out pData.fieldingType[i]);
+                    // Each slot reads the node named after its fielding type.
+                    int.TryParse(node.SelectSingleNode(fieldingTypes[i]).InnerText, out pData.fieldingType[i]);
                 }
 
                 m_allPositionData.Add(pData);
