@@ -65,6 +65,8 @@ public class FielderPostionsReader : MonoBehaviour
             FieldingSet fieldingSet = new FieldingSet();
             fieldingSet.fieldSetName = fieldingTypes[fieldingSetIndex];
             Debug.Log("fieldingSet.fieldSetName =" + fieldingSet.fieldSetName);
+            totalFieldingSet[i] = fieldingSet;
+            fieldingSetIndex++;
             index++;
 
         }
