@@ -48,10 +48,10 @@ public class CamaraMovement : MonoBehaviour {
 			return;
 		}
 		Vector3 temp = transform.position;
-		temp.x = Mathf.Lerp(transform.position.x, target.position.x+distanceOffset.x, followVelocity*Time.fixedDeltaTime);
-		temp.y = Mathf.Lerp(transform.position.y, target.position.y+distanceOffset.y, followVelocity*Time.fixedDeltaTime);
+		temp.x = Mathf.Lerp(transform.position.x, target.position.x+distanceOffset.x, followVelocity*Time.deltaTime);
+		temp.y = Mathf.Lerp(transform.position.y, target.position.y+distanceOffset.y, followVelocity*Time.deltaTime);
 		transform.position = temp;
-		gameCamera.orthographicSize = Mathf.Lerp(gameCamera.orthographicSize,cameraSize, zoomSmooth * Time.fixedDeltaTime);
+		gameCamera.orthographicSize = Mathf.Lerp(gameCamera.orthographicSize,cameraSize, zoomSmooth * Time.deltaTime);
 	}
 
 	public void resetCameraPosition()
