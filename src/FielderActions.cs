@@ -183,6 +183,9 @@ public class FielderActions : MonoBehaviour
         // The catch pose uses the direction of the last run, so startRunning must have been called
         // first.
         catchObj.transform.GetChild(runningDirection.directionId).gameObject.SetActive(true);
+        Vector2 catchScale = catchObj.transform.GetChild(runningDirection.directionId).localScale;
+        catchScale.x = Mathf.Abs(catchScale.x) * runningDirection.directionScale;
+        catchObj.transform.GetChild(runningDirection.directionId).localScale = catchScale;
         _animator = catchObj.transform.GetChild(runningDirection.directionId).GetComponent<Animator>();
         setCurrentFieldingState(FielderState.FIELDER_CATCH);
 
