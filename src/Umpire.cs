@@ -15,9 +15,12 @@ public class Umpire : MonoBehaviour
 
         Debug.Log("umpire animationId = " + animationId);
 
-        // Hides idle before showing the requested clip. Passing 0 re-shows idle. Earlier non-idle
-        // clips stay active until resetUmpire runs.
-        umpireAnimations[0].SetActive(false);
+        // Hides every clip, idle included, before showing the requested one. Passing 0 re-shows
+        // idle.
+        foreach (var animation in umpireAnimations)
+        {
+            animation.SetActive(false);
+        }
         umpireAnimations[animationId].SetActive(true);
     }
 
