@@ -65,7 +65,7 @@ public class TestingBal : MonoBehaviour {
         {
 
             // setting pos x (starting p os x)
-            pos.x += ballVelocity.x * Time.deltaTime;
+            pos.x += ballVelocity.x * Time.fixedDeltaTime;
 
             pos.y = ballPaths[i].transform.position.y;
 
