@@ -90,6 +90,7 @@ public class BatsmanRunning : MonoBehaviour
 					if(runsTaken < this.runsCanTake)
 					{
 						// start next run
+						isAtSafePosition = false;
 						batsmanAnimation.GetComponent<Animator>().SetInteger("anim_id",1);
 						runnerAnimation.GetComponent<Animator>().SetInteger("anim_id",1);
 

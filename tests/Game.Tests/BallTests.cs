@@ -336,6 +336,18 @@ public class BallTests : GameTest
 	}
 
 	[Fact]
+	public void ComputerBatsmenAreNotSafeMidPitchOnALaterRun()
+	{
+		Assert.False(StartMatch(8, false));
+		Bowl(-0.1f, 0.5f);
+		BatsmanRunning running = Gm._pitchRunning;
+		FramesUntil(() => running.runsTaken == 1);
+		Host.Frames(0.5f);
+		Assert.True(running.enabled, "the second run is under way");
+		Assert.False(running.isAtSafePosition);
+	}
+
+	[Fact]
 	public void SixIsCountedAndTheNextShotStillCarries()
 	{
 		Assert.True(StartMatch(1, true));
