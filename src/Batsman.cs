@@ -126,12 +126,11 @@ public class Batsman : MonoBehaviour
 
 		float dist = GameManager.getInstance()._cricketBall.ballPerfectPosition.x - ( _animator[_controls.battingShotId].GetComponent<BattingShotValues>().perfectShotPos.x * shotDir + transform.position.x);
 
-		batsmanShotPosition = new Vector2(transform.position.x + dist,transform.position.y);
-
 		// The reach grows with skill: a batting_avg of 50 allows a shift of 1.0 and 25 allows 0.5.
-		// The shift is signed, so any move to the left passes this check.
-		if(dist < 1.0f * getCurrentBatsmanInfo().batting_avg / 50.0f)
+		// The shift counts either way, and an out-of-reach one leaves any running move alone.
+		if(Mathf.Abs(dist) < 1.0f * getCurrentBatsmanInfo().batting_avg / 50.0f)
 		{
+			batsmanShotPosition = new Vector2(transform.position.x + dist,transform.position.y);
 			this.enabled = true;
 			return true;
 		}

@@ -19,7 +19,7 @@ public class BallTests : GameTest
 	/// won, the flags intro tapped away after its second, and the openers or the bowler chosen.
 	/// Returns whether the user bats.
 	/// </summary>
-	static bool StartMatch(int seed, bool bat)
+	static bool StartMatch(int seed, bool bat, int opener = 0, int partner = 1)
 	{
 		StartGame();
 		UnityEngine.Random.InitState(seed);
@@ -33,9 +33,9 @@ public class BallTests : GameTest
 		Host.Tap(640, 360);
 		if (Gm.isUserBatting)
 		{
-			Click("onBatsmanSelect", "0");
+			Click("onBatsmanSelect", "" + opener);
 			Click("onSelect");
-			Click("onBatsmanSelect", "1");
+			Click("onBatsmanSelect", "" + partner);
 			Click("onSelect");
 		}
 		else
@@ -345,6 +345,21 @@ public class BallTests : GameTest
 		Host.Frames(0.5f);
 		Assert.True(running.enabled, "the second run is under way");
 		Assert.False(running.isAtSafePosition);
+	}
+
+	[Fact]
+	public void ATailEnderCannotReachABallWideOfOff()
+	{
+		// Skill 3 reaches 0.06 either way; the straight drive's bat is 0.15 to the off side, and the
+		// ball passes 0.3 outside off.
+		Assert.True(StartMatch(26, true, 10, 9));
+		Assert.Equal(3, Gm.batsman.getCurrentBatsmanInfo().batting_avg);
+		WaitForRelease();
+		Assert.InRange(Gm._cricketBall.ballPerfectPosition.x, -0.35f, -0.25f);
+		SwipeShot(270);
+		Assert.False(Gm.batsman._controls.canBatsmanHitShot);
+		Settle();
+		Assert.Equal(0, Innings.runsScored);
 	}
 
 	[Fact]
