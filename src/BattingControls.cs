@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine.UI;
 
 /// <summary>
@@ -187,7 +188,7 @@ public class BattingControls : MonoBehaviour {
 			canPlayAnimation = true;
 			canBatsmanHitShot = GameManager.getInstance().batsman.moveBatsmanToPerfectPosition ();
 		}
-		string multiplayerData = MultiplayerController.MessageIds.MULTIPLAYER_BATTING_PARAMS + ":" + shotDirection + "," + velocity + "," + heightAngle + "," + canBatsmanHitShot + "," + canPlayAnimation + "," + battingShotId;
+		string multiplayerData = MultiplayerController.MessageIds.MULTIPLAYER_BATTING_PARAMS + ":" + shotDirection.ToString(CultureInfo.InvariantCulture) + "," + velocity.ToString(CultureInfo.InvariantCulture) + "," + heightAngle.ToString(CultureInfo.InvariantCulture) + "," + canBatsmanHitShot + "," + canPlayAnimation + "," + battingShotId;
 		GameManager.getInstance()._mpManager.sendMultiplayerData(multiplayerData);
 		multiplayerShotStatus = 999;
 		enabled = false;

@@ -321,6 +321,27 @@ public class MultiplayerTests : GameTest, IDisposable
 	}
 
 	[Fact]
+	public void ShotParamsAreSentWithDecimalPointsInACommaLocale()
+	{
+		Pair();
+		ToFirstBall(true);
+		GameManager gm = GameManager.getInstance();
+		Assert.True(RunUntil(() => gm._cricketBall.enabled && gm.ballReachTimeToBatsman < 100, 30, m =>
+		{
+			if (m == "MULTIPLAYER_BOWLER_REQUEST:0") peer.Send("MULTIPLAYER_BOWLER_INFO:10");
+			if (m == "MULTIPLAYER_BOWLING_PARAMS_REQUEST:0") peer.Send("MULTIPLAYER_BOWLING_PARAMS:-0.2,0.8,1.8,0,1,1,0,0");
+		}), sent.ToString());
+		Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+		try { Host.Swipe(640, 360, 540, 250); }
+		finally { Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture; }
+		string shot = null;
+		Assert.True(RunUntil(() => shot != null, 1, m => { if (m.StartsWith("MULTIPLAYER_BATTING_PARAMS:")) shot = m; }), sent.ToString());
+		string[] f = shot.Split(':')[1].Split(',');
+		Assert.Equal(6, f.Length);
+		Assert.Equal(gm.batsman._controls.velocity, float.Parse(f[1], System.Globalization.CultureInfo.InvariantCulture));
+	}
+
+	[Fact]
 	public void GameAnswersTheTossAndNamesItself()
 	{
 		Pair();
