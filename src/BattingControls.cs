@@ -134,6 +134,7 @@ public class BattingControls : MonoBehaviour {
 				// 0.05 seconds.
 				batTimeOffset = maxTimeDiffOffset * (GameManager.getInstance().batsman.getCurrentBatsmanInfo().batting_avg/50f);
 			}
+			calculateBattingShotId ();
 
 			// While a shot has been played fewer than 100 times, the window shrinks linearly from
 			// 0.2 to 0.1 seconds; after 50 plays it is 0.15, and only a narrower window wins.
