@@ -354,12 +354,24 @@ public class BallTests : GameTest
 		// ball passes 0.3 outside off.
 		Assert.True(StartMatch(26, true, 10, 9));
 		Assert.Equal(3, Gm.batsman.getCurrentBatsmanInfo().batting_avg);
-		WaitForRelease();
+		int release = 0;
+		for (; !(Gm._cricketBall.enabled && Gm.ballReachTimeToBatsman < 100); release++) Host.Frame();
 		Assert.InRange(Gm._cricketBall.ballPerfectPosition.x, -0.35f, -0.25f);
 		SwipeShot(270);
 		Assert.False(Gm.batsman._controls.canBatsmanHitShot);
 		Settle();
 		Assert.Equal(0, Innings.runsScored);
+
+		// The same ball: a finger resting on the leg half as it is bowled, lifted, steps the striker
+		// to leg; a block at once, out of reach, leaves that step going.
+		Restart();
+		Assert.True(StartMatch(26, true, 10, 9));
+		for (int i = 0; i < release - 2; i++) Host.Frame();
+		Host.Swipe(960, 360, 960, 420);
+		Host.Tap(960, 360);
+		Assert.Equal(15, Gm.batsman._controls.battingShotId);
+		Host.Frames(0.3f);
+		Assert.InRange(Gm.batsman.transform.position.x, 0.08f, 0.11f);
 	}
 
 	[Fact]
