@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine.UI;
 
 /// <summary>
@@ -133,6 +134,7 @@ public class BattingControls : MonoBehaviour {
 				// 0.05 seconds.
 				batTimeOffset = maxTimeDiffOffset * (GameManager.getInstance().batsman.getCurrentBatsmanInfo().batting_avg/50f);
 			}
+			calculateBattingShotId ();
 
 			// While a shot has been played fewer than 100 times, the window shrinks linearly from
 			// 0.2 to 0.1 seconds; after 50 plays it is 0.15, and only a narrower window wins.
@@ -187,7 +189,7 @@ public class BattingControls : MonoBehaviour {
 			canPlayAnimation = true;
 			canBatsmanHitShot = GameManager.getInstance().batsman.moveBatsmanToPerfectPosition ();
 		}
-		string multiplayerData = MultiplayerController.MessageIds.MULTIPLAYER_BATTING_PARAMS + ":" + shotDirection + "," + velocity + "," + heightAngle + "," + canBatsmanHitShot + "," + canPlayAnimation + "," + battingShotId;
+		string multiplayerData = MultiplayerController.MessageIds.MULTIPLAYER_BATTING_PARAMS + ":" + shotDirection.ToString(CultureInfo.InvariantCulture) + "," + velocity.ToString(CultureInfo.InvariantCulture) + "," + heightAngle.ToString(CultureInfo.InvariantCulture) + "," + canBatsmanHitShot + "," + canPlayAnimation + "," + battingShotId;
 		GameManager.getInstance()._mpManager.sendMultiplayerData(multiplayerData);
 		multiplayerShotStatus = 999;
 		enabled = false;

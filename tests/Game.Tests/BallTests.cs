@@ -19,7 +19,7 @@ public class BallTests : GameTest
 	/// won, the flags intro tapped away after its second, and the openers or the bowler chosen.
 	/// Returns whether the user bats.
 	/// </summary>
-	static bool StartMatch(int seed, bool bat)
+	static bool StartMatch(int seed, bool bat, int opener = 0, int partner = 1)
 	{
 		StartGame();
 		UnityEngine.Random.InitState(seed);
@@ -33,9 +33,9 @@ public class BallTests : GameTest
 		Host.Tap(640, 360);
 		if (Gm.isUserBatting)
 		{
-			Click("onBatsmanSelect", "0");
+			Click("onBatsmanSelect", "" + opener);
 			Click("onSelect");
-			Click("onBatsmanSelect", "1");
+			Click("onBatsmanSelect", "" + partner);
 			Click("onSelect");
 		}
 		else
@@ -333,6 +333,45 @@ public class BallTests : GameTest
 		Assert.Equal(1, Innings.wicketsFallen);
 		Assert.Equal(2, Innings.ballsPlayed);
 		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void ComputerBatsmenAreNotSafeMidPitchOnALaterRun()
+	{
+		Assert.False(StartMatch(8, false));
+		Bowl(-0.1f, 0.5f);
+		BatsmanRunning running = Gm._pitchRunning;
+		FramesUntil(() => running.runsTaken == 1);
+		Host.Frames(0.5f);
+		Assert.True(running.enabled, "the second run is under way");
+		Assert.False(running.isAtSafePosition);
+	}
+
+	[Fact]
+	public void ATailEnderCannotReachABallWideOfOff()
+	{
+		// Skill 3 reaches 0.06 either way; the straight drive's bat is 0.15 to the off side, and the
+		// ball passes 0.3 outside off.
+		Assert.True(StartMatch(26, true, 10, 9));
+		Assert.Equal(3, Gm.batsman.getCurrentBatsmanInfo().batting_avg);
+		int release = 0;
+		for (; !(Gm._cricketBall.enabled && Gm.ballReachTimeToBatsman < 100); release++) Host.Frame();
+		Assert.InRange(Gm._cricketBall.ballPerfectPosition.x, -0.35f, -0.25f);
+		SwipeShot(270);
+		Assert.False(Gm.batsman._controls.canBatsmanHitShot);
+		Settle();
+		Assert.Equal(0, Innings.runsScored);
+
+		// The same ball: a finger resting on the leg half as it is bowled, lifted, steps the striker
+		// to leg; a block at once, out of reach, leaves that step going.
+		Restart();
+		Assert.True(StartMatch(26, true, 10, 9));
+		for (int i = 0; i < release - 2; i++) Host.Frame();
+		Host.Swipe(960, 360, 960, 420);
+		Host.Tap(960, 360);
+		Assert.Equal(15, Gm.batsman._controls.battingShotId);
+		Host.Frames(0.3f);
+		Assert.InRange(Gm.batsman.transform.position.x, 0.08f, 0.11f);
 	}
 
 	[Fact]
