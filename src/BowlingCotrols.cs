@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
+using System.Globalization;
 
 /// <summary>
 /// A two-stage bowling gauge. The first release fixes the speed from a bar that swings back and
@@ -223,10 +224,10 @@ public class BowlingCotrols : MonoBehaviour
         // Field order for the opponent: pitch x, pitch y, speed, spin, right-hand flag,
         // over-the-wicket flag, field setting, no-ball flag. The receiver must parse them in this order.
         string messageString = MultiplayerController.MessageIds.MULTIPLAYER_BOWLING_PARAMS
-            + ":" + GameManager.getInstance().pitchPointer.transform.position.x
-            + "," + GameManager.getInstance().pitchPointer.transform.position.y
-            + "," + speedValue
-            + "," + spinValue
+            + ":" + GameManager.getInstance().pitchPointer.transform.position.x.ToString(CultureInfo.InvariantCulture)
+            + "," + GameManager.getInstance().pitchPointer.transform.position.y.ToString(CultureInfo.InvariantCulture)
+            + "," + speedValue.ToString(CultureInfo.InvariantCulture)
+            + "," + spinValue.ToString(CultureInfo.InvariantCulture)
             + "," + (isRightHandBowler ? "1" : "0")
             + "," + (_isOverTheWicket ? "1" : "0")
             + "," + GameManager.getInstance().GetComponent<UIController>().fieldSettings.GetComponent<FieldSettings>().currentFieldSetting

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
+using System.Globalization;
 using Facebook.Unity;
 
 public class MultiplayerController : MonoBehaviour {
@@ -115,9 +116,9 @@ public class MultiplayerController : MonoBehaviour {
 					currentPlayerId + "," + 
 						GameManager.getInstance().userTeamPlayersData[currentPlayerId].playerName + "," +
 						GameManager.getInstance().userTeamPlayersData[currentPlayerId].battingHand + "," +
-						GameManager.getInstance().userTeamPlayersData[currentPlayerId].battingSkill + "," +
+						GameManager.getInstance().userTeamPlayersData[currentPlayerId].battingSkill.ToString(CultureInfo.InvariantCulture) + "," +
 						GameManager.getInstance().userTeamPlayersData[currentPlayerId].bowlingHand + "," +
-						GameManager.getInstance().userTeamPlayersData[currentPlayerId].bowlingSkill + "," +
+						GameManager.getInstance().userTeamPlayersData[currentPlayerId].bowlingSkill.ToString(CultureInfo.InvariantCulture) + "," +
 						GameManager.getInstance().userTeamPlayersData[currentPlayerId].bowlingType + "," +
 						GameManager.getInstance().userTeamPlayersData[currentPlayerId].priority;
 				_mpManager.sendMultiplayerData (message);
@@ -371,9 +372,9 @@ public class MultiplayerController : MonoBehaviour {
 			}
 			string playerName = dat[1];
 			char battingHand = char.Parse(dat[2]);
-			float battingSkill = float.Parse(dat[3]);
+			float battingSkill = float.Parse(dat[3], CultureInfo.InvariantCulture);
 			char bowlingHand = char.Parse(dat[4]);
-			float bowlingSkill = float.Parse(dat[5]);
+			float bowlingSkill = float.Parse(dat[5], CultureInfo.InvariantCulture);
 			string bowlingType = dat[6];
 			string priority = dat[7];
 			GameManager.TeamPlayersData data2;
@@ -399,9 +400,9 @@ public class MultiplayerController : MonoBehaviour {
 			string sendMsg = MessageIds.MULTIPLAYER_PLAYER_INFO.ToString() + ":" + reqestedPlayerId + "," + 
 				GameManager.getInstance().userTeamPlayersData[reqestedPlayerId].playerName + "," + 
 				GameManager.getInstance().userTeamPlayersData[reqestedPlayerId].battingHand + "," +
-				GameManager.getInstance().userTeamPlayersData[reqestedPlayerId].battingSkill + "," +
+				GameManager.getInstance().userTeamPlayersData[reqestedPlayerId].battingSkill.ToString(CultureInfo.InvariantCulture) + "," +
 				GameManager.getInstance().userTeamPlayersData[reqestedPlayerId].bowlingHand + "," +
-				GameManager.getInstance().userTeamPlayersData[reqestedPlayerId].bowlingSkill + "," +
+				GameManager.getInstance().userTeamPlayersData[reqestedPlayerId].bowlingSkill.ToString(CultureInfo.InvariantCulture) + "," +
 				GameManager.getInstance().userTeamPlayersData[reqestedPlayerId].bowlingType + "," +
 				GameManager.getInstance().userTeamPlayersData[reqestedPlayerId].priority;
 			if(isConnectedWithFakeUser)
@@ -444,11 +445,11 @@ public class MultiplayerController : MonoBehaviour {
 			}
 			GameManager.getInstance().isMultiplayerScoreAvailable = 0;
 			Vector2 bowlPos = new Vector2(
-				float.Parse(dat[0]),
-				float.Parse(dat[1])
+				float.Parse(dat[0], CultureInfo.InvariantCulture),
+				float.Parse(dat[1], CultureInfo.InvariantCulture)
 			);
-			float speedValue = float.Parse(dat[2]);
-			float spinValue = float.Parse(dat[3]);
+			float speedValue = float.Parse(dat[2], CultureInfo.InvariantCulture);
+			float spinValue = float.Parse(dat[3], CultureInfo.InvariantCulture);
 			string hand = dat[4];
 			string overOrAroundTheWicket = dat[5];
 			// The reset at the end of the last ball has already made a free hit of it.
@@ -480,9 +481,9 @@ public class MultiplayerController : MonoBehaviour {
 			break;
 		case MessageIds.MULTIPLAYER_BATTING_PARAMS:
 			lastBallScoreMsg = null;
-			GameManager.getInstance().batsman._controls.shotDirection = float.Parse(dat[0]);
-			GameManager.getInstance().batsman._controls.velocity = float.Parse(dat[1]);
-			GameManager.getInstance().batsman._controls.heightAngle = float.Parse(dat[2]);
+			GameManager.getInstance().batsman._controls.shotDirection = float.Parse(dat[0], CultureInfo.InvariantCulture);
+			GameManager.getInstance().batsman._controls.velocity = float.Parse(dat[1], CultureInfo.InvariantCulture);
+			GameManager.getInstance().batsman._controls.heightAngle = float.Parse(dat[2], CultureInfo.InvariantCulture);
 			GameManager.getInstance().batsman._controls.canBatsmanHitShot = bool.Parse(dat[3]);
 			GameManager.getInstance().batsman._controls.canPlayAnimation = bool.Parse(dat[4]);
 			GameManager.getInstance().batsman._controls.battingShotId = int.Parse(dat[5]);
@@ -604,10 +605,10 @@ public class MultiplayerController : MonoBehaviour {
 				bool h = GameManager.getInstance().bowler.isRightHandBowler;
 				bool o = GameManager.getInstance().bowler.isOverTheWicket;
 				string message = MessageIds.MULTIPLAYER_BOWLING_PARAMS.ToString () + ":" +
-						GameManager.getInstance().pitchPointer.transform.position.x + "," +
-							GameManager.getInstance().pitchPointer.transform.position.y + "," +
-							GameManager.getInstance().GetComponent<UIController>().bowlingControls.GetComponent<BowlingCotrols>().speedValue + "," +
-							GameManager.getInstance().GetComponent<UIController>().bowlingControls.GetComponent<BowlingCotrols>().spinValue + "," + (h?"1":"0") + "," + (o?"1":"0") + "," +
+						GameManager.getInstance().pitchPointer.transform.position.x.ToString(CultureInfo.InvariantCulture) + "," +
+							GameManager.getInstance().pitchPointer.transform.position.y.ToString(CultureInfo.InvariantCulture) + "," +
+							GameManager.getInstance().GetComponent<UIController>().bowlingControls.GetComponent<BowlingCotrols>().speedValue.ToString(CultureInfo.InvariantCulture) + "," +
+							GameManager.getInstance().GetComponent<UIController>().bowlingControls.GetComponent<BowlingCotrols>().spinValue.ToString(CultureInfo.InvariantCulture) + "," + (h?"1":"0") + "," + (o?"1":"0") + "," +
 							GameManager.getInstance().GetComponent<UIController>().fieldSettings.GetComponent<FieldSettings>().currentFieldSetting + "," + (GameManager.getInstance().isNoBall?"1":"0");
 
 				GameManager.getInstance()._mpManager.sendMultiplayerData(message);
@@ -618,10 +619,10 @@ public class MultiplayerController : MonoBehaviour {
 				bool h = GameManager.getInstance().bowler.isRightHandBowler;
 				bool o = GameManager.getInstance().bowler.isOverTheWicket;
 				string message = MessageIds.MULTIPLAYER_BOWLING_PARAMS.ToString () + ":" +
-						GameManager.getInstance().pitchPointer.transform.position.x + "," +
-							GameManager.getInstance().pitchPointer.transform.position.y + "," +
-							GameManager.getInstance().GetComponent<UIController>().bowlingControls.GetComponent<BowlingCotrols>().speedValue + "," +
-							GameManager.getInstance().GetComponent<UIController>().bowlingControls.GetComponent<BowlingCotrols>().spinValue + "," + (h?"1":"0") + "," + (o?"1":"0") + "," +
+						GameManager.getInstance().pitchPointer.transform.position.x.ToString(CultureInfo.InvariantCulture) + "," +
+							GameManager.getInstance().pitchPointer.transform.position.y.ToString(CultureInfo.InvariantCulture) + "," +
+							GameManager.getInstance().GetComponent<UIController>().bowlingControls.GetComponent<BowlingCotrols>().speedValue.ToString(CultureInfo.InvariantCulture) + "," +
+							GameManager.getInstance().GetComponent<UIController>().bowlingControls.GetComponent<BowlingCotrols>().spinValue.ToString(CultureInfo.InvariantCulture) + "," + (h?"1":"0") + "," + (o?"1":"0") + "," +
 							GameManager.getInstance().GetComponent<UIController>().fieldSettings.GetComponent<FieldSettings>().currentFieldSetting + "," + (GameManager.getInstance().isNoBall?"1":"0");
 				
 				onMultiplayerDataRecieved(message);
@@ -637,9 +638,9 @@ public class MultiplayerController : MonoBehaviour {
 			if(GameManager.getInstance().batsman._controls.multiplayerShotStatus == 999)
 			{
 				string shotMsg = MessageIds.MULTIPLAYER_BATTING_PARAMS.ToString() + ":" + 
-									GameManager.getInstance().batsman._controls.shotDirection + "," +
-										GameManager.getInstance().batsman._controls.velocity + "," +
-										GameManager.getInstance().batsman._controls.heightAngle + "," +
+									GameManager.getInstance().batsman._controls.shotDirection.ToString(CultureInfo.InvariantCulture) + "," +
+										GameManager.getInstance().batsman._controls.velocity.ToString(CultureInfo.InvariantCulture) + "," +
+										GameManager.getInstance().batsman._controls.heightAngle.ToString(CultureInfo.InvariantCulture) + "," +
 										GameManager.getInstance().batsman._controls.canBatsmanHitShot + "," +
 										GameManager.getInstance().batsman._controls.canPlayAnimation + "," +
 										GameManager.getInstance().batsman._controls.battingShotId; 

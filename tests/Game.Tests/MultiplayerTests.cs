@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -102,7 +103,7 @@ public class MultiplayerTests : GameTest, IDisposable
 
 	bool Sent(string message) { return sent.ToString().Contains(message + Environment.NewLine); }
 
-	static string PeerPlayer(int i) { return "MULTIPLAYER_PLAYER_INFO:" + i + ",Peer " + (i + 1) + ",R," + (45 - i * 2) + ",R," + (i * 2.5f) + "," + (i < 6 ? "NA" : "F") + "," + (i < 5 ? "BA" : i == 5 ? "WK" : "BO"); }
+	static string PeerPlayer(int i) { return "MULTIPLAYER_PLAYER_INFO:" + i + ",Peer " + (i + 1) + ",R," + (45 - i * 2) + ",R," + (i * 2.5f).ToString(CultureInfo.InvariantCulture) + "," + (i < 6 ? "NA" : "F") + "," + (i < 5 ? "BA" : i == 5 ? "WK" : "BO"); }
 
 	/// <summary>The peer's side of the exchange before the toss, again whenever the game asks.</summary>
 	void AnswerIntro(string m)
@@ -441,5 +442,61 @@ public class MultiplayerTests : GameTest, IDisposable
 		Assert.DoesNotContain("multiplayer_opponent_left", Screen);
 		Assert.Empty(Host.Errors);
 	}
+
+	/// <summary>On a device whose locale writes 1,5 the messages still carry 1.5, so each splits into its fields.</summary>
+	void InCommaLocale(Action play)
+	{
+		CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+		Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+		try { play(); }
+		finally { Thread.CurrentThread.CurrentCulture = culture; }
+		Assert.Empty(Host.Errors);
+	}
+
+	static BowlingCotrols Controls { get { return GameManager.getInstance().GetComponent<UIController>().bowlingControls.GetComponent<BowlingCotrols>(); } }
+
+	[Fact]
+	public void CommaLocaleBowlerSendsPointFloats() => InCommaLocale(() =>
+	{
+		Pair();
+		Assert.Contains(",22.5,", sent.ToString());
+		ToFirstBall(false);
+		string ball = null;
+		Assert.True(RunUntil(() => ball != null, 20, m =>
+		{
+			if (m == "MULTIPLAYER_BATSMAN_REQUEST:0") peer.Send("MULTIPLAYER_BATSMAN_INFO:0,1,0");
+			if (m.StartsWith("MULTIPLAYER_BOWLING_PARAMS:")) ball = m;
+			if (GameManager.getInstance().pitchPointer.GetComponent<PitchPointer>().enabled)
+			{
+				Host.Swipe(640, 300, 640, 360);
+				Host.Tap(640, 360);
+				Host.Frames(0.2f);
+				Host.Tap(640, 360);
+				Host.Frames(0.1f);
+				Host.Tap(640, 360);
+			}
+		}), sent.ToString());
+		// The answer to a request for the ball's params is the same message.
+		peer.Send("MULTIPLAYER_BOWLING_PARAMS_REQUEST:0");
+		Assert.True(RunUntil(() => sent.ToString().Split(ball).Length == 3, 1), sent.ToString());
+		string[] f = ball.Split(':')[1].Split(',');
+		Assert.Equal(8, f.Length);
+		Assert.Equal(Controls.speedValue, float.Parse(f[2], CultureInfo.InvariantCulture));
+		Assert.Equal(Controls.spinValue, float.Parse(f[3], CultureInfo.InvariantCulture));
+	});
+
+	[Fact]
+	public void CommaLocaleBatterReadsThePeersBall() => InCommaLocale(() =>
+	{
+		Pair();
+		ToFirstBall(true);
+		Assert.True(RunUntil(() => Sent("MULTIPLAYER_BOWLING_PARAMS_REQUEST:0"), 10, m =>
+		{
+			if (m == "MULTIPLAYER_BOWLER_REQUEST:0") peer.Send("MULTIPLAYER_BOWLER_INFO:10");
+		}), sent.ToString());
+		peer.Send("MULTIPLAYER_BOWLING_PARAMS:-0.2,0.8,1.8,0.5,1,1,0,0");
+		Assert.True(RunUntil(() => Controls.speedValue == 1.8f, 1), "" + Controls.speedValue);
+		Assert.Equal(0.5f, Controls.spinValue);
+	});
 
 }
