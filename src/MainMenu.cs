@@ -305,8 +305,8 @@ public class MainMenu : MonoBehaviour
 	public void onGetCoins ()
 	{
 		// This goes through UIController's main menu instance instead of this one and jumps to the
-		// tab at index 3.
-		GameManager.getInstance ().GetComponent<UIController> ().mainMenuObj.GetComponent<MainMenu> ().setCurrentTab ((int)MainMenuTab.TAB_MULTIPLAYER_MENU);
+		// shop tab, where coins are bought.
+		GameManager.getInstance ().GetComponent<UIController> ().mainMenuObj.GetComponent<MainMenu> ().setCurrentTab ((int)MainMenuTab.TAB_SHOP_MENU);
 	}
 
 	public void onCancelCoins ()
