@@ -123,12 +123,12 @@ public class UpdatePlayers : MonoBehaviour {
 	public void onUpdateBattingSkill()
 	{
 		float increaseBy = 5;
-		float skillValue = currentPlayerdata.battingSkill+increaseBy;
-		if(skillValue<100)
+		float skillValue = Mathf.Clamp (currentPlayerdata.battingSkill+increaseBy, 0, 50);
+		if(skillValue>currentPlayerdata.battingSkill)
 		{
 			battingFee+= ((int)skillValue)*10;
 		}
-		currentPlayerdata.battingSkill += increaseBy;
+		currentPlayerdata.battingSkill = skillValue;
 		updateFills ();
 
 		if (currentPlayerdata.battingSkill >= 50) 
@@ -143,8 +143,8 @@ public class UpdatePlayers : MonoBehaviour {
 	public void onUpdateBowlingSkill()
 	{
 		float increaseBy = 5;
-		float skillValue = currentPlayerdata.bowlingSkill+increaseBy;
-		if(skillValue<50)
+		float skillValue = Mathf.Clamp (currentPlayerdata.bowlingSkill+increaseBy, 0, 50);
+		if(skillValue>currentPlayerdata.bowlingSkill)
 		{
 			skillValue = Mathf.Clamp (skillValue, 0, 50);
 			bowlingFee+= ((int)skillValue)*10;
@@ -262,7 +262,7 @@ public class UpdatePlayers : MonoBehaviour {
 	public void onGetCoinsBtn()
 	{
 		this.gameObject.SetActive(false);
-		GameManager.getInstance().GetComponent<UIController>().mainMenuObj.GetComponent<MainMenu>().setCurrentTab(3);
+		GameManager.getInstance().GetComponent<UIController>().mainMenuObj.GetComponent<MainMenu>().setCurrentTab(4);
 	}
 
 	public void onCancelCoinsBtn()

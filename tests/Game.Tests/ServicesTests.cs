@@ -161,6 +161,41 @@ public class ServicesTests : GameTest
 		Assert.Equal(hand, Live.multiplayerPlayers[0].battingHand);
 		Click("onGetCoinsBtn");
 		Assert.DoesNotContain("main_menu/players/", Screen);
+		Assert.Contains("shop_tab/label: Shop (000000)", Screen);
+	}
+
+	[Fact]
+	public void MultiplayersGetCoinsOpensTheShop()
+	{
+		RmsManager.SaveData("UserData", new RmsManager.UserData { coinsEarned = 150 });
+		StartGame();
+		Click("setCurrentTab", "3");
+		Click("onMultiplayerFullMatch");
+		Click("onGetCoins");
+		Assert.Contains("shop_tab/label: Shop (000000)", Screen);
+		Assert.Contains("shop_menu/1000_coins_btn/label: 1000 Coins", Screen);
+	}
+
+	[Fact]
+	public void SquadSkillsStopAtTheTopAndEachRiseIsCharged()
+	{
+		UnityEngine.Random.InitState(1);
+		StartGame();
+		Live.multiplayerPlayers[2].battingSkill = 48;
+		Live.multiplayerPlayers[2].bowlingSkill = 45;
+		Click("setCurrentTab", "3");
+		Click("onUpdatePlayers");
+		Click("onSelectPlayer", "2");
+		Click("onUpdatePlayer");
+		Click("onUpdateBattingSkill");
+		Click("onUpdateBowlingSkill");
+		// 100 base and 10 x 50 for each skill raised to the top.
+		Assert.Contains("coins_to_pay: Coins To Pay: 1100", Screen);
+		Assert.Contains("player_update/batting_skill: 100", Screen);
+		Click("onSaveBtn");
+		Assert.Contains("rows/row_2/batting: 100", Screen);
+		Assert.Contains("rows/row_2/bowling: 100", Screen);
+		Assert.Equal(3900, Saved.coinsEarned);
 	}
 
 	/// <summary>The main menu reloads the save each time it is shown; the editor must list that data, not the first.</summary>
