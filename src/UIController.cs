@@ -82,6 +82,8 @@ public class UIController : MonoBehaviour {
 		setMenuState (MenuStates.MENU_STATE_SPLASH);
 		updateTime = 0;
 		showHomeMenu ();
+		// showHomeMenu leaves the main menu state; the first Update still runs the splash step.
+		setMenuState (MenuStates.MENU_STATE_SPLASH);
 	}
 	void showEntryScreen(){
 		loadingObj.SetActive (false);

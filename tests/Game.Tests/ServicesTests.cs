@@ -91,7 +91,8 @@ public class ServicesTests : GameTest
 	[Fact]
 	public void SignInHidesItsPrompt()
 	{
-		Environment.SetEnvironmentVariable("PLAY_GAMES_DECLINE", "1");
+		// The player turns down both sign-ins at the start: the splash's and the game scene's.
+		Environment.SetEnvironmentVariable("PLAY_GAMES_DECLINE", "2");
 		try
 		{
 			StartGame();
