@@ -78,6 +78,10 @@ return zedoWatchAndEngageApi.CallStatic<bool>("isAdAvailable");
 /// </summary>
 class WnEReward : AndroidJavaProxy
 {
+// The SDK calls back on its own thread; Unity's main thread context, taken here as runSDK runs
+// from ZedoIntegration.Start, runs the reward on the game's thread.
+readonly System.Threading.SynchronizationContext mainThread = System.Threading.SynchronizationContext.Current;
+
 public WnEReward() : base("com.zedo.watchandengagesdk.listener.AdBehavior")
 {                        
 }
@@ -113,12 +117,14 @@ Debug.Log("ENTER callback onAdLeftApplication");
 public void onRewarded()
 {
 Debug.Log("ENTER callback onRewarded");
+mainThread.Post(_ => {
 // Each onRewarded call adds 25 coins, so a repeated callback pays again; the save below writes the
 // new total.
 GameManager.getInstance()._rmsManager.userGameData.coinsEarned += 25;
 // The coin display is refreshed before saving so the player sees the new total at once.
 GameManager.getInstance().GetComponent<UIController>().updateCoinsObj();
 GameManager.getInstance()._rmsManager.SaveData();
+}, null);
 }
 
 public void onAdClosed()

@@ -1,10 +1,11 @@
 // Stand-in for Unity's Android bridge (AndroidJavaClass, AndroidJavaObject, AndroidJavaProxy).
 // Calls do nothing and return defaults, except two Java classes the game calls: the
 // watch-and-engage ad SDK (an ad is ready once initialised; showing it prints that it was shown
-// and calls its listener as a finished, rewarded view) and the local notification (prints its
-// title and text).
+// and calls its listener, from the SDK's own thread, as a finished, rewarded view) and the local
+// notification (prints its title and text).
 using System;
 using System.Reflection;
+using System.Threading;
 
 namespace UnityEngine
 {
@@ -17,7 +18,9 @@ namespace UnityEngine
 		public virtual void Invoke(string methodName, params object[] args)
 		{
 			MethodInfo m = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Array.ConvertAll(args, a => a.GetType()), null);
-			if (m != null) m.Invoke(this, args);
+			// An exception thrown back to Java is logged, as Unity does.
+			try { if (m != null) m.Invoke(this, args); }
+			catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
 		}
 	}
 
@@ -53,7 +56,10 @@ namespace UnityEngine
 			case "com.zedo.watchandengagesdk.ZedoWatchAndEngage.showAd":
 				if (adListener == null) return null;
 				Host.Say("ad shown: watch and engage");
-				foreach (string e in new[] { "onAdOpened", "onVideoStarted", "onVideoComplete", "onRewarded", "onAdClosed" }) adListener.Invoke(e);
+				AndroidJavaProxy listener = adListener;
+				Thread java = new Thread(() => { foreach (string e in new[] { "onAdOpened", "onVideoStarted", "onVideoComplete", "onRewarded", "onAdClosed" }) listener.Invoke(e); });
+				java.Start();
+				java.Join();
 				return null;
 			case "com.dalrelia.notificationlib.DalreliaNotification.startJob":
 				Host.Say("notification: " + args[0] + " - " + args[1]);

@@ -1,6 +1,7 @@
 // Stand-in for Unity's runtime services: Time, Input, Screen, Application, Debug, Resources and
 // TextAsset, AsyncOperation and WWW; Host is the engine's own start, the frame loop fed by typed
-// commands (see README).
+// commands (see README), with Unity's SynchronizationContext on the main thread during a frame.
+// As in Unity, Application.persistentDataPath throws on any other thread.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -8,6 +9,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using UnityEngine.SceneManagement;
 
 namespace UnityEngine
@@ -51,6 +53,7 @@ namespace UnityEngine
 		{
 			get
 			{
+				if (Host.mainThread != null && Thread.CurrentThread != Host.mainThread) throw new UnityException("get_persistentDataPath can only be called from the main thread.");
 				string dir = Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH");
 				if (string.IsNullOrEmpty(dir)) dir = Path.Combine(AppContext.BaseDirectory, "persistent");
 				Directory.CreateDirectory(dir);
@@ -60,6 +63,8 @@ namespace UnityEngine
 		public static void OpenURL(string url) { Host.Say("URL opened: " + url); }
 		public static void Quit() { Host.quitting = true; }
 	}
+
+	public class UnityException : Exception { public UnityException(string message) : base(message) { } }
 
 	public static class Debug
 	{
@@ -128,6 +133,7 @@ namespace UnityEngine
 		/// <summary>Clears the engine, for a new start in the same process.</summary>
 		public static void Reset()
 		{
+			mainThread = Thread.CurrentThread;
 			Engine.Reset();
 			errors.Clear();
 			Resources.registered.Clear();
@@ -160,6 +166,14 @@ namespace UnityEngine
 		/// <summary>Runs an action from another thread on the game's next frame.</summary>
 		internal static void Post(Action action) { posted.Enqueue(action); }
 		internal static void RunPosted() { while (posted.TryDequeue(out Action a)) a(); }
+		/// <summary>The thread that runs the frames.</summary>
+		internal static Thread mainThread;
+		/// <summary>Unity's SynchronizationContext: a post runs on the game's next frame.</summary>
+		sealed class MainThreadContext : SynchronizationContext
+		{
+			public override void Post(SendOrPostCallback d, object state) { Host.Post(() => d(state)); }
+		}
+		static readonly MainThreadContext context = new MainThreadContext();
 
 		public static void Frames(float seconds)
 		{
@@ -169,7 +183,11 @@ namespace UnityEngine
 
 		public static void Frame()
 		{
-			Engine.Frame(FrameTime);
+			mainThread = Thread.CurrentThread;
+			SynchronizationContext outer = SynchronizationContext.Current;
+			SynchronizationContext.SetSynchronizationContext(context);
+			try { Engine.Frame(FrameTime); }
+			finally { SynchronizationContext.SetSynchronizationContext(outer); }
 			Input.down = Input.up = false;
 			Input.key = KeyCode.None;
 		}
