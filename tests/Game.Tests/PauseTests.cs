@@ -83,6 +83,8 @@ public class PauseTests : GameTest
 	public void PauseMidDeliveryKeepsTheBallAndEscapeStepsBack()
 	{
 		StartBatting();
+		// Balls that count: a fair first ball, then one more without a wicket.
+		UnityEngine.Random.InitState(18);
 		CricketBall ball = Gm._cricketBall;
 		FramesUntil(() => ball.enabled && ball.transform.position.y > 0.3f, 10);
 		Vector3 flying = ball.transform.position;
