@@ -48,6 +48,8 @@ public class AchievementPopups : MonoBehaviour {
         // seconds.
         updateTime = 0.0f;
 
+        // A popup still on screen gives way to this one.
+        if (currentPopUp != null) currentPopUp.SetActive(false);
         this.gameObject.SetActive(true);
         shortPopupObj.SetActive(true);
         shortPopupLabel.text = string.Empty + text;
@@ -63,6 +65,7 @@ public class AchievementPopups : MonoBehaviour {
 
         updateTime = 0.0f;
 
+        if (currentPopUp != null) currentPopUp.SetActive(false);
         this.gameObject.SetActive(true);
         mediumPopupObj.SetActive(true);
         mediumPopupLabel.text = string.Empty + text;

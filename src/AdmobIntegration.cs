@@ -44,6 +44,9 @@ public class AdmobIntegration : MonoBehaviour
     {
         string adUnitId = "ca-app-pub-XXXXXXXXXXXXXXXX/INTERSTITIAL_AD_UNIT_ID";
 
+        // The interstitial this one replaces is released first.
+        if (interstitial != null)
+            interstitial.Destroy();
         // Initialize an InterstitialAd.
         interstitial = new InterstitialAd(adUnitId);
 
@@ -70,6 +73,8 @@ public class AdmobIntegration : MonoBehaviour
         AdRequest request = new AdRequest.Builder().Build();
         // Load the interstitial with the request.
         interstitial.LoadAd(request);
+        // Shown once loaded, as requestInterstitial does.
+        StartCoroutine(showAd());
     }
 
     IEnumerator showAd()

@@ -41,8 +41,8 @@ public class CricketTeamInfo
     {
 
         // These defaults also supply the name, flag and code for MULTIPLAYER_OPPONENT. That case
-        // sets only its own flag, code and colours, and while the opponent id is still "opponent"
-        // it leaves displayName as "India".
+        // sets its own flag, code and colours, and while the opponent id is still "opponent" it
+        // names the side "Opponent".
         TeamInfos teamInfo = new TeamInfos();
         teamInfo.displayName = "India";
         teamInfo.flagFile = "india";
@@ -84,6 +84,7 @@ public class CricketTeamInfo
                     // call returns before any reply arrives.
                     string message = MultiplayerController.MessageIds.MULTPLAYER_USER_FACEBOOK_INFO_REQUEST + ":0";
                     GameManager.getInstance()._mpManager.sendMultiplayerData(message);
+                    teamInfo.displayName = "Opponent";
                 }
                 else if(GameManager.getInstance().opponentFbId.ToLower() == string.Empty)
                 {

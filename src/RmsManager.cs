@@ -341,8 +341,8 @@ public class RmsManager : MonoBehaviour {
 			}
 			currentMatchRms.aiTeamPartnership [a].batsman_1 = -1;
 			currentMatchRms.aiTeamPartnership [a].batsman_2 = -1;
-			currentMatchRms.aiTeamPartnership [a].batsman_1_runs = -1;
-			currentMatchRms.aiTeamPartnership [a].batsman_2_runs = -1;
+			currentMatchRms.aiTeamPartnership [a].batsman_1_runs = 0;
+			currentMatchRms.aiTeamPartnership [a].batsman_2_runs = 0;
 			currentMatchRms.aiTeamPartnership [a].totalRuns = 0;
 		}
 		SaveData (currentMatchRmsName, currentMatchRms);

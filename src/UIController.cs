@@ -486,6 +486,7 @@ public class UIController : MonoBehaviour {
 		if (pic.error == null) {
 			image.sprite = Sprite.Create(pic.texture ,new Rect (0, 0, pic.texture.width ,pic.texture.height),new Vector2());
 		}
+		pic.Dispose ();
 	}
 	public void loadImageFromUrl(string imageUrl, Image image){
 		StartCoroutine (loadImage (imageUrl, image));

@@ -35,6 +35,7 @@ namespace GoogleMobileAds.Api
 		public void LoadAd(AdRequest request) { loaded = true; }
 		public bool IsLoaded() { return loaded; }
 		public void Show() { if (loaded) UnityEngine.Host.Say("ad shown: interstitial"); loaded = false; }
+		public void Destroy() { loaded = false; }
 	}
 
 	public class BannerView

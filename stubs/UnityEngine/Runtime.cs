@@ -110,7 +110,7 @@ namespace UnityEngine
 	}
 
 	/// <summary>No network here: every download ends at once with an error.</summary>
-	public class WWW : IEnumerator
+	public class WWW : IEnumerator, IDisposable
 	{
 		public WWW(string url) { this.url = url; }
 		public string url;
@@ -120,6 +120,7 @@ namespace UnityEngine
 		object IEnumerator.Current { get { return null; } }
 		bool IEnumerator.MoveNext() { return false; }
 		void IEnumerator.Reset() { }
+		public void Dispose() { }
 	}
 
 	/// <summary>The engine's start: scenes, prefabs, resources and the frame loop driven by typed commands.</summary>
