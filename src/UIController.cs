@@ -82,6 +82,8 @@ public class UIController : MonoBehaviour {
 		setMenuState (MenuStates.MENU_STATE_SPLASH);
 		updateTime = 0;
 		showHomeMenu ();
+		// showHomeMenu leaves the main menu state; the first Update still runs the splash step.
+		setMenuState (MenuStates.MENU_STATE_SPLASH);
 	}
 	void showEntryScreen(){
 		loadingObj.SetActive (false);
@@ -484,6 +486,7 @@ public class UIController : MonoBehaviour {
 		if (pic.error == null) {
 			image.sprite = Sprite.Create(pic.texture ,new Rect (0, 0, pic.texture.width ,pic.texture.height),new Vector2());
 		}
+		pic.Dispose ();
 	}
 	public void loadImageFromUrl(string imageUrl, Image image){
 		StartCoroutine (loadImage (imageUrl, image));
