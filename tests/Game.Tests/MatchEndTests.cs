@@ -36,6 +36,22 @@ public class MatchEndTests : GameTest
 		Click("onSelect");
 	}
 
+	static void SendOpeners()
+	{
+		Click("onBatsmanSelect", "0");
+		Click("onSelect");
+		Click("onBatsmanSelect", "1");
+		Click("onSelect");
+	}
+
+	static void AutoplayTheInnings()
+	{
+		Click("showPauseMenu");
+		Click("onAutoplayBtn");
+		Click("onInningsBtn");
+		Click("autoplayYes");
+	}
+
 	static void ClickOn(string objectName, string method, string arg = null)
 	{
 		Host.Click(objectName, method, arg);
@@ -184,10 +200,7 @@ public class MatchEndTests : GameTest
 		Host.Frames(5);
 		Host.Tap(640, 360);
 		Assert.Contains("panel batsman_selection", Screen);
-		Click("onBatsmanSelect", "0");
-		Click("onSelect");
-		Click("onBatsmanSelect", "1");
-		Click("onSelect");
+		SendOpeners();
 		Assert.Equal(1, Gm.currentInningIndex);
 		Assert.Equal(14, Gm.inningStats[1].targetScore);
 		Assert.Contains("batting_team_score_label: " + CricketTeamInfo.getTeamInfo(Gm.userTeamId).shortName + " 0/0", Screen);
@@ -203,10 +216,7 @@ public class MatchEndTests : GameTest
 	public void WholeQuickMatchEndsWithTheResultAndTheCoinsKeptAfterARestart()
 	{
 		QuickMatch("0", true);
-		Click("onBatsmanSelect", "0");
-		Click("onSelect");
-		Click("onBatsmanSelect", "1");
-		Click("onSelect");
+		SendOpeners();
 		for (int i = 0; i < 200 && Gm.inningStats[0].ballsPlayed == 0; i++) Host.Frames(0.1f);
 		Assert.Equal(1, Gm.inningStats[0].wicketsFallen);
 		Host.Frames(4.2f);
@@ -216,10 +226,7 @@ public class MatchEndTests : GameTest
 		Click("onSelect");
 		for (int i = 0; i < 400 && Gm.inningStats[0].ballsPlayed == 1; i++) Host.Frames(0.1f);
 		Host.Frames(1.5f);
-		Click("showPauseMenu");
-		Click("onAutoplayBtn");
-		Click("onInningsBtn");
-		Click("autoplayYes");
+		AutoplayTheInnings();
 		Host.Frames(8);
 		Click("onTapToContinue");
 		Host.Frames(1);
@@ -288,14 +295,8 @@ public class MatchEndTests : GameTest
 	public void EqualTotalsTieTheMatchAndNobodyWins()
 	{
 		QuickMatch("0", true);
-		Click("onBatsmanSelect", "0");
-		Click("onSelect");
-		Click("onBatsmanSelect", "1");
-		Click("onSelect");
-		Click("showPauseMenu");
-		Click("onAutoplayBtn");
-		Click("onInningsBtn");
-		Click("autoplayYes");
+		SendOpeners();
+		AutoplayTheInnings();
 		Host.Frames(8);
 		Click("onTapToContinue");
 		Host.Frames(1);
@@ -327,14 +328,8 @@ public class MatchEndTests : GameTest
 		ClickOn("match_completed", "onNextBtn");
 		Host.Frames(5);
 		Host.Tap(640, 360);
-		Click("onBatsmanSelect", "0");
-		Click("onSelect");
-		Click("onBatsmanSelect", "1");
-		Click("onSelect");
-		Click("showPauseMenu");
-		Click("onAutoplayBtn");
-		Click("onInningsBtn");
-		Click("autoplayYes");
+		SendOpeners();
+		AutoplayTheInnings();
 		GameManager.TeamStatus chase = Gm.inningStats[1];
 		Assert.InRange(chase.runsScored, 1, 6);
 		Assert.True(chase.remainingBalls > 0, "the chase went on after it was won");
