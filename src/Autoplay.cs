@@ -162,7 +162,7 @@ public class Autoplay : MonoBehaviour {
 
         for(int i = 0; i < points; i++){
             int run = runsList[i];
-            float yPos = ((float) run / (float) maxScore) * graph_y_obj.bounds.size.y;
+            float yPos = ((float) run / maxScore) * graph_y_obj.bounds.size.y;
             float xPos = graph_x_obj.bounds.size.x / maxBalls * i;
 
             positions[i] = new Vector3(graphStartPosition.x + xPos, graphStartPosition.y + yPos, -5);
@@ -379,7 +379,7 @@ public class Autoplay : MonoBehaviour {
             x_values.GetChild(i).position = Camera.main.WorldToScreenPoint(pos);
             int ballsUpdated = over_5 * i;
 
-            int overs = (int) ballsUpdated / GameManager.getInstance().ballsPerOver;
+            int overs = ballsUpdated / GameManager.getInstance().ballsPerOver;
             int balls = ballsUpdated % GameManager.getInstance().ballsPerOver;
 
             x_values.GetChild(i).GetComponent<Text>().text = overs + "." + balls;

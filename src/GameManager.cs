@@ -1569,8 +1569,8 @@ public class GameManager : MonoBehaviour
 
     public void loadCurrentMatchRMS()
     {
-        userTeamId = (TournamentManager.TournamentTeamIds) _rmsManager.currentMatchRms.userSelectedTeam;
-        opponentTeamId = (TournamentManager.TournamentTeamIds)_rmsManager.currentMatchRms.opponentTeam;
+        userTeamId = _rmsManager.currentMatchRms.userSelectedTeam;
+        opponentTeamId = _rmsManager.currentMatchRms.opponentTeam;
         // These fields are assigned from the saved match object rather than copied element by
         // element.
         inningStats = _rmsManager.currentMatchRms.inningStats;
