@@ -58,8 +58,7 @@ public class FieldSettings : MonoBehaviour {
 			// Stored layouts use a y that grows downward from the top of the mini ground; flipping
 			// against miniGroundSize.y turns that into the upward anchored position. With a ground
 			// height of 400, a stored y of 149 lands at 251.
-			Vector2 tempVec = new Vector2 (fielderPositions [tempFieldSetting,i].x,miniGroundSize.y - fielderPositions [tempFieldSetting,i].y);
-			_fielderObjs[i].anchoredPosition=tempVec;
+			_fielderObjs[i].anchoredPosition = new Vector2 (fielderPositions [tempFieldSetting,i].x,miniGroundSize.y - fielderPositions [tempFieldSetting,i].y);
 		}
 	}
 

@@ -77,8 +77,7 @@ public class TeamFlagsEntry : MonoBehaviour
     {
         ColorHandler.HSVValues hsv = ColorHandler.RGBtoHSV(image.color);
         hsv.H = flagHue;
-        Color rgb = ColorHandler.HSVtoRGB(hsv);
-        image.color = rgb;
+        image.color = ColorHandler.HSVtoRGB(hsv);
     }
 
 }

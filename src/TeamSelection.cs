@@ -97,8 +97,7 @@ public class TeamSelection : MonoBehaviour
 
 		for (int i = 0; i < tournamentParticipants.Count; ++i) {
 			string fileName = "ui/logos/" + tournamentParticipants [i].ToString().ToLower();
-			Sprite sp = Resources.Load<Sprite> (fileName);
-			flagSprites.Add (sp);
+			flagSprites.Add (Resources.Load<Sprite> (fileName));
 		}
 
 		// The int overload of Random.Range excludes its max, so with 8 teams this yields 0..6 and
