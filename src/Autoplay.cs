@@ -175,8 +175,8 @@ public class Autoplay : MonoBehaviour {
 
         // Point 0 is the first simulated ball, which followed the balls played before autoplay.
         int ballsPlayed = currentStatus.ballsPlayed - runsList.Count + currentPoint + 1;
-        int overs = ballsPlayed / 6;
-        int balls = ballsPlayed % 6;
+        int overs = ballsPlayed / GameManager.getInstance().ballsPerOver;
+        int balls = ballsPlayed % GameManager.getInstance().ballsPerOver;
 
         overLabel.text = overs + "." + balls;
 
@@ -283,7 +283,7 @@ public class Autoplay : MonoBehaviour {
 
         // After every sixth ball a new AI bowler is chosen and the batsmen change ends, as at the
         // end of an over.
-        if (ballsPlayed > 0 && ballsPlayed % 6 == 0){
+        if (ballsPlayed > 0 && ballsPlayed % GameManager.getInstance().ballsPerOver == 0){
             GameManager.getInstance().GetComponent<UIController>().bowlerselectionObj.GetComponent<BowlerSelection>().selectAiBowler();
             _batsman.changeBatsmanStrike();
         }
@@ -291,8 +291,8 @@ public class Autoplay : MonoBehaviour {
         //Update Score
         teamScoreLabel.text = GameManager.getInstance().inningStats[currentInning].runsScored + "/" + GameManager.getInstance().inningStats[currentInning].wicketsFallen;
 
-        int overs = ballsPlayed / 6;
-        int balls = ballsPlayed % 6;
+        int overs = ballsPlayed / GameManager.getInstance().ballsPerOver;
+        int balls = ballsPlayed % GameManager.getInstance().ballsPerOver;
 
         overLabel.text = overs + "." + balls;
 
@@ -347,10 +347,10 @@ public class Autoplay : MonoBehaviour {
         int sectors = x_values.childCount;
         // Balls per x label gap. For example, 20 overs with 5 label children gives 120 / 4 = 30
         // balls, so the labels read 0.0, 5.0, 10.0 and so on.
-        int over_5 = (GameManager.getInstance().totalOvers * 6) / (sectors - 1);
+        int over_5 = (GameManager.getInstance().totalOvers * GameManager.getInstance().ballsPerOver) / (sectors - 1);
 
         int startBall = GameManager.getInstance().inningStats[GameManager.getInstance().currentInningIndex].ballsPlayed;
-        graphStartPosition = new Vector2(graphOrigin.x + (graph_x_obj.bounds.size.x / (GameManager.getInstance().totalOvers * 6) * startBall), graphOrigin.y);
+        graphStartPosition = new Vector2(graphOrigin.x + (graph_x_obj.bounds.size.x / (GameManager.getInstance().totalOvers * GameManager.getInstance().ballsPerOver) * startBall), graphOrigin.y);
 
         int startingRun = GameManager.getInstance().inningStats[GameManager.getInstance().currentInningIndex].runsScored;
         int startingWicketsFallen = GameManager.getInstance().inningStats[GameManager.getInstance().currentInningIndex].wicketsFallen;
@@ -405,8 +405,8 @@ public class Autoplay : MonoBehaviour {
         teamScoreLabel.text = GameManager.getInstance().inningStats[GameManager.getInstance().currentInningIndex].runsScored + "/" + GameManager.getInstance().inningStats[GameManager.getInstance().currentInningIndex].wicketsFallen;
 
         int ballsPlayed = GameManager.getInstance().inningStats[GameManager.getInstance().currentInningIndex].ballsPlayed;
-        int overs = ballsPlayed / 6;
-        int balls = ballsPlayed % 6;
+        int overs = ballsPlayed / GameManager.getInstance().ballsPerOver;
+        int balls = ballsPlayed % GameManager.getInstance().ballsPerOver;
 
         overLabel.text = overs + "." + balls;
         this.tapToContinueObj.SetActive(true);

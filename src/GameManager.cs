@@ -523,7 +523,7 @@ public class GameManager : MonoBehaviour
 
         // Resuming mid-over resets for the next ball unless the side is all out; at an over
         // boundary the end-of-over screen continues instead, if balls remain.
-        if (inningStats[currentInningIndex].ballsPlayed % 6 != 0)
+        if (inningStats[currentInningIndex].ballsPlayed % ballsPerOver != 0)
         {
             if (inningStats[currentInningIndex].wicketsFallen < 10)
             {
