@@ -347,7 +347,7 @@ public class Autoplay : MonoBehaviour {
         int sectors = x_values.childCount;
         // Balls per x label gap. For example, 20 overs with 5 label children gives 120 / 4 = 30
         // balls, so the labels read 0.0, 5.0, 10.0 and so on.
-        int over_5 = (GameManager.getInstance().totalOvers * GameManager.getInstance().ballsPerOver) / (sectors - 1);
+        int ballsPerLabel = (GameManager.getInstance().totalOvers * GameManager.getInstance().ballsPerOver) / (sectors - 1);
 
         int startBall = GameManager.getInstance().inningStats[GameManager.getInstance().currentInningIndex].ballsPlayed;
         graphStartPosition = new Vector2(graphOrigin.x + (graph_x_obj.bounds.size.x / (GameManager.getInstance().totalOvers * GameManager.getInstance().ballsPerOver) * startBall), graphOrigin.y);
@@ -377,7 +377,7 @@ public class Autoplay : MonoBehaviour {
             // The labels are UI elements, so the world positions on the graph are converted to
             // screen points.
             x_values.GetChild(i).position = Camera.main.WorldToScreenPoint(pos);
-            int ballsUpdated = over_5 * i;
+            int ballsUpdated = ballsPerLabel * i;
 
             int overs = ballsUpdated / GameManager.getInstance().ballsPerOver;
             int balls = ballsUpdated % GameManager.getInstance().ballsPerOver;

@@ -78,13 +78,13 @@ public class BowlerSelection : MonoBehaviour {
             UiImageLoader.updateUiImageGraphic(CricketTeamInfo.getTeamInfo(GameManager.getInstance().userTeamId).flagFile,
                 flageImage, 0);
         }
-        int uiIndex = 0;
+        int playerIndex = 0;
         int totalBowlers = 0;
         foreach (GameManager.TeamPlayersData playerData in tempPlayerData)
         {
             // Players with bowling type "NA" get no row, and at most the first 11 players are
             // looked at.
-            if (uiIndex < 11 && playerData.bowlingType != "NA")
+            if (playerIndex < 11 && playerData.bowlingType != "NA")
             {
                 Debug.Log("node" + bowlerRowsContainer.GetChild(totalBowlers).GetComponent<BatsmaSelectionRow>().name);
                 Debug.Log("name " + playerData.playerName);
@@ -106,7 +106,7 @@ public class BowlerSelection : MonoBehaviour {
                 
                 
                 BowlerSelectionActions tempAction;
-                tempAction.playerId = uiIndex;
+                tempAction.playerId = playerIndex;
                 tempAction.status = BowlerStatus.BOWLER_AVAILABLE;
                 // Each bowler may bowl a fifth of the match, with a minimum of 1. For example, 20
                 // overs gives 4 each and 5 overs gives 1. Integer division means 7 overs also
@@ -118,12 +118,12 @@ public class BowlerSelection : MonoBehaviour {
                 }
                 // Subtracts the overs already bowled, using whole overs only. For example, 14
                 // balls at 6 per over removes 2.
-                tempAction.remainingOvers -= tempPlayerState[uiIndex].ballsBowled / GameManager.getInstance().ballsPerOver;
+                tempAction.remainingOvers -= tempPlayerState[playerIndex].ballsBowled / GameManager.getInstance().ballsPerOver;
                 
                 availableBowlers.Add(tempAction);
                 totalBowlers++;
             }
-            uiIndex++;
+            playerIndex++;
         }
 
         // Hides any rows left unused once all eligible bowlers have been placed.
@@ -193,14 +193,14 @@ public class BowlerSelection : MonoBehaviour {
         }
     }
 
-    public void onBowlerSelect(int batsmanId)
+    public void onBowlerSelect(int rowIndex)
     {
         // -1 means no row is highlighted, so there is nothing to clear.
         if (selectedRow != -1)
         {
             bowlerRowsContainer.GetChild(selectedRow).GetComponent<BatsmaSelectionRow>().setUncliked();
         }
-        selectedRow = batsmanId;
+        selectedRow = rowIndex;
         bowlerRowsContainer.GetChild(selectedRow).GetComponent<BatsmaSelectionRow>().setClicked();
     }
 
@@ -250,13 +250,13 @@ public class BowlerSelection : MonoBehaviour {
     /// </summary>
     public void selectAiBowler()
     {
-        bool isSelected = true;
+        bool isSearching = true;
         int tempSelectedBowler = availableBowlers.Count - 1;
         do
         {
             if (availableBowlers[tempSelectedBowler].status == BowlerStatus.BOWLER_AVAILABLE)
             {
-                isSelected = false;
+                isSearching = false;
             }
             else
             {
@@ -264,10 +264,10 @@ public class BowlerSelection : MonoBehaviour {
             }
             if (tempSelectedBowler < 0)
             {
-                isSelected = false;
+                isSearching = false;
                 tempSelectedBowler = availableBowlers.Count - 1;
             }
-        } while (isSelected);
+        } while (isSearching);
         selectedRow = tempSelectedBowler;
         onSelect();
         GameManager.getInstance().GetComponent<UIController>().fieldSettings.GetComponent<FieldSettings>().selectAiFielding();

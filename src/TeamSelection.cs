@@ -313,15 +313,15 @@ public class TeamSelection : MonoBehaviour
 	/// Takes an index into oversBtns and availableOvers, which must line up entry for entry; all
 	/// buttons are reset before the chosen one is highlighted.
 	/// </summary>
-	public void updateOvers(int overs)
+	public void updateOvers(int oversIndex)
 	{
-		selectedOversIndex = overs;
+		selectedOversIndex = oversIndex;
 
 		foreach (Image img in oversBtns) {
 			img.sprite = oversSpriteNormal;
 		}
 
-		oversBtns [overs].sprite = oversSpriteSelected;
+		oversBtns [oversIndex].sprite = oversSpriteSelected;
 
 		selectedOversLabel.text = "Selected Overs : " + availableOvers[selectedOversIndex];
 	}
