@@ -44,9 +44,9 @@ public class BatsmaSelectionRow : MonoBehaviour {
     public void selected(){
         if(childSelectionElabled){
             transform.GetChild(0).GetComponent<Image>().sprite = selectedSprite;
-            Color temp = GetComponent<Image>().color;
-            temp.a = 0.35F;
-            transform.GetComponent<Image>().color = temp;
+            Color rowColor = GetComponent<Image>().color;
+            rowColor.a = 0.35F;
+            transform.GetComponent<Image>().color = rowColor;
         } else {
             GetComponent<Image>().sprite = disabledSprite;
         }

@@ -80,7 +80,7 @@ public class BatsmanSelection : MonoBehaviour {
 	void Update(){
 		if (updateTime > 10.0f) {
 			PlayerStats.Stats[] userPlayerStats = GameManager.getInstance().playersStats.userTeamStats;
-			bool isStrickIndex = !isOpenersSelected;
+			bool needsSecondOpener = !isOpenersSelected;
 			for(int i=0;i<userPlayerStats.Length;i++){
 				if(userPlayerStats[i].battingStatus == PlayerStats.BattingStatus.STILL_TO_BAT){
 					selectedBatsman = i;
@@ -88,9 +88,9 @@ public class BatsmanSelection : MonoBehaviour {
 					break;
 				}
 			}
-			// isStrickIndex is taken before the first pick, so this second pass runs only when
+			// needsSecondOpener is taken before the first pick, so this second pass runs only when
 			// the openers were not yet selected at the start of the frame: it picks the second opener.
-			if (isStrickIndex) {
+			if (needsSecondOpener) {
 				for (int i = 0; i < userPlayerStats.Length; i++) {
 					if (userPlayerStats [i].battingStatus == PlayerStats.BattingStatus.STILL_TO_BAT) {
 						selectedBatsman = i;
@@ -172,9 +172,9 @@ public class BatsmanSelection : MonoBehaviour {
 				if (nextPosition > 10) {
 					nextPosition = 10;
 				}
-				int tempVal = battingOrder [nextPosition];
+				int nextValue = battingOrder [nextPosition];
 				battingOrder [i] = firstValue;
-				firstValue = tempVal;
+				firstValue = nextValue;
 				nextPosition++ ;
 			}
 		}

@@ -54,15 +54,15 @@ public class BowlerSelection : MonoBehaviour {
         }
         resetAllRows();
 
-        List<GameManager.TeamPlayersData> tempPlayerData = GameManager.getInstance().userTeamPlayersData;
+        List<GameManager.TeamPlayersData> fieldingTeamPlayers = GameManager.getInstance().userTeamPlayersData;
         if (GameManager.getInstance().isUserBatting)
         {
-            tempPlayerData = GameManager.getInstance().aiTeamPlayersData;
+            fieldingTeamPlayers = GameManager.getInstance().aiTeamPlayersData;
         }
-        PlayerStats.Stats[] tempPlayerState;
+        PlayerStats.Stats[] fieldingTeamStats;
         if (GameManager.getInstance().isUserBatting)
         {
-            tempPlayerState = GameManager.getInstance().playersStats.aiTeamStats;
+            fieldingTeamStats = GameManager.getInstance().playersStats.aiTeamStats;
             teamNameLabel.text = CricketTeamInfo.getTeamInfo(GameManager.getInstance().opponentTeamId).displayName;
             vsLabel.text = CricketTeamInfo.getTeamInfo(GameManager.getInstance().userTeamId).displayName +"   vs   " +
                 CricketTeamInfo.getTeamInfo(GameManager.getInstance().opponentTeamId).displayName;
@@ -71,7 +71,7 @@ public class BowlerSelection : MonoBehaviour {
         }
         else
         {
-            tempPlayerState = GameManager.getInstance().playersStats.userTeamStats;
+            fieldingTeamStats = GameManager.getInstance().playersStats.userTeamStats;
             teamNameLabel.text = CricketTeamInfo.getTeamInfo(GameManager.getInstance().userTeamId).displayName;
             vsLabel.text = CricketTeamInfo.getTeamInfo(GameManager.getInstance().userTeamId).displayName + "   vs   " +
                 CricketTeamInfo.getTeamInfo(GameManager.getInstance().opponentTeamId).displayName;
@@ -80,7 +80,7 @@ public class BowlerSelection : MonoBehaviour {
         }
         int playerIndex = 0;
         int totalBowlers = 0;
-        foreach (GameManager.TeamPlayersData playerData in tempPlayerData)
+        foreach (GameManager.TeamPlayersData playerData in fieldingTeamPlayers)
         {
             // Players with bowling type "NA" get no row, and at most the first 11 players are
             // looked at.
@@ -118,7 +118,7 @@ public class BowlerSelection : MonoBehaviour {
                 }
                 // Subtracts the overs already bowled, using whole overs only. For example, 14
                 // balls at 6 per over removes 2.
-                tempAction.remainingOvers -= tempPlayerState[playerIndex].ballsBowled / GameManager.getInstance().ballsPerOver;
+                tempAction.remainingOvers -= fieldingTeamStats[playerIndex].ballsBowled / GameManager.getInstance().ballsPerOver;
                 
                 availableBowlers.Add(tempAction);
                 totalBowlers++;
@@ -156,14 +156,14 @@ public class BowlerSelection : MonoBehaviour {
         {
             createBowlerSelection();
         }
-        PlayerStats.Stats[] tempPlayerState;
+        PlayerStats.Stats[] fieldingTeamStats;
         if (GameManager.getInstance().isUserBatting)
         {
-            tempPlayerState = GameManager.getInstance().playersStats.aiTeamStats;
+            fieldingTeamStats = GameManager.getInstance().playersStats.aiTeamStats;
         }
         else
         {
-            tempPlayerState = GameManager.getInstance().playersStats.userTeamStats;
+            fieldingTeamStats = GameManager.getInstance().playersStats.userTeamStats;
         }
 
         int rowIndex = 0;
@@ -251,24 +251,24 @@ public class BowlerSelection : MonoBehaviour {
     public void selectAiBowler()
     {
         bool isSearching = true;
-        int tempSelectedBowler = availableBowlers.Count - 1;
+        int bowlerRow = availableBowlers.Count - 1;
         do
         {
-            if (availableBowlers[tempSelectedBowler].status == BowlerStatus.BOWLER_AVAILABLE)
+            if (availableBowlers[bowlerRow].status == BowlerStatus.BOWLER_AVAILABLE)
             {
                 isSearching = false;
             }
             else
             {
-                tempSelectedBowler--;
+                bowlerRow--;
             }
-            if (tempSelectedBowler < 0)
+            if (bowlerRow < 0)
             {
                 isSearching = false;
-                tempSelectedBowler = availableBowlers.Count - 1;
+                bowlerRow = availableBowlers.Count - 1;
             }
         } while (isSearching);
-        selectedRow = tempSelectedBowler;
+        selectedRow = bowlerRow;
         onSelect();
         GameManager.getInstance().GetComponent<UIController>().fieldSettings.GetComponent<FieldSettings>().selectAiFielding();
     }

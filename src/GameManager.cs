@@ -1149,15 +1149,15 @@ public class GameManager : MonoBehaviour
             for (int i = 0; i < 11; i++)
             {
                 userTeamPlayersData.Add(_rmsManager.userGameData.multiplayerPlayers[i]);
-                TeamPlayersData temp;
-                temp.playerName = "";
-				temp.priority = "AR";
-				temp.battingHand = 'R';
-				temp.bowlingHand = 'R';
-				temp.battingSkill = 20;
-				temp.bowlingSkill = 20;
-				temp.bowlingType = "M";
-                aiTeamPlayersData.Add(temp);
+                TeamPlayersData player;
+                player.playerName = "";
+				player.priority = "AR";
+				player.battingHand = 'R';
+				player.bowlingHand = 'R';
+				player.battingSkill = 20;
+				player.bowlingSkill = 20;
+				player.bowlingType = "M";
+                aiTeamPlayersData.Add(player);
             }
         }
         else {
@@ -1171,17 +1171,17 @@ public class GameManager : MonoBehaviour
                 // all seven attributes, or the GetNamedItem lookups fail.
                 if (playerCount < 11)
                 {
-                    TeamPlayersData temp;
-                    temp.playerName = nodeInfo.Attributes.GetNamedItem("name").Value;
-                    temp.battingSkill = float.Parse(nodeInfo.Attributes.GetNamedItem("ba_avg").Value);
-                    temp.bowlingSkill = float.Parse(nodeInfo.Attributes.GetNamedItem("bo_avg").Value);
+                    TeamPlayersData player;
+                    player.playerName = nodeInfo.Attributes.GetNamedItem("name").Value;
+                    player.battingSkill = float.Parse(nodeInfo.Attributes.GetNamedItem("ba_avg").Value);
+                    player.bowlingSkill = float.Parse(nodeInfo.Attributes.GetNamedItem("bo_avg").Value);
                     // Hands are taken as the first character of the attribute, so an empty value
                     // would throw.
-                    temp.battingHand = nodeInfo.Attributes.GetNamedItem("ba_h").Value.ToCharArray()[0];
-                    temp.bowlingHand = nodeInfo.Attributes.GetNamedItem("bo_h").Value.ToCharArray()[0];
-                    temp.bowlingType = nodeInfo.Attributes.GetNamedItem("bt").Value;
-                    temp.priority = nodeInfo.Attributes.GetNamedItem("pr").Value;
-                    userTeamPlayersData.Add(temp);
+                    player.battingHand = nodeInfo.Attributes.GetNamedItem("ba_h").Value.ToCharArray()[0];
+                    player.bowlingHand = nodeInfo.Attributes.GetNamedItem("bo_h").Value.ToCharArray()[0];
+                    player.bowlingType = nodeInfo.Attributes.GetNamedItem("bt").Value;
+                    player.priority = nodeInfo.Attributes.GetNamedItem("pr").Value;
+                    userTeamPlayersData.Add(player);
                 }
                 playerCount++;
             }
@@ -1191,15 +1191,15 @@ public class GameManager : MonoBehaviour
             {
                 if (playerCount < 11)
                 {
-                    TeamPlayersData temp;
-                    temp.playerName = nodeInfo.Attributes.GetNamedItem("name").Value;
-                    temp.battingSkill = float.Parse(nodeInfo.Attributes.GetNamedItem("ba_avg").Value);
-                    temp.bowlingSkill = float.Parse(nodeInfo.Attributes.GetNamedItem("bo_avg").Value);
-                    temp.battingHand = nodeInfo.Attributes.GetNamedItem("ba_h").Value.ToCharArray()[0];
-                    temp.bowlingHand = nodeInfo.Attributes.GetNamedItem("bo_h").Value.ToCharArray()[0];
-                    temp.bowlingType = nodeInfo.Attributes.GetNamedItem("bt").Value;
-                    temp.priority = nodeInfo.Attributes.GetNamedItem("pr").Value;
-                    aiTeamPlayersData.Add(temp);
+                    TeamPlayersData player;
+                    player.playerName = nodeInfo.Attributes.GetNamedItem("name").Value;
+                    player.battingSkill = float.Parse(nodeInfo.Attributes.GetNamedItem("ba_avg").Value);
+                    player.bowlingSkill = float.Parse(nodeInfo.Attributes.GetNamedItem("bo_avg").Value);
+                    player.battingHand = nodeInfo.Attributes.GetNamedItem("ba_h").Value.ToCharArray()[0];
+                    player.bowlingHand = nodeInfo.Attributes.GetNamedItem("bo_h").Value.ToCharArray()[0];
+                    player.bowlingType = nodeInfo.Attributes.GetNamedItem("bt").Value;
+                    player.priority = nodeInfo.Attributes.GetNamedItem("pr").Value;
+                    aiTeamPlayersData.Add(player);
                 }
                 playerCount++;
             }
@@ -1329,7 +1329,7 @@ public class GameManager : MonoBehaviour
             int batsmanOneId = _rmsManager.currentMatchRms.currentBatsmenIds[0];
             int batsmanTwoId = _rmsManager.currentMatchRms.currentBatsmenIds[1];
 
-            bool isActive = false;
+            bool needsBatsmanSelection = false;
 
             // Saved batsman ids are applied only when they fall in 0 to 10; any negative id forces
             // batsman selection before play starts.
@@ -1346,21 +1346,21 @@ public class GameManager : MonoBehaviour
             if (batsmanOneId < 0 || batsmanTwoId < 0)
             {
                 GetComponent<UIController>().showBatsmanSelection();
-                isActive = true;
+                needsBatsmanSelection = true;
             }
 
             if (batsmanOneId < 0 && batsmanTwoId < 0)
             {
                 GetComponent<UIController>().batsmanSelectionObj.GetComponent<BatsmanSelection>().isOpenersSelected = false;
                 GetComponent<UIController>().showBatsmanSelection();
-                isActive = true;
+                needsBatsmanSelection = true;
             }
 
             batsman.currentStrikeId = _rmsManager.currentMatchRms.currentStrikeId;
 
             // Play starts only when both batsmen are already set; otherwise the selection screen
             // starts it later.
-            if (isActive == false) {
+            if (needsBatsmanSelection == false) {
                 getInstance().startCricketGame();
             }
 
@@ -1408,7 +1408,7 @@ public class GameManager : MonoBehaviour
                 int batsmanOneId = _rmsManager.currentMatchRms.currentBatsmenIds[0];
                 int batsmanTwoId = _rmsManager.currentMatchRms.currentBatsmenIds[1];
 
-                bool isActive = false;
+                bool needsBatsmanSelection = false;
 
                 if (batsmanOneId > -1 && batsmanOneId < 11)
                 {
@@ -1422,18 +1422,18 @@ public class GameManager : MonoBehaviour
 
                 if (batsmanOneId < 0 || batsmanTwoId < 0)
                 {
-                    isActive = true;
+                    needsBatsmanSelection = true;
                 }
 
                 if (batsmanOneId < 0 && batsmanTwoId < 0)
                 {
                     GetComponent<UIController>().batsmanSelectionObj.GetComponent<BatsmanSelection>().isOpenersSelected = false;
-                    isActive = true;
+                    needsBatsmanSelection = true;
                 }
 
                 batsman.currentStrikeId = _rmsManager.currentMatchRms.currentStrikeId;
 
-                if (isActive == true)
+                if (needsBatsmanSelection == true)
                 {
                     GetComponent<UIController>().batsmanSelectionObj.GetComponent<BatsmanSelection>().selectAiBatsman();
                 }
