@@ -97,8 +97,7 @@ public class TeamSelection : MonoBehaviour
 
 		for (int i = 0; i < tournamentParticipants.Count; ++i) {
 			string fileName = "ui/logos/" + tournamentParticipants [i].ToString().ToLower();
-			Sprite sp = Resources.Load<Sprite> (fileName);
-			flagSprites.Add (sp);
+			flagSprites.Add (Resources.Load<Sprite> (fileName));
 		}
 
 		// The int overload of Random.Range excludes its max, so with 8 teams this yields 0..6 and
@@ -314,15 +313,15 @@ public class TeamSelection : MonoBehaviour
 	/// Takes an index into oversBtns and availableOvers, which must line up entry for entry; all
 	/// buttons are reset before the chosen one is highlighted.
 	/// </summary>
-	public void updateOvers(int overs)
+	public void updateOvers(int oversIndex)
 	{
-		selectedOversIndex = overs;
+		selectedOversIndex = oversIndex;
 
 		foreach (Image img in oversBtns) {
 			img.sprite = oversSpriteNormal;
 		}
 
-		oversBtns [overs].sprite = oversSpriteSelected;
+		oversBtns [oversIndex].sprite = oversSpriteSelected;
 
 		selectedOversLabel.text = "Selected Overs : " + availableOvers[selectedOversIndex];
 	}
