@@ -371,7 +371,7 @@ public class TournamentManager : MonoBehaviour {
 
 	public void startTournament() {
 
-		bool isUserMatch = true;
+		bool keepSimulating = true;
 
 		// Simulates computer-only matches until the user's team appears in the next fixture or the
 		// final is done; opponentTeam is set only when the loop stops at a user match.
@@ -379,14 +379,14 @@ public class TournamentManager : MonoBehaviour {
 		{
 			if(tournamentSchedule[currentMatchIndex].team1 == userSelectedTeam)
 			{
-				isUserMatch = false;
+				keepSimulating = false;
 				
 				opponentTeam =  tournamentSchedule[currentMatchIndex].team2;
 			}
 
 			else if(tournamentSchedule[currentMatchIndex].team2 == userSelectedTeam)
 			{
-				isUserMatch = false;
+				keepSimulating = false;
 
 				opponentTeam = tournamentSchedule[currentMatchIndex].team1;
 			}
@@ -438,14 +438,14 @@ public class TournamentManager : MonoBehaviour {
 				{
 					onFinalCompleted();
 
-					isUserMatch = false;
+					keepSimulating = false;
 
 				}
 			}
 			
 		}
-		//start the user match here when isUserMatch = false
-		while (isUserMatch);
+		//start the user match here when keepSimulating = false
+		while (keepSimulating);
 
 		saveTournamentRms (true);
 	}
@@ -966,13 +966,13 @@ public class TournamentManager : MonoBehaviour {
 	{
 		int index = 0;
 
-		bool isFound = true;
+		bool isSearching = true;
 
 		do
 		{
 			if(tournamentParticipantIds[index] == teamId)
 			{
-				isFound = false;
+				isSearching = false;
 			}
 			else
 			{
@@ -982,11 +982,11 @@ public class TournamentManager : MonoBehaviour {
 			if(index > tournamentParticipantIds.Count -1)
 			{
 				Debug.Log ("Team Not exist "+teamId);
-				isFound = false;
+				isSearching = false;
 				index = -1;
 			}
 		}
-		while (isFound);
+		while (isSearching);
 
 		return index;
 	}
