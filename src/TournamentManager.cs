@@ -268,7 +268,7 @@ public class TournamentManager : MonoBehaviour {
 		///Memory initilaization
 		///
 
-		int jIterator = qualifierDetails.Count;
+		int totalTeams = qualifierDetails.Count;
 
 		int teamsInGroup = 0;
 
@@ -282,7 +282,7 @@ public class TournamentManager : MonoBehaviour {
 
 		qualifierRankings = new List<List<int>> ();
 
-		for (int iterator = 0; iterator < jIterator; iterator++)
+		for (int iterator = 0; iterator < totalTeams; iterator++)
 		{
 			// The group-local index is stored, not the global one, so later code must add the
 			// sizes of earlier groups to get back to tournamentParticipantIds.
@@ -299,7 +299,7 @@ public class TournamentManager : MonoBehaviour {
 			// Teams are split into equal consecutive groups: with 8 teams and 2 groups, indices
 			// 0-3 form group 0 and 4-7 group 1. If the count isn't divisible, the leftover teams
 			// are never added to a group.
-			if(teamsInGroup == jIterator / totalTournamentGroups)
+			if(teamsInGroup == totalTeams / totalTournamentGroups)
 			{
 				tournamentRankings.Add (currentRanklist);
 				
@@ -722,32 +722,32 @@ public class TournamentManager : MonoBehaviour {
 	private void updateGroupRankings()
 	{
 		tournamentRankings.Clear ();
-		for (int tmp1 = 0; tmp1 < totalTournamentGroups; tmp1 ++)
+		for (int groupIndex = 0; groupIndex < totalTournamentGroups; groupIndex ++)
 		{
-			int jIterator = tournamentGroupTeams[tmp1].Count;
+			int teamCount = tournamentGroupTeams[groupIndex].Count;
 
 			List<TournamentStandings> currentGroupStads= new List<TournamentStandings>();
 
-			int iIterator = tournamentGroupTeams[tmp1].Count;
+			int groupSize = tournamentGroupTeams[groupIndex].Count;
 
 			List<int> rankings = new List<int>();
 
-			for (int tmp2 = 0; tmp2 < iIterator; tmp2 ++)
+			for (int teamIndex = 0; teamIndex < groupSize; teamIndex ++)
 			{
 				// Assumes every group has the same size as this one when turning a group-local
 				// slot into a global index.
-				currentGroupStads.Add(tournamentStatistics[tmp1*iIterator+tmp2]);
+				currentGroupStads.Add(tournamentStatistics[groupIndex*groupSize+teamIndex]);
 
-				rankings.Add(tmp2);
+				rankings.Add(teamIndex);
 			}
 
 			tournamentRankings.Add(rankings);
 
 			//Sorting points
 
-			for (int i = 0; i < jIterator; i++)
+			for (int i = 0; i < teamCount; i++)
 			{
-				for (int j = 0; j < jIterator-1; j++)
+				for (int j = 0; j < teamCount-1; j++)
 				{
 					// Bubble sort on a copy of the standings, swapping the rank list in step so it
 					// maps sorted position to group-local index.
@@ -759,11 +759,11 @@ public class TournamentManager : MonoBehaviour {
 
 						currentGroupStads[j] = ts;
 
-						int temp = tournamentRankings[tmp1][j+1];
+						int temp = tournamentRankings[groupIndex][j+1];
 
-						tournamentRankings[tmp1][j+1] = tournamentRankings[tmp1][j];
+						tournamentRankings[groupIndex][j+1] = tournamentRankings[groupIndex][j];
 
-						tournamentRankings[tmp1][j] = temp;
+						tournamentRankings[groupIndex][j] = temp;
 					}
 				}
 			}
