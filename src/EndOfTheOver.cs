@@ -219,7 +219,7 @@ public class EndOfTheOver : MonoBehaviour
         {
             for (int i = availablePaths; i < totalBalls; i++)
             {
-                GameObject pointObj = Instantiate(_ballPaths.GetChild(0).gameObject, _ballPaths);
+                Instantiate(_ballPaths.GetChild(0).gameObject, _ballPaths);
             }
         }
 

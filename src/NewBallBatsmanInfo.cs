@@ -117,7 +117,7 @@ public class NewBallBatsmanInfo : MonoBehaviour, AddOnItem
         // label keeps its previous text instead of showing Infinity or NaN.
         if (balls > 0)
         {
-            float strikeRate = ((float)runs / ((float)balls)) * 100.0f;
+            float strikeRate = ((float)runs / balls) * 100.0f;
 
             batsmanStrikeRateLabel.text = "Strike Rate   " + strikeRate.ToString("F2");
         }
@@ -189,7 +189,7 @@ public class NewBallBatsmanInfo : MonoBehaviour, AddOnItem
             actualPos.x = CricketUtils.getValueInRange(wagonWheelPointRef[i].pointX, -1.0f * boundarySize.x, boundarySize.x, -1.0f * groundSize.x, groundSize.x);
             actualPos.y = CricketUtils.getValueInRange(wagonWheelPointRef[i].pointY, -1.0f * boundarySize.y, boundarySize.y, -1.0f * groundSize.y, groundSize.y);
 
-            GameObject obj = (GameObject)Instantiate(wagonWheelLineRef, groundObj);
+            GameObject obj = Instantiate(wagonWheelLineRef, groundObj);
 
             // Angle from the line's local origin (the prefab position) to the mapped point.
             float rotation = CricketUtils.getRotation(obj.transform.localPosition, actualPos) * Mathf.Rad2Deg;

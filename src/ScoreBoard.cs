@@ -583,7 +583,7 @@ public class ScoreBoard : MonoBehaviour
                 string wickets = "" + oppStats[i].wicketsTaken;
                 scoreCardBowlingRows[bowlerIndex].transform.GetChild(3).GetComponent<Text>().text = (wickets);
                 // Economy is runs per over. For example, 18 runs from 12 balls gives 18 / 2 = 9.
-                string economy = "" + ((float)oppStats[i].runsGiven / ((float)oppStats[i].ballsBowled / 6));
+                string economy = "" + (oppStats[i].runsGiven / ((float)oppStats[i].ballsBowled / 6));
                 scoreCardBowlingRows[bowlerIndex].transform.GetChild(4).GetComponent<Text>().text = (economy);
                 scoreCardBowlingRows[bowlerIndex].SetActive(true);
 

@@ -184,7 +184,7 @@ public class Scorebar : MonoBehaviour
                     {
                         // Runs per over: 6 * runs / balls. For example, 45 runs off 30 balls gives
                         // 9.00.
-                        float runRate = ((float)runsScored * 6) / ((float)ballsPlayed);
+                        float runRate = ((float)runsScored * 6) / ballsPlayed;
 
                         infoText2 = "RR  " + runRate.ToString("F2");
                     }
@@ -226,7 +226,7 @@ public class Scorebar : MonoBehaviour
                     // Required rate is 6 * (target - runs) / remaining balls. For example, 30
                     // needed off 24 balls gives 7.50. Zero remaining balls leaves the line blank.
                     if (remainnigBalls > 0) {
-                        infoText2 = "Req. RR   " + (((float)((inningStatus.targetScore - inningStatus.runsScored) * 6)) / ((float)remainnigBalls)).ToString("F2");
+                        infoText2 = "Req. RR   " + (((float)((inningStatus.targetScore - inningStatus.runsScored) * 6)) / remainnigBalls).ToString("F2");
                     }
                     else {
                         infoText2 = string.Empty;
@@ -322,7 +322,7 @@ public class Scorebar : MonoBehaviour
                 }
                 else if (inningStatus.ballsPlayed > 0)
                 {
-                    float runRate = ((float)inningStatus.runsScored / (float)inningStatus.ballsPlayed) * 6.0f;
+                    float runRate = ((float)inningStatus.runsScored / inningStatus.ballsPlayed) * 6.0f;
                     infoLable_1.text = "RR : " + runRate.ToString("F2");
                 }
                 else
@@ -366,7 +366,7 @@ public class Scorebar : MonoBehaviour
 
                 if (inningStatus.ballsPlayed > 0)
                 {
-                    float runRate = ((float)inningStatus.runsScored / (float)inningStatus.ballsPlayed) * 6.0f;
+                    float runRate = ((float)inningStatus.runsScored / inningStatus.ballsPlayed) * 6.0f;
                     infoLable_1.text = "RR : " + runRate.ToString("F2");
                 }
                 else
@@ -386,7 +386,7 @@ public class Scorebar : MonoBehaviour
                 }
                 else if (inningStatus.ballsPlayed > 0)
                 {
-                    float runRate = ((float)inningStatus.runsScored / (float)inningStatus.ballsPlayed) * 6.0f;
+                    float runRate = ((float)inningStatus.runsScored / inningStatus.ballsPlayed) * 6.0f;
                     infoLable_1.text = "RR : " + runRate.ToString("F2");
                 }
                 else

@@ -60,12 +60,12 @@ public class TournamentFixtures : MonoBehaviour {
 		// The first page already keeps one row, so it gets totalRowsPerTable - 1 more. Other pages
 		// take their rows from the fixtureTable prefab.
 		for (int i = 0; i < totalRowsPerTable-1; i++) {
-			GameObject row = (GameObject)Instantiate (fixtureRow, defTable.transform);
+			Instantiate (fixtureRow, defTable.transform);
 		}
 
 		// Minus one because the first page already exists.
 		for (int i = 0; i < tblCount - 1; i++) {
-			GameObject newTable = (GameObject)Instantiate (fixtureTable, tablesContainer.transform);
+			GameObject newTable = Instantiate (fixtureTable, tablesContainer.transform);
 			newTable.SetActive (false);
 
 			fixtureTablesList.Add (newTable);
