@@ -402,9 +402,9 @@ public class ScoreBoard : MonoBehaviour
             if (currentTable == 0)
             {
 
-                battingTeamScore.text = "" + GameManager.getInstance().inningStats[1 + 0 % 1].runsScored + "/" + GameManager.getInstance().inningStats[1 + 0 % 1].wicketsFallen;
+                battingTeamScore.text = "" + GameManager.getInstance().inningStats[1].runsScored + "/" + GameManager.getInstance().inningStats[1].wicketsFallen;
 
-                battingTeamOvers.text = "Overs " + GameManager.getInstance().inningStats[1 + 0 % 1].ballsPlayed / 6 + "." + GameManager.getInstance().inningStats[1 + 0 % 1].ballsPlayed % 6;
+                battingTeamOvers.text = "Overs " + GameManager.getInstance().inningStats[1].ballsPlayed / 6 + "." + GameManager.getInstance().inningStats[1].ballsPlayed % 6;
             }
 
             else if (currentTable == 1 || currentTable == 3 || currentTable == 4 || currentTable == 5)
@@ -418,8 +418,8 @@ public class ScoreBoard : MonoBehaviour
             else if (currentTable == 2)
             {
 
-                battingTeamScore.text = "" + GameManager.getInstance().inningStats[0 + 0 % 1].runsScored + "/" + GameManager.getInstance().inningStats[0 + 0 % 1].wicketsFallen;
-                battingTeamOvers.text = "Overs " + GameManager.getInstance().inningStats[0 + 0 % 1].ballsPlayed / 6 + "." + GameManager.getInstance().inningStats[0 + 0 % 1].ballsPlayed % 6;
+                battingTeamScore.text = "" + GameManager.getInstance().inningStats[0].runsScored + "/" + GameManager.getInstance().inningStats[0].wicketsFallen;
+                battingTeamOvers.text = "Overs " + GameManager.getInstance().inningStats[0].ballsPlayed / 6 + "." + GameManager.getInstance().inningStats[0].ballsPlayed % 6;
             }
 
 
