@@ -830,25 +830,25 @@ public class MatchSummary : MonoBehaviour {
 			_bowlingStats= GameManager.getInstance().inningStats [1];
 		}
 
-		int _totalAutoRun = _playerStats.runsScored - _playerStats.autoplayRuns;
+		int _manualRuns = _playerStats.runsScored - _playerStats.autoplayRuns;
 
-		int _totalAutoWickets = _bowlingStats.wicketsFallen - _bowlingStats.autoplayWickets;
+		int _manualWickets = _bowlingStats.wicketsFallen - _bowlingStats.autoplayWickets;
 
 
 
 
 		totalFours.text = string.Empty + _playerStats.totalFours;
 		totalSixes.text = string.Empty + _playerStats.totalSixes;
-		totalRuns.text = string.Empty + _totalAutoRun;
-		totalWickets.text = string.Empty + _totalAutoWickets;
+		totalRuns.text = string.Empty + _manualRuns;
+		totalWickets.text = string.Empty + _manualWickets;
 
 
 		// For example, 5 fours, 2 sixes, 60 manual runs and 3 manual wickets give 10 + 6 + 60 + 30
 		// = 106 coins.
 		int _fours =_playerStats.totalFours* 2;
 		int _sixes = _playerStats.totalSixes * 3;
-		int _runs  = _totalAutoRun;
-		int _wickets = _totalAutoWickets * 10;
+		int _runs  = _manualRuns;
+		int _wickets = _manualWickets * 10;
 		int _total = _fours + _sixes+  _runs + _wickets;
 
 
