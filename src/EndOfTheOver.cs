@@ -104,28 +104,28 @@ public class EndOfTheOver : MonoBehaviour
         // Over six entries (wides or no-balls) won't fit the six icons, so a text line is used.
         if (ballStatus.Count > 6)
         {
-            string name = "This Over : ";
+            string overText = "This Over : ";
             foreach (var item in ballStatus)
             {
                 // Status codes: -1 wicket, -2 wide, -10 or below a no-ball with runs encoded as
                 // -(runs+10), e.g. -12 shows "2Nb".
                 if (item == -1)
                 {
-                    name += "wk ";
+                    overText += "wk ";
                 }else if(item == - 2)
                 {
-                    name += "wd ";
+                    overText += "wd ";
                 }else if(item <= -10)
                 {
-                    name += (Mathf.Abs((item + 10))) + "Nb ";
+                    overText += (Mathf.Abs((item + 10))) + "Nb ";
                 }
                 else
                 {
-                    name += (item) + " ";
+                    overText += (item) + " ";
                 }
             }
 
-            ballByBallStatusLabel.text = name;
+            ballByBallStatusLabel.text = overText;
             ballByBallStatusLabel.gameObject.SetActive(true);
             ballsStatusContainer.gameObject.SetActive(false);
         }

@@ -189,55 +189,55 @@ public class NewBallBatsmanInfo : MonoBehaviour, AddOnItem
             actualPos.x = CricketUtils.getValueInRange(wagonWheelPointRef[i].pointX, -1.0f * boundarySize.x, boundarySize.x, -1.0f * groundSize.x, groundSize.x);
             actualPos.y = CricketUtils.getValueInRange(wagonWheelPointRef[i].pointY, -1.0f * boundarySize.y, boundarySize.y, -1.0f * groundSize.y, groundSize.y);
 
-            GameObject obj = Instantiate(wagonWheelLineRef, groundObj);
+            GameObject line = Instantiate(wagonWheelLineRef, groundObj);
 
             // Angle from the line's local origin (the prefab position) to the mapped point.
-            float rotation = CricketUtils.getRotation(obj.transform.localPosition, actualPos) * Mathf.Rad2Deg;
+            float rotation = CricketUtils.getRotation(line.transform.localPosition, actualPos) * Mathf.Rad2Deg;
             // Shifts negative angles by 180; the check below adds another 180 when the mapped
             // point lies below the origin.
             if (rotation < 0.0f)
                 rotation = 180.0f + rotation;
 
-            if (actualPos.y < obj.transform.localPosition.y)
+            if (actualPos.y < line.transform.localPosition.y)
             {
                 rotation = 180.0f + rotation;
             }
-            obj.transform.eulerAngles = new Vector3(0.0f, 0.0f, rotation);
+            line.transform.eulerAngles = new Vector3(0.0f, 0.0f, rotation);
 
             // Length is the origin-to-point distance; the line is 8 units thick.
-            obj.GetComponent<RectTransform>().sizeDelta = new Vector2(Vector2.Distance(actualPos, obj.transform.localPosition), 8.0f);
+            line.GetComponent<RectTransform>().sizeDelta = new Vector2(Vector2.Distance(actualPos, line.transform.localPosition), 8.0f);
 
           
 
             // Runs other than 1, 2, 3, 4 or 6 get run_0_color and are not counted.
             if (wagonWheelPointRef[i].runs == 1)
             {
-                obj.GetComponent<Image>().color = run_1_color;
+                line.GetComponent<Image>().color = run_1_color;
                 oneCount++;
             }
             else if (wagonWheelPointRef[i].runs == 2)
             {
-                obj.GetComponent<Image>().color = run_2_color;
+                line.GetComponent<Image>().color = run_2_color;
                 twoCount++;
             }
             else if (wagonWheelPointRef[i].runs == 3)
             {
-                obj.GetComponent<Image>().color = run_3_color;
+                line.GetComponent<Image>().color = run_3_color;
                 threeCount++;
             }
             else if (wagonWheelPointRef[i].runs == 4)
             {
-                obj.GetComponent<Image>().color = run_4_color;
+                line.GetComponent<Image>().color = run_4_color;
                 fourCount++;
             }
             else if (wagonWheelPointRef[i].runs == 6)
             {
-                obj.GetComponent<Image>().color = run_6_color;
+                line.GetComponent<Image>().color = run_6_color;
                 sixCount++;
             }
             else
             {
-                obj.GetComponent<Image>().color = run_0_color;
+                line.GetComponent<Image>().color = run_0_color;
             }
         }
 
