@@ -426,10 +426,10 @@ public class ScoreBoard : MonoBehaviour
         }
 
         // These are defaults only. The branches below pick which side's batting stats and names
-        // (userStats, firstTeamPlayersData) and which side's bowling stats and names (oppStats,
+        // (battingStats, firstTeamPlayersData) and which side's bowling stats and names (bowlingStats,
         // secondTeamPlayersData) apply to the page shown.
-        PlayerStats.Stats[] userStats = GameManager.getInstance().playersStats.userTeamStats;
-        PlayerStats.Stats[] oppStats = GameManager.getInstance().playersStats.aiTeamStats;
+        PlayerStats.Stats[] battingStats = GameManager.getInstance().playersStats.userTeamStats;
+        PlayerStats.Stats[] bowlingStats = GameManager.getInstance().playersStats.aiTeamStats;
         int[] battingOrder = GameManager.getInstance().GetComponent<UIController>().batsmanSelectionObj.GetComponent<BatsmanSelection>().battingOrder;
         System.Collections.Generic.List<GameManager.TeamPlayersData> firstTeamPlayersData = GameManager.getInstance().userTeamPlayersData;
         System.Collections.Generic.List<GameManager.TeamPlayersData> secondTeamPlayersData = GameManager.getInstance().userTeamPlayersData;
@@ -440,15 +440,15 @@ public class ScoreBoard : MonoBehaviour
         {
             if (GameManager.getInstance().isUserBatting)
             {
-                userStats = GameManager.getInstance().playersStats.userTeamStats;
-                oppStats = GameManager.getInstance().playersStats.aiTeamStats;
+                battingStats = GameManager.getInstance().playersStats.userTeamStats;
+                bowlingStats = GameManager.getInstance().playersStats.aiTeamStats;
                 firstTeamPlayersData = GameManager.getInstance().userTeamPlayersData;
                 secondTeamPlayersData = GameManager.getInstance().aiTeamPlayersData;
             }
             else
             {
-                userStats = GameManager.getInstance().playersStats.aiTeamStats;
-                oppStats = GameManager.getInstance().playersStats.userTeamStats;
+                battingStats = GameManager.getInstance().playersStats.aiTeamStats;
+                bowlingStats = GameManager.getInstance().playersStats.userTeamStats;
                 firstTeamPlayersData = GameManager.getInstance().aiTeamPlayersData;
 
                 secondTeamPlayersData = GameManager.getInstance().userTeamPlayersData;
@@ -463,15 +463,15 @@ public class ScoreBoard : MonoBehaviour
             {
                 if (GameManager.getInstance().isUserBatting)
                 {
-                    userStats = GameManager.getInstance().playersStats.userTeamStats;
-                    oppStats = GameManager.getInstance().playersStats.aiTeamStats;
+                    battingStats = GameManager.getInstance().playersStats.userTeamStats;
+                    bowlingStats = GameManager.getInstance().playersStats.aiTeamStats;
                     firstTeamPlayersData = GameManager.getInstance().userTeamPlayersData;
                     secondTeamPlayersData = GameManager.getInstance().aiTeamPlayersData;
                 }
                 else
                 {
-                    userStats = GameManager.getInstance().playersStats.aiTeamStats;
-                    oppStats = GameManager.getInstance().playersStats.userTeamStats;
+                    battingStats = GameManager.getInstance().playersStats.aiTeamStats;
+                    bowlingStats = GameManager.getInstance().playersStats.userTeamStats;
                     firstTeamPlayersData = GameManager.getInstance().aiTeamPlayersData;
                     secondTeamPlayersData = GameManager.getInstance().userTeamPlayersData;
                 }
@@ -480,15 +480,15 @@ public class ScoreBoard : MonoBehaviour
             {
                 if (!GameManager.getInstance().isUserBatting)
                 {
-                    userStats = GameManager.getInstance().playersStats.userTeamStats;
-                    oppStats = GameManager.getInstance().playersStats.aiTeamStats;
+                    battingStats = GameManager.getInstance().playersStats.userTeamStats;
+                    bowlingStats = GameManager.getInstance().playersStats.aiTeamStats;
                     firstTeamPlayersData = GameManager.getInstance().userTeamPlayersData;
                     secondTeamPlayersData = GameManager.getInstance().aiTeamPlayersData;
                 }
                 else
                 {
-                    userStats = GameManager.getInstance().playersStats.aiTeamStats;
-                    oppStats = GameManager.getInstance().playersStats.userTeamStats;
+                    battingStats = GameManager.getInstance().playersStats.aiTeamStats;
+                    bowlingStats = GameManager.getInstance().playersStats.userTeamStats;
                     firstTeamPlayersData = GameManager.getInstance().aiTeamPlayersData;
                     secondTeamPlayersData = GameManager.getInstance().userTeamPlayersData;
                 }
@@ -502,9 +502,9 @@ public class ScoreBoard : MonoBehaviour
             battingScoreCardRows[i].transform.GetChild(0).GetComponent<Text>().text = firstTeamPlayersData[battingOrder[i]].playerName;
             // Players still to bat show only their name. Their other cells are blanked so text
             // from an earlier draw does not remain.
-            if (userStats[battingOrder[i]].battingStatus != PlayerStats.BattingStatus.STILL_TO_BAT)
+            if (battingStats[battingOrder[i]].battingStatus != PlayerStats.BattingStatus.STILL_TO_BAT)
             {
-                if (userStats[battingOrder[i]].battingStatus == PlayerStats.BattingStatus.BATTING)
+                if (battingStats[battingOrder[i]].battingStatus == PlayerStats.BattingStatus.BATTING)
                 {
                     // In each row, child 1 holds the fielder or the dismissal kind and child 2
                     // holds the status or the bowler. Child 3 is runs and child 4 is balls faced.
@@ -515,48 +515,48 @@ public class ScoreBoard : MonoBehaviour
                 }
                 else
                 {
-                    if (userStats[battingOrder[i]].outType == PlayerStats.OutType.OUT_RUN_OUT)
+                    if (battingStats[battingOrder[i]].outType == PlayerStats.OutType.OUT_RUN_OUT)
                     {
                         battingScoreCardRows[i].transform.GetChild(2).GetComponent<Text>().text = "Run Out";
                         battingScoreCardRows[i].transform.GetChild(1).GetComponent<Text>().text = " ";
                     }
 
-                    if (userStats[battingOrder[i]].outType == PlayerStats.OutType.OUT_BOWLED)
+                    if (battingStats[battingOrder[i]].outType == PlayerStats.OutType.OUT_BOWLED)
                     {
                         // A bowledBy or caughtBy of -1 means no player is recorded, so that cell
                         // is left alone.
-                        if (userStats[battingOrder[i]].bowledBy > -1)
+                        if (battingStats[battingOrder[i]].bowledBy > -1)
                         {
-                            battingScoreCardRows[i].transform.GetChild(2).GetComponent<Text>().text = "b " + secondTeamPlayersData[userStats[battingOrder[i]].bowledBy].playerName;
+                            battingScoreCardRows[i].transform.GetChild(2).GetComponent<Text>().text = "b " + secondTeamPlayersData[battingStats[battingOrder[i]].bowledBy].playerName;
                             battingScoreCardRows[i].transform.GetChild(1).GetComponent<Text>().text = " ";
                         }
                     }
-                    if (userStats[battingOrder[i]].outType == PlayerStats.OutType.OUT_CATCH)
+                    if (battingStats[battingOrder[i]].outType == PlayerStats.OutType.OUT_CATCH)
                     {
-                        if (userStats[battingOrder[i]].bowledBy > -1)
+                        if (battingStats[battingOrder[i]].bowledBy > -1)
                         {
-                            battingScoreCardRows[i].transform.GetChild(2).GetComponent<Text>().text = "b " + secondTeamPlayersData[userStats[battingOrder[i]].bowledBy].playerName;
+                            battingScoreCardRows[i].transform.GetChild(2).GetComponent<Text>().text = "b " + secondTeamPlayersData[battingStats[battingOrder[i]].bowledBy].playerName;
                         }
-                        if (userStats[battingOrder[i]].caughtBy > -1)
+                        if (battingStats[battingOrder[i]].caughtBy > -1)
                         {
-                            battingScoreCardRows[i].transform.GetChild(1).GetComponent<Text>().text = "c " + secondTeamPlayersData[userStats[battingOrder[i]].caughtBy].playerName;
+                            battingScoreCardRows[i].transform.GetChild(1).GetComponent<Text>().text = "c " + secondTeamPlayersData[battingStats[battingOrder[i]].caughtBy].playerName;
                         }
                     }
 
-                    if (userStats[battingOrder[i]].outType == PlayerStats.OutType.OUT_LBW)
+                    if (battingStats[battingOrder[i]].outType == PlayerStats.OutType.OUT_LBW)
                     {
                         battingScoreCardRows[i].transform.GetChild(1).GetComponent<Text>().text = "lbw";
-                        if (userStats[battingOrder[i]].bowledBy > -1)
+                        if (battingStats[battingOrder[i]].bowledBy > -1)
                         {
-                            battingScoreCardRows[i].transform.GetChild(2).GetComponent<Text>().text = secondTeamPlayersData[userStats[battingOrder[i]].bowledBy].playerName;
+                            battingScoreCardRows[i].transform.GetChild(2).GetComponent<Text>().text = secondTeamPlayersData[battingStats[battingOrder[i]].bowledBy].playerName;
                         }
                     }
 
                     battingScoreCardRows[i].GetComponent<Image>().sprite = blackSprite;
                 }
 
-                battingScoreCardRows[i].transform.GetChild(3).GetComponent<Text>().text = "" + userStats[battingOrder[i]].runsScored;
-                battingScoreCardRows[i].transform.GetChild(4).GetComponent<Text>().text = "( " + userStats[battingOrder[i]].ballsPlayed + " )";
+                battingScoreCardRows[i].transform.GetChild(3).GetComponent<Text>().text = "" + battingStats[battingOrder[i]].runsScored;
+                battingScoreCardRows[i].transform.GetChild(4).GetComponent<Text>().text = "( " + battingStats[battingOrder[i]].ballsPlayed + " )";
             }
             else
             {
@@ -573,17 +573,17 @@ public class ScoreBoard : MonoBehaviour
             scoreCardBowlingRows[i].SetActive(false);
             // The check for balls bowled also keeps the economy division below from dividing by
             // zero.
-            if (oppStats[i].ballsBowled > 0)
+            if (bowlingStats[i].ballsBowled > 0)
             {
                 scoreCardBowlingRows[bowlerIndex].transform.GetChild(0).GetComponent<Text>().text = (secondTeamPlayersData[i].playerName);
-                string overs = " " + oppStats[i].ballsBowled / 6 + "." + oppStats[i].ballsBowled % 6;
+                string overs = " " + bowlingStats[i].ballsBowled / 6 + "." + bowlingStats[i].ballsBowled % 6;
                 scoreCardBowlingRows[bowlerIndex].transform.GetChild(1).GetComponent<Text>().text = (overs);
-                string runsGiven = " " + oppStats[i].runsGiven;
+                string runsGiven = " " + bowlingStats[i].runsGiven;
                 scoreCardBowlingRows[bowlerIndex].transform.GetChild(2).GetComponent<Text>().text = runsGiven;
-                string wickets = "" + oppStats[i].wicketsTaken;
+                string wickets = "" + bowlingStats[i].wicketsTaken;
                 scoreCardBowlingRows[bowlerIndex].transform.GetChild(3).GetComponent<Text>().text = (wickets);
                 // Economy is runs per over. For example, 18 runs from 12 balls gives 18 / 2 = 9.
-                string economy = "" + (oppStats[i].runsGiven / ((float)oppStats[i].ballsBowled / 6));
+                string economy = "" + (bowlingStats[i].runsGiven / ((float)bowlingStats[i].ballsBowled / 6));
                 scoreCardBowlingRows[bowlerIndex].transform.GetChild(4).GetComponent<Text>().text = (economy);
                 scoreCardBowlingRows[bowlerIndex].SetActive(true);
 
