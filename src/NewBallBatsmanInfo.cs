@@ -57,15 +57,15 @@ public class NewBallBatsmanInfo : MonoBehaviour, AddOnItem
     public bool checkAvailability()              //checks whether the batsman has scored new runs recently
     {
         bool available = false;
-        int userBatsmanId = GameManager.getInstance().batsman.batsmanInfo[0].playerId;
-        int userBatsmanId2 = GameManager.getInstance().batsman.batsmanInfo[1].playerId;
+        int firstBatsmanId = GameManager.getInstance().batsman.batsmanInfo[0].playerId;
+        int secondBatsmanId = GameManager.getInstance().batsman.batsmanInfo[1].playerId;
         int currentStrikeId = GameManager.getInstance().batsman.currentStrikeId;
         int runs = 0, balls = 0;
         int info_runs = GameManager.getInstance().batsman.getCurrentBatsmanInfo().info_runs;
 
         List<PlayerStats.WagonWheelPoint> wagonWheelPointRef = new List<PlayerStats.WagonWheelPoint>();
 
-        if (userBatsmanId > -1 && userBatsmanId2 > -1)
+        if (firstBatsmanId > -1 && secondBatsmanId > -1)
         {
             if (GameManager.getInstance().isUserBatting)
             {
@@ -73,38 +73,38 @@ public class NewBallBatsmanInfo : MonoBehaviour, AddOnItem
                 // batsmanInfo[1].
                 if (currentStrikeId == 0)
                 {
-                    runs = GameManager.getInstance().playersStats.userTeamStats[userBatsmanId].runsScored;
-                    balls = GameManager.getInstance().playersStats.userTeamStats[userBatsmanId].ballsPlayed;
-                    batsmanNameLabel.text = GameManager.getInstance().userTeamPlayersData[userBatsmanId].playerName;
+                    runs = GameManager.getInstance().playersStats.userTeamStats[firstBatsmanId].runsScored;
+                    balls = GameManager.getInstance().playersStats.userTeamStats[firstBatsmanId].ballsPlayed;
+                    batsmanNameLabel.text = GameManager.getInstance().userTeamPlayersData[firstBatsmanId].playerName;
 
-                    wagonWheelPointRef = GameManager.getInstance().playersStats.userTeamStats[userBatsmanId].wagonWheelPoint;
+                    wagonWheelPointRef = GameManager.getInstance().playersStats.userTeamStats[firstBatsmanId].wagonWheelPoint;
                 }
                 else
                 {
-                    runs = GameManager.getInstance().playersStats.userTeamStats[userBatsmanId2].runsScored;
-                    balls = GameManager.getInstance().playersStats.userTeamStats[userBatsmanId2].ballsPlayed;
-                    batsmanNameLabel.text = GameManager.getInstance().userTeamPlayersData[userBatsmanId2].playerName;
+                    runs = GameManager.getInstance().playersStats.userTeamStats[secondBatsmanId].runsScored;
+                    balls = GameManager.getInstance().playersStats.userTeamStats[secondBatsmanId].ballsPlayed;
+                    batsmanNameLabel.text = GameManager.getInstance().userTeamPlayersData[secondBatsmanId].playerName;
                 
-                    wagonWheelPointRef = GameManager.getInstance().playersStats.userTeamStats[userBatsmanId2].wagonWheelPoint;
+                    wagonWheelPointRef = GameManager.getInstance().playersStats.userTeamStats[secondBatsmanId].wagonWheelPoint;
                 }
             }
             else
             {
                 if (currentStrikeId == 0)
                 {
-                    runs = GameManager.getInstance().playersStats.aiTeamStats[userBatsmanId].runsScored;
-                    balls = GameManager.getInstance().playersStats.aiTeamStats[userBatsmanId].ballsPlayed;
-                    batsmanNameLabel.text = GameManager.getInstance().aiTeamPlayersData[userBatsmanId].playerName;
+                    runs = GameManager.getInstance().playersStats.aiTeamStats[firstBatsmanId].runsScored;
+                    balls = GameManager.getInstance().playersStats.aiTeamStats[firstBatsmanId].ballsPlayed;
+                    batsmanNameLabel.text = GameManager.getInstance().aiTeamPlayersData[firstBatsmanId].playerName;
 
-                    wagonWheelPointRef = GameManager.getInstance().playersStats.aiTeamStats[userBatsmanId].wagonWheelPoint;
+                    wagonWheelPointRef = GameManager.getInstance().playersStats.aiTeamStats[firstBatsmanId].wagonWheelPoint;
                 }
                 else
                 {
-                    runs = GameManager.getInstance().playersStats.aiTeamStats[userBatsmanId2].runsScored;
-                    balls = GameManager.getInstance().playersStats.aiTeamStats[userBatsmanId2].ballsPlayed;
-                    batsmanNameLabel.text = GameManager.getInstance().aiTeamPlayersData[userBatsmanId2].playerName;
+                    runs = GameManager.getInstance().playersStats.aiTeamStats[secondBatsmanId].runsScored;
+                    balls = GameManager.getInstance().playersStats.aiTeamStats[secondBatsmanId].ballsPlayed;
+                    batsmanNameLabel.text = GameManager.getInstance().aiTeamPlayersData[secondBatsmanId].playerName;
 
-                    wagonWheelPointRef = GameManager.getInstance().playersStats.aiTeamStats[userBatsmanId2].wagonWheelPoint;
+                    wagonWheelPointRef = GameManager.getInstance().playersStats.aiTeamStats[secondBatsmanId].wagonWheelPoint;
                 }
             }
           
@@ -135,34 +135,34 @@ public class NewBallBatsmanInfo : MonoBehaviour, AddOnItem
     /// </summary>
     void updateWagoonWheel()
     {
-        int userBatsmanId = GameManager.getInstance().batsman.batsmanInfo[0].playerId;
-        int userBatsmanId2 = GameManager.getInstance().batsman.batsmanInfo[1].playerId;
+        int firstBatsmanId = GameManager.getInstance().batsman.batsmanInfo[0].playerId;
+        int secondBatsmanId = GameManager.getInstance().batsman.batsmanInfo[1].playerId;
         int currentStrikeId = GameManager.getInstance().batsman.currentStrikeId;
       
         List<PlayerStats.WagonWheelPoint> wagonWheelPointRef = new List<PlayerStats.WagonWheelPoint>();
 
-        if (userBatsmanId > -1 && userBatsmanId2 > -1)
+        if (firstBatsmanId > -1 && secondBatsmanId > -1)
         {
             if (GameManager.getInstance().isUserBatting)
             {
                 if (currentStrikeId == 0)
                 {
-                    wagonWheelPointRef = GameManager.getInstance().playersStats.userTeamStats[userBatsmanId].wagonWheelPoint;
+                    wagonWheelPointRef = GameManager.getInstance().playersStats.userTeamStats[firstBatsmanId].wagonWheelPoint;
                 }
                 else
                 {
-                    wagonWheelPointRef = GameManager.getInstance().playersStats.userTeamStats[userBatsmanId2].wagonWheelPoint;
+                    wagonWheelPointRef = GameManager.getInstance().playersStats.userTeamStats[secondBatsmanId].wagonWheelPoint;
                 }
             }
             else
             {
                 if (currentStrikeId == 0)
                 {
-                    wagonWheelPointRef = GameManager.getInstance().playersStats.aiTeamStats[userBatsmanId].wagonWheelPoint;
+                    wagonWheelPointRef = GameManager.getInstance().playersStats.aiTeamStats[firstBatsmanId].wagonWheelPoint;
                 }
                 else
                 {
-                    wagonWheelPointRef = GameManager.getInstance().playersStats.aiTeamStats[userBatsmanId2].wagonWheelPoint;
+                    wagonWheelPointRef = GameManager.getInstance().playersStats.aiTeamStats[secondBatsmanId].wagonWheelPoint;
                 }
             }
         }
