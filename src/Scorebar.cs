@@ -58,13 +58,13 @@ public class Scorebar : MonoBehaviour
 
             case 0:
 
-                    int sId_0 = GameManager.getInstance().batsman.batsmanInfo[0].playerId;
-                    int sId_1 = GameManager.getInstance().batsman.batsmanInfo[1].playerId;
+                    int firstBatsmanId = GameManager.getInstance().batsman.batsmanInfo[0].playerId;
+                    int secondBatsmanId = GameManager.getInstance().batsman.batsmanInfo[1].playerId;
                     int strikeId = GameManager.getInstance().batsman.currentStrikeId;
                     
                     // A playerId of -1 marks an empty batting slot. Both slots must be filled
                     // before the partnership is shown.
-                    if (sId_0 > -1 && sId_1 > -1)
+                    if (firstBatsmanId > -1 && secondBatsmanId > -1)
                     {
                         // The asterisk goes after whichever slot currentStrikeId points at,
                         // marking the batsman on strike.
@@ -72,26 +72,26 @@ public class Scorebar : MonoBehaviour
                         {
                             if (strikeId == 0)
                             {
-                                infoText1 += GameManager.getInstance().userTeamPlayersData[sId_0].playerName + " * " + GameManager.getInstance().playersStats.userTeamStats[sId_0].runsScored + "   ";
-                                infoText1 += GameManager.getInstance().userTeamPlayersData[sId_1].playerName + "  " + GameManager.getInstance().playersStats.userTeamStats[sId_1].runsScored;
+                                infoText1 += GameManager.getInstance().userTeamPlayersData[firstBatsmanId].playerName + " * " + GameManager.getInstance().playersStats.userTeamStats[firstBatsmanId].runsScored + "   ";
+                                infoText1 += GameManager.getInstance().userTeamPlayersData[secondBatsmanId].playerName + "  " + GameManager.getInstance().playersStats.userTeamStats[secondBatsmanId].runsScored;
                             }
                             else
                             {
-                                infoText1 += GameManager.getInstance().userTeamPlayersData[sId_0].playerName + "  " + GameManager.getInstance().playersStats.userTeamStats[sId_0].runsScored + "   ";
-                                infoText1 += GameManager.getInstance().userTeamPlayersData[sId_1].playerName + " * " + GameManager.getInstance().playersStats.userTeamStats[sId_1].runsScored;
+                                infoText1 += GameManager.getInstance().userTeamPlayersData[firstBatsmanId].playerName + "  " + GameManager.getInstance().playersStats.userTeamStats[firstBatsmanId].runsScored + "   ";
+                                infoText1 += GameManager.getInstance().userTeamPlayersData[secondBatsmanId].playerName + " * " + GameManager.getInstance().playersStats.userTeamStats[secondBatsmanId].runsScored;
                             }
                         }
                         else
                         {
                             if (strikeId == 0)
                             {
-                                infoText1 += GameManager.getInstance().aiTeamPlayersData[sId_0].playerName + " * " + GameManager.getInstance().playersStats.aiTeamStats[sId_0].runsScored + "   ";
-                                infoText1 += GameManager.getInstance().aiTeamPlayersData[sId_1].playerName + "  " + GameManager.getInstance().playersStats.aiTeamStats[sId_1].runsScored;
+                                infoText1 += GameManager.getInstance().aiTeamPlayersData[firstBatsmanId].playerName + " * " + GameManager.getInstance().playersStats.aiTeamStats[firstBatsmanId].runsScored + "   ";
+                                infoText1 += GameManager.getInstance().aiTeamPlayersData[secondBatsmanId].playerName + "  " + GameManager.getInstance().playersStats.aiTeamStats[secondBatsmanId].runsScored;
                             }
                             else
                             {
-                                infoText1 += GameManager.getInstance().aiTeamPlayersData[sId_0].playerName + "  " + GameManager.getInstance().playersStats.aiTeamStats[sId_0].runsScored + "   ";
-                                infoText1 += GameManager.getInstance().aiTeamPlayersData[sId_1].playerName + " * " + GameManager.getInstance().playersStats.aiTeamStats[sId_1].runsScored;
+                                infoText1 += GameManager.getInstance().aiTeamPlayersData[firstBatsmanId].playerName + "  " + GameManager.getInstance().playersStats.aiTeamStats[firstBatsmanId].runsScored + "   ";
+                                infoText1 += GameManager.getInstance().aiTeamPlayersData[secondBatsmanId].playerName + " * " + GameManager.getInstance().playersStats.aiTeamStats[secondBatsmanId].runsScored;
                             }
                         }                  
                     }
@@ -100,20 +100,20 @@ public class Scorebar : MonoBehaviour
 
             case 1:
 
-                    int bId = GameManager.getInstance().bowler.currentBowlerId;
+                    int bowlerId = GameManager.getInstance().bowler.currentBowlerId;
                     int batsmanId_1 = GameManager.getInstance().batsman.getCurrentBatsmanInfo().playerId;
                     
                     // A playerId of -1 marks an empty slot, for the batsman as for the bowler. The
                     // bowler comes from the fielding side, the opposite team's data.
-                    if (batsmanId_1 > -1 && bId > -1)
+                    if (batsmanId_1 > -1 && bowlerId > -1)
                     {
                         if (isUserBatting)
                         {
-                            infoText1 += GameManager.getInstance().aiTeamPlayersData[bId].playerName + "  to  " + GameManager.getInstance().userTeamPlayersData[batsmanId_1].playerName;
+                            infoText1 += GameManager.getInstance().aiTeamPlayersData[bowlerId].playerName + "  to  " + GameManager.getInstance().userTeamPlayersData[batsmanId_1].playerName;
                         }
                         else
                         {
-                            infoText1 += GameManager.getInstance().userTeamPlayersData[bId].playerName + "  to  " + GameManager.getInstance().aiTeamPlayersData[batsmanId_1].playerName;
+                            infoText1 += GameManager.getInstance().userTeamPlayersData[bowlerId].playerName + "  to  " + GameManager.getInstance().aiTeamPlayersData[batsmanId_1].playerName;
                         }
                     }
 
