@@ -9,7 +9,7 @@ public class AddOnsManager : MonoBehaviour {
     public GameObject[] _addOnItems;
     private AddOnItem currentItem = null;
 
-    private bool isPaused = false;
+    private bool wasActiveOnPause = false;
     private int currentItemIndex = 0;
     
     private  List<AddOnItem> availableItemsList;
@@ -95,14 +95,14 @@ public class AddOnsManager : MonoBehaviour {
         {
             // Remembers whether the overlay was visible, so resume re-shows only what pause
             // actually hid.
-            isPaused = currentItem.getIsActive();
+            wasActiveOnPause = currentItem.getIsActive();
             currentItem.hideAddonItem();
         }
     }
 
     public void resumeAddOn()
     {
-        if(currentItem != null && isPaused)
+        if(currentItem != null && wasActiveOnPause)
         {
             currentItem.showAddonItem();
         }
