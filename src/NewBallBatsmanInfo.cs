@@ -57,15 +57,15 @@ public class NewBallBatsmanInfo : MonoBehaviour, AddOnItem
     public bool checkAvailability()              //checks whether the batsman has scored new runs recently
     {
         bool available = false;
-        int userBatsmanId = GameManager.getInstance().batsman.batsmanInfo[0].playerId;
-        int userBatsmanId2 = GameManager.getInstance().batsman.batsmanInfo[1].playerId;
+        int firstBatsmanId = GameManager.getInstance().batsman.batsmanInfo[0].playerId;
+        int secondBatsmanId = GameManager.getInstance().batsman.batsmanInfo[1].playerId;
         int currentStrikeId = GameManager.getInstance().batsman.currentStrikeId;
         int runs = 0, balls = 0;
         int info_runs = GameManager.getInstance().batsman.getCurrentBatsmanInfo().info_runs;
 
         List<PlayerStats.WagonWheelPoint> wagonWheelPointRef = new List<PlayerStats.WagonWheelPoint>();
 
-        if (userBatsmanId > -1 && userBatsmanId2 > -1)
+        if (firstBatsmanId > -1 && secondBatsmanId > -1)
         {
             if (GameManager.getInstance().isUserBatting)
             {
@@ -73,38 +73,38 @@ public class NewBallBatsmanInfo : MonoBehaviour, AddOnItem
                 // batsmanInfo[1].
                 if (currentStrikeId == 0)
                 {
-                    runs = GameManager.getInstance().playersStats.userTeamStats[userBatsmanId].runsScored;
-                    balls = GameManager.getInstance().playersStats.userTeamStats[userBatsmanId].ballsPlayed;
-                    batsmanNameLabel.text = GameManager.getInstance().userTeamPlayersData[userBatsmanId].playerName;
+                    runs = GameManager.getInstance().playersStats.userTeamStats[firstBatsmanId].runsScored;
+                    balls = GameManager.getInstance().playersStats.userTeamStats[firstBatsmanId].ballsPlayed;
+                    batsmanNameLabel.text = GameManager.getInstance().userTeamPlayersData[firstBatsmanId].playerName;
 
-                    wagonWheelPointRef = GameManager.getInstance().playersStats.userTeamStats[userBatsmanId].wagonWheelPoint;
+                    wagonWheelPointRef = GameManager.getInstance().playersStats.userTeamStats[firstBatsmanId].wagonWheelPoint;
                 }
                 else
                 {
-                    runs = GameManager.getInstance().playersStats.userTeamStats[userBatsmanId2].runsScored;
-                    balls = GameManager.getInstance().playersStats.userTeamStats[userBatsmanId2].ballsPlayed;
-                    batsmanNameLabel.text = GameManager.getInstance().userTeamPlayersData[userBatsmanId2].playerName;
+                    runs = GameManager.getInstance().playersStats.userTeamStats[secondBatsmanId].runsScored;
+                    balls = GameManager.getInstance().playersStats.userTeamStats[secondBatsmanId].ballsPlayed;
+                    batsmanNameLabel.text = GameManager.getInstance().userTeamPlayersData[secondBatsmanId].playerName;
                 
-                    wagonWheelPointRef = GameManager.getInstance().playersStats.userTeamStats[userBatsmanId2].wagonWheelPoint;
+                    wagonWheelPointRef = GameManager.getInstance().playersStats.userTeamStats[secondBatsmanId].wagonWheelPoint;
                 }
             }
             else
             {
                 if (currentStrikeId == 0)
                 {
-                    runs = GameManager.getInstance().playersStats.aiTeamStats[userBatsmanId].runsScored;
-                    balls = GameManager.getInstance().playersStats.aiTeamStats[userBatsmanId].ballsPlayed;
-                    batsmanNameLabel.text = GameManager.getInstance().aiTeamPlayersData[userBatsmanId].playerName;
+                    runs = GameManager.getInstance().playersStats.aiTeamStats[firstBatsmanId].runsScored;
+                    balls = GameManager.getInstance().playersStats.aiTeamStats[firstBatsmanId].ballsPlayed;
+                    batsmanNameLabel.text = GameManager.getInstance().aiTeamPlayersData[firstBatsmanId].playerName;
 
-                    wagonWheelPointRef = GameManager.getInstance().playersStats.aiTeamStats[userBatsmanId].wagonWheelPoint;
+                    wagonWheelPointRef = GameManager.getInstance().playersStats.aiTeamStats[firstBatsmanId].wagonWheelPoint;
                 }
                 else
                 {
-                    runs = GameManager.getInstance().playersStats.aiTeamStats[userBatsmanId2].runsScored;
-                    balls = GameManager.getInstance().playersStats.aiTeamStats[userBatsmanId2].ballsPlayed;
-                    batsmanNameLabel.text = GameManager.getInstance().aiTeamPlayersData[userBatsmanId2].playerName;
+                    runs = GameManager.getInstance().playersStats.aiTeamStats[secondBatsmanId].runsScored;
+                    balls = GameManager.getInstance().playersStats.aiTeamStats[secondBatsmanId].ballsPlayed;
+                    batsmanNameLabel.text = GameManager.getInstance().aiTeamPlayersData[secondBatsmanId].playerName;
 
-                    wagonWheelPointRef = GameManager.getInstance().playersStats.aiTeamStats[userBatsmanId2].wagonWheelPoint;
+                    wagonWheelPointRef = GameManager.getInstance().playersStats.aiTeamStats[secondBatsmanId].wagonWheelPoint;
                 }
             }
           
@@ -117,7 +117,7 @@ public class NewBallBatsmanInfo : MonoBehaviour, AddOnItem
         // label keeps its previous text instead of showing Infinity or NaN.
         if (balls > 0)
         {
-            float strikeRate = ((float)runs / ((float)balls)) * 100.0f;
+            float strikeRate = ((float)runs / balls) * 100.0f;
 
             batsmanStrikeRateLabel.text = "Strike Rate   " + strikeRate.ToString("F2");
         }
@@ -135,34 +135,34 @@ public class NewBallBatsmanInfo : MonoBehaviour, AddOnItem
     /// </summary>
     void updateWagoonWheel()
     {
-        int userBatsmanId = GameManager.getInstance().batsman.batsmanInfo[0].playerId;
-        int userBatsmanId2 = GameManager.getInstance().batsman.batsmanInfo[1].playerId;
+        int firstBatsmanId = GameManager.getInstance().batsman.batsmanInfo[0].playerId;
+        int secondBatsmanId = GameManager.getInstance().batsman.batsmanInfo[1].playerId;
         int currentStrikeId = GameManager.getInstance().batsman.currentStrikeId;
       
         List<PlayerStats.WagonWheelPoint> wagonWheelPointRef = new List<PlayerStats.WagonWheelPoint>();
 
-        if (userBatsmanId > -1 && userBatsmanId2 > -1)
+        if (firstBatsmanId > -1 && secondBatsmanId > -1)
         {
             if (GameManager.getInstance().isUserBatting)
             {
                 if (currentStrikeId == 0)
                 {
-                    wagonWheelPointRef = GameManager.getInstance().playersStats.userTeamStats[userBatsmanId].wagonWheelPoint;
+                    wagonWheelPointRef = GameManager.getInstance().playersStats.userTeamStats[firstBatsmanId].wagonWheelPoint;
                 }
                 else
                 {
-                    wagonWheelPointRef = GameManager.getInstance().playersStats.userTeamStats[userBatsmanId2].wagonWheelPoint;
+                    wagonWheelPointRef = GameManager.getInstance().playersStats.userTeamStats[secondBatsmanId].wagonWheelPoint;
                 }
             }
             else
             {
                 if (currentStrikeId == 0)
                 {
-                    wagonWheelPointRef = GameManager.getInstance().playersStats.aiTeamStats[userBatsmanId].wagonWheelPoint;
+                    wagonWheelPointRef = GameManager.getInstance().playersStats.aiTeamStats[firstBatsmanId].wagonWheelPoint;
                 }
                 else
                 {
-                    wagonWheelPointRef = GameManager.getInstance().playersStats.aiTeamStats[userBatsmanId2].wagonWheelPoint;
+                    wagonWheelPointRef = GameManager.getInstance().playersStats.aiTeamStats[secondBatsmanId].wagonWheelPoint;
                 }
             }
         }
@@ -189,55 +189,55 @@ public class NewBallBatsmanInfo : MonoBehaviour, AddOnItem
             actualPos.x = CricketUtils.getValueInRange(wagonWheelPointRef[i].pointX, -1.0f * boundarySize.x, boundarySize.x, -1.0f * groundSize.x, groundSize.x);
             actualPos.y = CricketUtils.getValueInRange(wagonWheelPointRef[i].pointY, -1.0f * boundarySize.y, boundarySize.y, -1.0f * groundSize.y, groundSize.y);
 
-            GameObject obj = (GameObject)Instantiate(wagonWheelLineRef, groundObj);
+            GameObject line = Instantiate(wagonWheelLineRef, groundObj);
 
             // Angle from the line's local origin (the prefab position) to the mapped point.
-            float rotation = CricketUtils.getRotation(obj.transform.localPosition, actualPos) * Mathf.Rad2Deg;
+            float rotation = CricketUtils.getRotation(line.transform.localPosition, actualPos) * Mathf.Rad2Deg;
             // Shifts negative angles by 180; the check below adds another 180 when the mapped
             // point lies below the origin.
             if (rotation < 0.0f)
                 rotation = 180.0f + rotation;
 
-            if (actualPos.y < obj.transform.localPosition.y)
+            if (actualPos.y < line.transform.localPosition.y)
             {
                 rotation = 180.0f + rotation;
             }
-            obj.transform.eulerAngles = new Vector3(0.0f, 0.0f, rotation);
+            line.transform.eulerAngles = new Vector3(0.0f, 0.0f, rotation);
 
             // Length is the origin-to-point distance; the line is 8 units thick.
-            obj.GetComponent<RectTransform>().sizeDelta = new Vector2(Vector2.Distance(actualPos, obj.transform.localPosition), 8.0f);
+            line.GetComponent<RectTransform>().sizeDelta = new Vector2(Vector2.Distance(actualPos, line.transform.localPosition), 8.0f);
 
           
 
             // Runs other than 1, 2, 3, 4 or 6 get run_0_color and are not counted.
             if (wagonWheelPointRef[i].runs == 1)
             {
-                obj.GetComponent<Image>().color = run_1_color;
+                line.GetComponent<Image>().color = run_1_color;
                 oneCount++;
             }
             else if (wagonWheelPointRef[i].runs == 2)
             {
-                obj.GetComponent<Image>().color = run_2_color;
+                line.GetComponent<Image>().color = run_2_color;
                 twoCount++;
             }
             else if (wagonWheelPointRef[i].runs == 3)
             {
-                obj.GetComponent<Image>().color = run_3_color;
+                line.GetComponent<Image>().color = run_3_color;
                 threeCount++;
             }
             else if (wagonWheelPointRef[i].runs == 4)
             {
-                obj.GetComponent<Image>().color = run_4_color;
+                line.GetComponent<Image>().color = run_4_color;
                 fourCount++;
             }
             else if (wagonWheelPointRef[i].runs == 6)
             {
-                obj.GetComponent<Image>().color = run_6_color;
+                line.GetComponent<Image>().color = run_6_color;
                 sixCount++;
             }
             else
             {
-                obj.GetComponent<Image>().color = run_0_color;
+                line.GetComponent<Image>().color = run_0_color;
             }
         }
 
