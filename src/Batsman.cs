@@ -459,7 +459,7 @@ public class Batsman : MonoBehaviour
 										GameManager.getInstance().playersStats.aiTeamStats[batsmanInfo[currentStrikeId].playerId].runsScored;
 		// Rounds up to the next multiple of 10 above the current score: 37 gives 40, and 40 gives
 		// 50.
-		batsmanInfo[currentStrikeId].info_runs = (int) runs / 10 * 10 + 10;
+		batsmanInfo[currentStrikeId].info_runs = runs / 10 * 10 + 10;
 	}
 
 	public void updateCelebrationRuns()
@@ -469,7 +469,7 @@ public class Batsman : MonoBehaviour
 		int runs = GameManager.getInstance().isUserBatting ? GameManager.getInstance().playersStats.userTeamStats[batsmanInfo[currentStrikeId].playerId].runsScored : 
 										GameManager.getInstance().playersStats.aiTeamStats[batsmanInfo[currentStrikeId].playerId].runsScored;
 		// Same idea in steps of 50: 49 gives 50, and 50 gives 100.
-		batsmanInfo[currentStrikeId].celbration_runs = (int) runs / 50 * 50 + 50;
+		batsmanInfo[currentStrikeId].celbration_runs = runs / 50 * 50 + 50;
 	}
 
 	public void resetBatsman()

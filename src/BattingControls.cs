@@ -568,7 +568,7 @@ public class BattingControls : MonoBehaviour {
 				int reqRuns = GameManager.getInstance().inningStats[0].runsScored - GameManager.getInstance().inningStats[1].runsScored+1;
 				int ballsLeft = GameManager.getInstance().totalOvers * GameManager.getInstance().ballsPerOver  - GameManager.getInstance().inningStats[1].ballsPlayed;
 				if(ballsLeft != 0){
-					requiredRR = (float)reqRuns / (float)ballsLeft * 6;
+					requiredRR = (float)reqRuns / ballsLeft * 6;
 				}
 			} else {
 				float min = 0f;
@@ -585,7 +585,7 @@ public class BattingControls : MonoBehaviour {
 			}
 			// Scales this over's runs to a full over; on the first ball of an over the modulo is
 			// zero and the float division gives infinity or NaN.
-			float currentBattingRR = (float)GameManager.getInstance().currentOverRuns / (float)((GameManager.getInstance().inningStats [GameManager.getInstance ().currentInningIndex].ballsPlayed) % GameManager.getInstance ().ballsPerOver) * GameManager.getInstance().ballsPerOver;
+			float currentBattingRR = (float)GameManager.getInstance().currentOverRuns / ((GameManager.getInstance().inningStats [GameManager.getInstance ().currentInningIndex].ballsPlayed) % GameManager.getInstance ().ballsPerOver) * GameManager.getInstance().ballsPerOver;
 			if(currentBattingRR > 16f && currentBattingRR > requiredRR && !GameManager.getInstance().isFreeHit ){
 				aiAngle1 = 270f;
 				aiAngle2 = 275f;

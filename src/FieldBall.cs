@@ -183,7 +183,7 @@ public class FieldBall : MonoBehaviour
         {
             _controls.makeAiShot();
 
-            Vector2 stepPoint = (Vector2)(_controls.stepPointRef.transform.position);
+            Vector2 stepPoint = _controls.stepPointRef.transform.position;
             float expectedTime = _controls.expectedTime;
             ballVelocity.x = (Vector2.Distance(stepPoint, transform.position) / expectedTime);
             // Solves h0 + vy·t − ½g·t² = 0 for vy; Abs(vy − g·t) then gives the same speed at the
@@ -199,7 +199,7 @@ public class FieldBall : MonoBehaviour
         float extraTime = (-ballVelocity.y + Mathf.Sqrt(ballVelocity.y * ballVelocity.y - 2 * gravity * -1 * ballInitialHeight)) / (1 * gravity);
         timeToReach += extraTime;
 
-        initialPosition = (Vector2)transform.position;
+        initialPosition = transform.position;
         ballTravelDistance = 0.0f;
         bool isRunning = true;
 
@@ -338,7 +338,7 @@ public class FieldBall : MonoBehaviour
 
         if (bouncingPoints.Count > 0)
         {
-            float d1 = Vector2.Distance((Vector2)GameManager.getInstance().wickets.transform.position, new Vector2(bouncingPoints[0].x, bouncingPoints[0].z));
+            float d1 = Vector2.Distance(GameManager.getInstance().wickets.transform.position, new Vector2(bouncingPoints[0].x, bouncingPoints[0].z));
             float d2 = boundarySize.y;
             float D = boundarySize.x;
 

@@ -39,7 +39,7 @@ public class GroundCreator : MonoBehaviour {
 			Vector2 position = new Vector2 (groundSize.x * directions [dir].x / 2, groundSize.y * directions [dir].y /2);
 			for (int i = 0; i < groundDimentions.x; i++) {
 				for (int g = 0; g < groundDimentions.y; g++) {
-					GameObject pathObj = (GameObject)Instantiate (groundPath,fieldViewParent.transform);
+					GameObject pathObj = Instantiate (groundPath,fieldViewParent.transform);
 					pathObj.transform.position = position;
 					position.x += groundSize.x * directions [dir].x;
 					pathObj.SetActive (true);

@@ -17,7 +17,7 @@ public class ObjectCreator : MonoBehaviour
         if (existingObj == null)//works only in first time only and creates a prefab
         {
 
-            GameObject gObject = (GameObject)GameObject.Instantiate(prefObj, parent);
+            GameObject gObject = GameObject.Instantiate(prefObj, parent);
 
             // Renaming drops Unity's "(Clone)" suffix. Without it, later Find calls would miss
             // this instance and create duplicates.

@@ -9,7 +9,7 @@ public class OrthographicCamera : MonoBehaviour
 		Camera camera = this.GetComponent<Camera>();
 		float OriginalCameraSize = camera.orthographicSize;
 		float ScreenRatio = screenResolution.y / screenResolution.x;
-		float newScreenRatio =(float)Screen.height / (float)Screen.width;
+		float newScreenRatio =(float)Screen.height / Screen.width;
 		float newCameraSize= OriginalCameraSize / ScreenRatio * newScreenRatio;
 		camera.orthographicSize = newCameraSize;
 	}

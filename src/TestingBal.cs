@@ -58,7 +58,7 @@ public class TestingBal : MonoBehaviour {
         // to fall from that height to the ground, the positive root of h + vy*t - g*t²/2 = 0.
         float hTime1 = 2 * ballVelocity.y / gravity;    
 
-        float hTime2 = ((float)-ballVelocity.y + Mathf.Sqrt(ballVelocity.y * ballVelocity.y - 2 * gravity * -1 * ballInitialHeight)) / (1.0f * gravity);
+        float hTime2 = (-ballVelocity.y + Mathf.Sqrt(ballVelocity.y * ballVelocity.y - 2 * gravity * -1 * ballInitialHeight)) / (1.0f * gravity);
         hTime1 = hTime1 + hTime2;
 
         for (int i = 0 ; i < totalBalls ; i++)
