@@ -219,7 +219,6 @@ public class BattingControls : MonoBehaviour {
 
 		float minTiming = 0f;
 		float battingTimeOffset = maxTimeDiffOffset;
-		float timeWithin = currentShotTiming;
 		float shotTimingH = CricketUtils.getValueInRange(currentShotTiming, minTiming, battingTimeOffset, shotTimings_H[battingShotId].x, shotTimings_H[battingShotId].y);
 		float shotTimingV = CricketUtils.getValueInRange(currentShotTiming, minTiming, battingTimeOffset, shotTimings_V[battingShotId].x, shotTimings_V[battingShotId].y);
 
@@ -228,16 +227,14 @@ public class BattingControls : MonoBehaviour {
 		float maxDist = distToPerfectPos * 0.75f;
 		// Perfect timing aims at the full distance; timing at the edge of the window aims at 75%
 		// of it.
-		distToPerfectPos = CricketUtils.getValueInRange(timeWithin, minTiming, battingTimeOffset, minDist, maxDist);
+		distToPerfectPos = CricketUtils.getValueInRange(currentShotTiming, minTiming, battingTimeOffset, minDist, maxDist);
 		float horizontalDist = distToPerfectPos / shotTimingH;
 
 		// Vertical launch speed is gravity times flight time, so the ball lands as the horizontal
 		// timing runs out.
 		float verticalDist = GameManager.getInstance()._cricketBall.GetComponent<FieldBall>().gravity * shotTimingV;
-		float ballElevation = Mathf.Atan(verticalDist/horizontalDist) * Mathf.Rad2Deg;
-		float ballSpeeed = Mathf.Sqrt(horizontalDist * horizontalDist + verticalDist * verticalDist); 
-		velocity = ballSpeeed;
-		heightAngle = ballElevation;
+		velocity = Mathf.Sqrt(horizontalDist * horizontalDist + verticalDist * verticalDist);
+		heightAngle = Mathf.Atan(verticalDist/horizontalDist) * Mathf.Rad2Deg;
 	}
 
 	/// <summary>
@@ -807,8 +804,7 @@ public class BattingControls : MonoBehaviour {
 	}
 
 	private int getRunsNeeded(){
-		int runsAfterHit = Random.Range(0 , 7);
-		return runsAfterHit;
+		return Random.Range(0 , 7);
 	}
 	
 	public void showBattingControls(bool canShow){

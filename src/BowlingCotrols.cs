@@ -219,8 +219,6 @@ public class BowlingCotrols : MonoBehaviour
         // 999 marks that this ball's settings have been sent. resetBowlingControls puts it back to
         // 0.
         ballParamsstatus = 999;
-        bool isRightHandBowler = GameManager.getInstance().bowler.isRightHandBowler;
-        bool _isOverTheWicket = GameManager.getInstance().bowler.isOverTheWicket;
         // Field order for the opponent: pitch x, pitch y, speed, spin, right-hand flag,
         // over-the-wicket flag, field setting, no-ball flag. The receiver must parse them in this order.
         string messageString = MultiplayerController.MessageIds.MULTIPLAYER_BOWLING_PARAMS
@@ -228,8 +226,8 @@ public class BowlingCotrols : MonoBehaviour
             + "," + GameManager.getInstance().pitchPointer.transform.position.y.ToString(CultureInfo.InvariantCulture)
             + "," + speedValue.ToString(CultureInfo.InvariantCulture)
             + "," + spinValue.ToString(CultureInfo.InvariantCulture)
-            + "," + (isRightHandBowler ? "1" : "0")
-            + "," + (_isOverTheWicket ? "1" : "0")
+            + "," + (GameManager.getInstance().bowler.isRightHandBowler ? "1" : "0")
+            + "," + (GameManager.getInstance().bowler.isOverTheWicket ? "1" : "0")
             + "," + GameManager.getInstance().GetComponent<UIController>().fieldSettings.GetComponent<FieldSettings>().currentFieldSetting
             + "," + (GameManager.getInstance().isNoBall ? "1" : "0")
             ;

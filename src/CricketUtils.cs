@@ -11,8 +11,7 @@ public class CricketUtils
     /// </summary>
     public static float getValueInRange(float domainValue, float domainStart, float domainEnd, float rangeStart, float rangeEnd)
     {
-        float value = rangeStart + ((domainValue - domainStart) * (rangeEnd - rangeStart) / (domainEnd - domainStart));
-        return value;
+        return rangeStart + ((domainValue - domainStart) * (rangeEnd - rangeStart) / (domainEnd - domainStart));
     }
 
     /// <summary>

@@ -27,13 +27,11 @@ public class FielderPostionsReader : MonoBehaviour
 
         public override string ToString()
         {
-            string Stringview = string.Empty;
-            Stringview ="FieldPositoin" + FieldPositoin +
+            return "FieldPositoin" + FieldPositoin +
                 " act_x = " + actual_view_x +
                 " act_y = " + actual_view_Y +
                 " mapX = " + minimap_x +
                 " mapY = " + minimap_y;
-            return Stringview;
         }
     }
 

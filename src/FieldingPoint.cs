@@ -12,8 +12,7 @@ public class FieldingPoint : MonoBehaviour {
     public Vector3 fielderPOsition;
     public string ToString()
     {
-        string _toSting = "distance = " + distance + " time = " + time;
-        return _toSting;
+        return "distance = " + distance + " time = " + time;
 
     }
 }

@@ -38,9 +38,7 @@ public class ObjectCreator : MonoBehaviour
     {
 
 
-        Transform existingObj = parent.Find(prefObj.name);
-
-        return existingObj;
+        return parent.Find(prefObj.name);
 
 
 

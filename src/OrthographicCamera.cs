@@ -10,8 +10,7 @@ public class OrthographicCamera : MonoBehaviour
 		float OriginalCameraSize = camera.orthographicSize;
 		float ScreenRatio = screenResolution.y / screenResolution.x;
 		float newScreenRatio =(float)Screen.height / Screen.width;
-		float newCameraSize= OriginalCameraSize / ScreenRatio * newScreenRatio;
-		camera.orthographicSize = newCameraSize;
+		camera.orthographicSize = OriginalCameraSize / ScreenRatio * newScreenRatio;
 	}
 	// Use this for initialization
 	void Start () {
