@@ -69,15 +69,15 @@ public class BattingControls : MonoBehaviour {
 		}
 		if (Input.GetMouseButtonUp (0)) {
 			endPos = Input.mousePosition;
-			// Despite its name, isDrag is true for a near-vertical or tap gesture (under 20 pixels
-			// sideways), which nudges the batsman toward the tapped half of the screen.
-			bool isDrag = Mathf.Abs (startPos.x - endPos.x) < 20f ? true : false;
+			// isTap is true for a tap or a near-vertical swipe (under 20 pixels sideways), which
+			// nudges the batsman toward the tapped half of the screen.
+			bool isTap = Mathf.Abs (startPos.x - endPos.x) < 20f ? true : false;
 			// A press that began before enableBattingControls was called keeps isDragging true, so
 			// its release moves the batsman instead of playing a shot.
 			if (canCalculateBattingShot && !isDragging) {
 				calculateControls ();
 
-			} else if (isDrag) {
+			} else if (isTap) {
 				if (endPos.x < Screen.width / 2) {
 					GameManager.getInstance ().batsman.moveBatsman (-0.1f);
 				} else {
@@ -140,9 +140,9 @@ public class BattingControls : MonoBehaviour {
 			// 0.2 to 0.1 seconds; after 50 plays it is 0.15, and only a narrower window wins.
 			if(battingShotId < GameManager.getInstance()._rmsManager.userGameData.userPlayedShots.Length && GameManager.getInstance()._rmsManager.userGameData.userPlayedShots[battingShotId] < 100){
 				batTimeOffset = 0.2f;
-				float timeY = 0.2f;
-				float timeZ = 0.1f;
-				float newBatTime = GameManager.getInstance()._rmsManager.userGameData.userPlayedShots[battingShotId] * (timeZ - timeY)/100 + timeY;
+				float startWindow = 0.2f;
+				float endWindow = 0.1f;
+				float newBatTime = GameManager.getInstance()._rmsManager.userGameData.userPlayedShots[battingShotId] * (endWindow - startWindow)/100 + startWindow;
 				if (newBatTime < batTimeOffset) {
 					batTimeOffset = newBatTime;
 				}
@@ -162,8 +162,8 @@ public class BattingControls : MonoBehaviour {
 			velocity = shotVelocities[battingShotId];
 			// Velocity loses 75% of its maximum at the window edge: maximum 20, window 0.1 and
 			// timing 0.05 leave 12.5 before clamping to at least 5.
-			float BestValue = velocity * 0.75f / batTimeOffset ;
-			float reduction = BestValue * currentShotTiming;
+			float reductionRate = velocity * 0.75f / batTimeOffset ;
+			float reduction = reductionRate * currentShotTiming;
 			velocity -= reduction;
 			velocity = Mathf.Clamp(velocity, 5, shotVelocities[battingShotId]);
 			heightAngle = shotElevations[battingShotId];
@@ -228,13 +228,13 @@ public class BattingControls : MonoBehaviour {
 		// Perfect timing aims at the full distance; timing at the edge of the window aims at 75%
 		// of it.
 		distToPerfectPos = CricketUtils.getValueInRange(currentShotTiming, minTiming, battingTimeOffset, minDist, maxDist);
-		float horizontalDist = distToPerfectPos / shotTimingH;
+		float horizontalSpeed = distToPerfectPos / shotTimingH;
 
 		// Vertical launch speed is gravity times flight time, so the ball lands as the horizontal
 		// timing runs out.
-		float verticalDist = GameManager.getInstance()._cricketBall.GetComponent<FieldBall>().gravity * shotTimingV;
-		velocity = Mathf.Sqrt(horizontalDist * horizontalDist + verticalDist * verticalDist);
-		heightAngle = Mathf.Atan(verticalDist/horizontalDist) * Mathf.Rad2Deg;
+		float verticalSpeed = GameManager.getInstance()._cricketBall.GetComponent<FieldBall>().gravity * shotTimingV;
+		velocity = Mathf.Sqrt(horizontalSpeed * horizontalSpeed + verticalSpeed * verticalSpeed);
+		heightAngle = Mathf.Atan(verticalSpeed/horizontalSpeed) * Mathf.Rad2Deg;
 	}
 
 	/// <summary>
@@ -320,12 +320,12 @@ public class BattingControls : MonoBehaviour {
 		bool canPlayCrossShot = true;
 		int rightLeftCheck = Random.Range (0, 10);
 		canPlayCrossShot = rightLeftCheck < 5 ? true : false;
-		int reqRunRate = GameManager.getInstance ().totalOvers * GameManager.getInstance().ballsPerOver;
+		int inningsBalls = GameManager.getInstance ().totalOvers * GameManager.getInstance().ballsPerOver;
 		int currentBallsPlayed = GameManager.getInstance ().inningStats [GameManager.getInstance ().currentInningIndex].ballsPlayed;
 		// Power-shot chance grows from 0 to 50% over the innings; integer division drops fractions
 		// before the float conversion.
-		float currentRunRate = currentBallsPlayed * 50 / reqRunRate;
-		bool canPlayPowerShot = Random.Range(0, 100) < currentRunRate ? true : false;
+		float powerShotChance = currentBallsPlayed * 50 / inningsBalls;
+		bool canPlayPowerShot = Random.Range(0, 100) < powerShotChance ? true : false;
 		bool canPlayWithOtherDir = false;
 		bool isRightBat = true;
 		// isRightBat is fixed to true here; handedness is applied later from the batsman's info.
@@ -376,9 +376,9 @@ public class BattingControls : MonoBehaviour {
 				aiAngle2 = (canPlayPowerShot)? 315f : 0f;
 				battingShotId = (canPlayPowerShot)?13:8;
 				if(battingShotId == 8){
-					int wt = Random.Range(0, 3);
+					int choice = Random.Range(0, 3);
 
-					switch (wt) {
+					switch (choice) {
 					case 0: 
 						aiAngle1 = 360f;
 						aiAngle2 = 315f;
@@ -575,7 +575,7 @@ public class BattingControls : MonoBehaviour {
 					int currentMatch = GameManager.getInstance().GetComponent<TournamentManager>().currentMatchIndex;
 					min = currentMatch*(max-5)/totalMatches;
 				}
-				requiredRR = currentBallsPlayed *max/ reqRunRate ;
+				requiredRR = currentBallsPlayed *max/ inningsBalls ;
 				if(requiredRR < min){
 					requiredRR = min;
 				}
@@ -636,29 +636,29 @@ public class BattingControls : MonoBehaviour {
 	/// </summary>
 	public void makeAiShot(){
 		currentShotTiming = 0;
-		int goldenRatio = 1;
+		int yStepSign = 1;
 		int a = 1;
 		int b = 1;
 		int c = 1;
 		if(shotDirection < 90){
 			b = 1;
-			goldenRatio = 1;
+			yStepSign = 1;
 			c = 1;
 			a = -1;
 		} else if (shotDirection < 180)  {
 			b = -1;
-			goldenRatio = -1;
+			yStepSign = -1;
 			c = -1;
 			a = 1;
 		}  else if(shotDirection < 270 )  {
 			b = 1;
-			goldenRatio = -1;
+			yStepSign = -1;
 			c = -1;
 			a = 1;
 		}
 		else if(shotDirection < 360 )  {
 			b = 1;
-			goldenRatio = -1;
+			yStepSign = -1;
 			c = 1;
 			a = -1;
 		}
@@ -721,7 +721,7 @@ public class BattingControls : MonoBehaviour {
 			minDelay = minSelTime;
 			distToPerfectPos -= reduceLimit;
 			perfectShotPos.x -= reduceLimit * Mathf.Cos((360f - shotDirection) * Mathf.Deg2Rad);
-			perfectShotPos.y -= goldenRatio*reduceLimit*Mathf.Sin((360f - shotDirection) * Mathf.Deg2Rad);
+			perfectShotPos.y -= yStepSign*reduceLimit*Mathf.Sin((360f - shotDirection) * Mathf.Deg2Rad);
 			shotTimingH = CricketUtils.getValueInRange(distToPerfectPos, distX , 0 , shotTimings_H[battingShotId].x , shotTimings_H[battingShotId].x*0.1f);
 			if(distToPerfectPos < 0){
 				canCheck = false;
@@ -761,18 +761,18 @@ public class BattingControls : MonoBehaviour {
 			}
 		} while (isLoop);
 		
-		Vector2 pts = ballPathPoints[lowIndex].position;
-		stepPointRef.transform.position = pts;
+		Vector2 targetPoint = ballPathPoints[lowIndex].position;
+		stepPointRef.transform.position = targetPoint;
 		float duration = ballPathPoints[lowIndex].time;
 		expectedTime = duration;
-		float x = Vector2.Distance(batsmanPosition, pts) / duration;
+		float horizontalSpeed = Vector2.Distance(batsmanPosition, targetPoint) / duration;
 		// Half of gravity times flight time is the vertical launch speed that brings the ball down
 		// at the chosen point.
-		float s1 = GameManager.getInstance()._cricketBall.GetComponent<FieldBall>().gravity*duration*0.5f;
+		float verticalSpeed = GameManager.getInstance()._cricketBall.GetComponent<FieldBall>().gravity*duration*0.5f;
 		float y = GameManager.getInstance()._cricketBall.GetComponent<FieldBall>().gravity;
 		float ballY = GameManager.getInstance()._cricketBall.ballPerfectPosition.y;
-		velocity = Mathf.Sqrt(x*x+s1*s1);
-		heightAngle = Mathf.Atan(s1/x) * Mathf.Rad2Deg;
+		velocity = Mathf.Sqrt(horizontalSpeed*horizontalSpeed+verticalSpeed*verticalSpeed);
+		heightAngle = Mathf.Atan(verticalSpeed/horizontalSpeed) * Mathf.Rad2Deg;
 	}
 
 	/// <summary>
@@ -788,13 +788,13 @@ public class BattingControls : MonoBehaviour {
 				useInside = false;
 			}
 		List<int> currOverRuns = GameManager.getInstance().getBallByBallStatus();
-		int currentReqBalls = 0;
+		int lowScoringBalls = 0;
 		for(int i = currOverRuns.Count-1; i >= 0 ; i--){
 			if(currOverRuns[i] < 2){
-				currentReqBalls++;
+				lowScoringBalls++;
 			}
 		}
-		if(currentReqBalls > 1){
+		if(lowScoringBalls > 1){
 			useInside = false;
 		} else if(battingShotId < 7) {
 			useInside = true;
