@@ -410,16 +410,16 @@ public class Batsman : MonoBehaviour
 	{
 		if( currentStrikeId < 0)
 		{
-			BatsmanInfo tmp;
-			tmp.ballsPlayed = 0;
-			tmp.batting_avg = 20.0f;
-			tmp.guessFactor = 0.5f;
-			tmp.isRightHand = true;
-			tmp.playerId = 0;
-			tmp.runsScored = 0;
-			tmp.info_runs = 10;
-			tmp.celbration_runs = 50;
-			return tmp;
+			BatsmanInfo defaultInfo;
+			defaultInfo.ballsPlayed = 0;
+			defaultInfo.batting_avg = 20.0f;
+			defaultInfo.guessFactor = 0.5f;
+			defaultInfo.isRightHand = true;
+			defaultInfo.playerId = 0;
+			defaultInfo.runsScored = 0;
+			defaultInfo.info_runs = 10;
+			defaultInfo.celbration_runs = 50;
+			return defaultInfo;
 		}
 		return batsmanInfo[currentStrikeId];
 	}
@@ -490,15 +490,15 @@ public class Batsman : MonoBehaviour
 		if(currentStrikeId != -1)
 		{
 			// A negative x scale mirrors the striker for left-handers.
-			Vector2 pos = transform.localScale;
-			pos.x = batsmanInfo[currentStrikeId].isRightHand ? 1.0f : -1.0f;
-			transform.localScale = pos;
+			Vector2 scale = transform.localScale;
+			scale.x = batsmanInfo[currentStrikeId].isRightHand ? 1.0f : -1.0f;
+			transform.localScale = scale;
 
-			Vector2 pos1 = batsmanInfoLabel.transform.localScale;
+			Vector2 labelScale = batsmanInfoLabel.transform.localScale;
 			// The label is a child of the batsman and is flipped the same way, so its total scale
 			// stays positive and the name reads the right way round.
-			pos1.x = Mathf.Sign(pos.x) * Mathf.Abs(pos1.x);
-			batsmanInfoLabel.transform.localScale = pos1;
+			labelScale.x = Mathf.Sign(scale.x) * Mathf.Abs(labelScale.x);
+			batsmanInfoLabel.transform.localScale = labelScale;
 		}
 	}
 
