@@ -57,10 +57,10 @@ public class BatsmanRunning : MonoBehaviour
 		pos.x += runningVelocity * Time.deltaTime * runningDirection;
 		batsmanAnimation.transform.position = pos;			
 
-		Vector2 pos_2_fv = batsmanAnimation_fv.transform.position;
+		Vector2 pos_fv = batsmanAnimation_fv.transform.position;
 		// The field view moves along -y for the same direction, so the two views stay in step.
-		pos_2_fv.y -= runningVelocity_fv * Time.deltaTime * runningDirection;
-		batsmanAnimation_fv.transform.position = pos_2_fv;	
+		pos_fv.y -= runningVelocity_fv * Time.deltaTime * runningDirection;
+		batsmanAnimation_fv.transform.position = pos_fv;	
 
 		// Crossing the far end completes a run. resetRunners snaps everyone back to their starting
 		// ends and direction, so each run starts again from the same place.
@@ -152,9 +152,9 @@ public class BatsmanRunning : MonoBehaviour
 		pos.x += -runningVelocity * Time.deltaTime * runningDirection;
 		runnerAnimation.transform.position = pos;
 
-		pos_2_fv = runnerAnimation_fv.transform.position;
-		pos_2_fv.y -= -runningVelocity_fv * Time.deltaTime * runningDirection;
-		runnerAnimation_fv.transform.position = pos_2_fv;
+		pos_fv = runnerAnimation_fv.transform.position;
+		pos_fv.y -= -runningVelocity_fv * Time.deltaTime * runningDirection;
+		runnerAnimation_fv.transform.position = pos_fv;
 
 		if(GameManager.getInstance().isUserBatting)
 		{
@@ -213,20 +213,20 @@ public class BatsmanRunning : MonoBehaviour
 	/// </summary>
 	public void startAiRunning()
 	{
-		float ballFieldingDist = GameManager.getInstance()._cricketBall.GetComponent<FieldBall>().ballFieldingTime;
+		float timeAvailable = GameManager.getInstance()._cricketBall.GetComponent<FieldBall>().ballFieldingTime;
 		float throwTime = 0.25f;
 
-		ballFieldingDist += throwTime;
+		timeAvailable += throwTime;
 		float timeToTakeSafeGuessFactor = GameManager.getInstance().batsman.getCurrentBatsmanInfo().guessFactor;
 		float timeToTakeSafe = Random.Range(this.timeToTakeRun * timeToTakeSafeGuessFactor, this.timeToTakeRun * (timeToTakeSafeGuessFactor + 0.1f));
 		// The guess margin is capped at half a run, so weak batsmen (high guessFactor) cannot add
 		// more than 0.5 s.
 		timeToTakeSafe = Mathf.Clamp(timeToTakeSafe,0.0f,this.timeToTakeRun * 0.5f);
-		ballFieldingDist += timeToTakeSafe;
+		timeAvailable += timeToTakeSafe;
 
 		// Truncates, so only runs that fully fit are taken. A result of 0 means the batsmen stay
 		// put.
-		runsCanTake = (int)(ballFieldingDist / timeToTakeRun);
+		runsCanTake = (int)(timeAvailable / timeToTakeRun);
 
 		if(runsCanTake > 0)
 		{
