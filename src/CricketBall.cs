@@ -189,17 +189,17 @@ public class CricketBall : MonoBehaviour
 
         Vector3 targetPosition = GameManager.getInstance().pitchPointer.transform.position;
 
-        float yVelocity = _controls.speedValue;
+        float releaseSpeed = _controls.speedValue;
 
         spinDirection = _controls.spinValue;
 
         setSaveBallPath(true);
 
-        float extraYVelocity = 0.0f;
+        float releaseAngle = 0.0f;
 
-        // extraYVelocity is zero, so all speed goes to z and the initial vertical velocity is
+        // releaseAngle is zero, so all speed goes to z and the initial vertical velocity is
         // zero.
-        ballInitialVelocity = new Vector3(0.0f, yVelocity * Mathf.Sin(extraYVelocity * Mathf.Deg2Rad), yVelocity * Mathf.Cos(extraYVelocity * Mathf.Deg2Rad));
+        ballInitialVelocity = new Vector3(0.0f, releaseSpeed * Mathf.Sin(releaseAngle * Mathf.Deg2Rad), releaseSpeed * Mathf.Cos(releaseAngle * Mathf.Deg2Rad));
 
 
         transform.position = ballInitialPosition;
@@ -210,10 +210,10 @@ public class CricketBall : MonoBehaviour
         
         ballInitialHeight = ballBaseHeight;
 
-        float height = Mathf.Abs(targetPosition.y - transform.position.y);
+        float pitchDistance = Mathf.Abs(targetPosition.y - transform.position.y);
         // Time to the pitch point; if the target is level with the release, this is zero and the
         // divisions below produce infinities.
-        timeToReach = height / ballVelocity.z;
+        timeToReach = pitchDistance / ballVelocity.z;
         ballVelocity.x = (targetPosition.x - ballInitialPosition.x) / timeToReach;
 
         swingLimitTime = timeToReach;
