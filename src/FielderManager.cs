@@ -110,23 +110,23 @@ public class FielderManager : MonoBehaviour
             currentIndex++;
         }
         
-        int totalFie = fielderReachTimes.Count;
-        float[] speedVals = fielderReachTimes.ToArray();
+        int fielderCount = fielderReachTimes.Count;
+        float[] sortedReachTimes = fielderReachTimes.ToArray();
         
-        for(int i = 0; i < totalFie; i++)
+        for(int i = 0; i < fielderCount; i++)
         {
             activeFielders.Add(i);
         }
         //sorting Fielders to reach the ball to the fielder reaching in min time
-        for (int pass = 0; pass < totalFie; pass++)
+        for (int pass = 0; pass < fielderCount; pass++)
         {
-            for (int i = 0; i < totalFie - 1; i++)
+            for (int i = 0; i < fielderCount - 1; i++)
             {
-                if (speedVals[i + 1] < speedVals[i])
+                if (sortedReachTimes[i + 1] < sortedReachTimes[i])
                 {
-                    float temp = speedVals[i + 1];
-                    speedVals[i + 1] = speedVals[i];
-                    speedVals[i] = temp;
+                    float temp = sortedReachTimes[i + 1];
+                    sortedReachTimes[i + 1] = sortedReachTimes[i];
+                    sortedReachTimes[i] = temp;
 
                     int idTemp = _targetIds[i + 1];
                     _targetIds[i + 1] = _targetIds[i];
@@ -174,7 +174,7 @@ public class FielderManager : MonoBehaviour
                 if(i == 0)
                 {
                     Vector3 endPos = ballPoints[_targetIds[i]];
-                    totalFielders[activeFielders[i]].GetComponent<FielderActions>().startRunning(endPos, fielderVelocity, speedVals[i]);
+                    totalFielders[activeFielders[i]].GetComponent<FielderActions>().startRunning(endPos, fielderVelocity, sortedReachTimes[i]);
 
                     ballEndPoint.x = endPos.x;
                     ballEndPoint.y = endPos.z;
@@ -183,7 +183,7 @@ public class FielderManager : MonoBehaviour
                 {
                     // Supporting fielders arrive 0.1 s later than the time computed, so they trail
                     // the lead fielder.
-                    totalFielders[activeFielders[i]].GetComponent<FielderActions>().startRunning(ballPoints[_targetIds[i]], fielderVelocity, speedVals[i]+0.1f);
+                    totalFielders[activeFielders[i]].GetComponent<FielderActions>().startRunning(ballPoints[_targetIds[i]], fielderVelocity, sortedReachTimes[i]+0.1f);
                 }
                 
             }
@@ -235,20 +235,20 @@ public class FielderManager : MonoBehaviour
             Vector2 _fielderPos = _fieldSettings.fielderPositions[currentFieldSettings,i];
             
 
-            float _minOldX = -GameManager.getInstance().boundarySize.x;
-            float _maxOldX = GameManager.getInstance().boundarySize.x; ;
-            float OldMinX = 0f;
-            float OldMaxX = _fieldSettings.miniGroundSize.x;
+            float newMinX = -GameManager.getInstance().boundarySize.x;
+            float newMaxX = GameManager.getInstance().boundarySize.x;
+            float oldMinX = 0f;
+            float oldMaxX = _fieldSettings.miniGroundSize.x;
             // The minimap coordinate range 0..miniGroundSize is mapped linearly onto
             // -boundary..+boundary. For example, with a minimap width of 100 and a boundary of 50,
             // x=75 maps to 25.
-            _fielderPos.x = (_fielderPos.x - OldMinX) / (OldMaxX - OldMinX) * (_maxOldX - _minOldX) + _minOldX;
+            _fielderPos.x = (_fielderPos.x - oldMinX) / (oldMaxX - oldMinX) * (newMaxX - newMinX) + newMinX;
 
-            float _minOldY = -GameManager.getInstance().boundarySize.y;
-            float _maxOldY = GameManager.getInstance().boundarySize.y;
-            float OldMinY = 0f;
-            float OldMaxY = _fieldSettings.miniGroundSize.y;
-            _fielderPos.y= (_fielderPos.y - OldMinY) / (OldMaxY - OldMinY) * (_maxOldY - _minOldY) + _minOldY;
+            float newMinY = -GameManager.getInstance().boundarySize.y;
+            float newMaxY = GameManager.getInstance().boundarySize.y;
+            float oldMinY = 0f;
+            float oldMaxY = _fieldSettings.miniGroundSize.y;
+            _fielderPos.y= (_fielderPos.y - oldMinY) / (oldMaxY - oldMinY) * (newMaxY - newMinY) + newMinY;
             // Zero minus y flips the vertical axis, since minimap y grows in the opposite
             // direction.
             _fielderPos.y = Vector2.zero.y*2-  _fielderPos.y;
