@@ -338,13 +338,11 @@ public class FieldBall : MonoBehaviour
 
         if (bouncingPoints.Count > 0)
         {
-            float d1 = Vector2.Distance(GameManager.getInstance().wickets.transform.position, new Vector2(bouncingPoints[0].x, bouncingPoints[0].z));
-            float d2 = boundarySize.y;
-            float D = boundarySize.x;
+            float firstBounceDist = Vector2.Distance(GameManager.getInstance().wickets.transform.position, new Vector2(bouncingPoints[0].x, bouncingPoints[0].z));
 
             // Maps the first bounce distance linearly: at boundarySize.y it gives 70, at
             // boundarySize.x it gives 60.
-            sixDistance = (d1 - d2) / (D - d2) * (-10) + 70;
+            sixDistance = (firstBounceDist - boundarySize.y) / (boundarySize.x - boundarySize.y) * (-10) + 70;
         }
     }
 
