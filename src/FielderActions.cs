@@ -93,11 +93,11 @@ public class FielderActions : MonoBehaviour
         runningDirection = calculateDirection(transform.position,targetPosition);
         runningObj.transform.GetChild(runningDirection.directionId).gameObject.SetActive(true);
 
-        Vector2 throwScale = runningObj.transform.GetChild(runningDirection.directionId).localScale;
+        Vector2 runScale = runningObj.transform.GetChild(runningDirection.directionId).localScale;
         // Left-facing poses reuse right-facing sprites mirrored by a negative x scale. Taking Abs
         // first keeps repeated runs from flipping the scale back.
-        throwScale.x = Mathf.Abs(throwScale.x) * runningDirection.directionScale;
-        runningObj.transform.GetChild(runningDirection.directionId).localScale = throwScale;
+        runScale.x = Mathf.Abs(runScale.x) * runningDirection.directionScale;
+        runningObj.transform.GetChild(runningDirection.directionId).localScale = runScale;
 
         // The speed is chosen so the fielder arrives in exactly reachTime. For example, 6 units in
         // 2 s gives 3 units/s. A reachTime of zero gives an infinite velocity.
