@@ -47,10 +47,10 @@ public class CamaraMovement : MonoBehaviour {
 			this.enabled = false;
 			return;
 		}
-		Vector3 temp = transform.position;
-		temp.x = Mathf.Lerp(transform.position.x, target.position.x+distanceOffset.x, followVelocity*Time.deltaTime);
-		temp.y = Mathf.Lerp(transform.position.y, target.position.y+distanceOffset.y, followVelocity*Time.deltaTime);
-		transform.position = temp;
+		Vector3 cameraPos = transform.position;
+		cameraPos.x = Mathf.Lerp(transform.position.x, target.position.x+distanceOffset.x, followVelocity*Time.deltaTime);
+		cameraPos.y = Mathf.Lerp(transform.position.y, target.position.y+distanceOffset.y, followVelocity*Time.deltaTime);
+		transform.position = cameraPos;
 		gameCamera.orthographicSize = Mathf.Lerp(gameCamera.orthographicSize,cameraSize, zoomSmooth * Time.deltaTime);
 	}
 

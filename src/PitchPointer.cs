@@ -34,16 +34,16 @@ public class PitchPointer : MonoBehaviour
 			return;
 		}
 		if (isUserControl && prevPosition != -1 * Vector2.one && !isTouchAtWait) {
-			Vector2 temp = transform.position;
+			Vector2 pointerPos = transform.position;
 			// Mouse delta in pixels is scaled down by controlSmooth; with 200, a 100-pixel drag
 			// moves the marker 0.5 units.
-			temp.x = temp.x + ((Input.mousePosition.x - prevPosition.x) / controlSmooth);
-			temp.y = temp.y + ((Input.mousePosition.y - prevPosition.y) / controlSmooth);
+			pointerPos.x = pointerPos.x + ((Input.mousePosition.x - prevPosition.x) / controlSmooth);
+			pointerPos.y = pointerPos.y + ((Input.mousePosition.y - prevPosition.y) / controlSmooth);
 			prevPosition = Input.mousePosition;
 			// Drag range is fixed here and not taken from pitchPointerLimits_x/_y.
-			temp.x = Mathf.Clamp (temp.x, -1, 1);
-			temp.y = Mathf.Clamp (temp.y, 0, 1.25f);
-			transform.position = temp;
+			pointerPos.x = Mathf.Clamp (pointerPos.x, -1, 1);
+			pointerPos.y = Mathf.Clamp (pointerPos.y, 0, 1.25f);
+			transform.position = pointerPos;
 		} else if (!isTouchAtWait) {
 			transform.position = Vector2.Lerp (transform.position, pitchPosition, smoothness * Time.deltaTime);
 			// Lerp only approaches the target, so it snaps once within 0.01 and disables this
