@@ -56,10 +56,10 @@ public class TestingBal : MonoBehaviour {
 
         // Flight time to return to launch height is 2 * vy / g. The added term is the extra time
         // to fall from that height to the ground, the positive root of h + vy*t - g*t²/2 = 0.
-        float hTime1 = 2 * ballVelocity.y / gravity;    
+        float flightTime = 2 * ballVelocity.y / gravity;    
 
-        float hTime2 = (-ballVelocity.y + Mathf.Sqrt(ballVelocity.y * ballVelocity.y - 2 * gravity * -1 * ballInitialHeight)) / (1.0f * gravity);
-        hTime1 = hTime1 + hTime2;
+        float fallTime = (-ballVelocity.y + Mathf.Sqrt(ballVelocity.y * ballVelocity.y - 2 * gravity * -1 * ballInitialHeight)) / (1.0f * gravity);
+        flightTime = flightTime + fallTime;
 
         for (int i = 0 ; i < totalBalls ; i++)
         {
@@ -73,12 +73,12 @@ public class TestingBal : MonoBehaviour {
 
             // When the arc lands, time restarts from zero height, so later points trace repeated
             // bounces of the same height.
-            if (time >= hTime1 ) 
+            if (time >= flightTime ) 
             {
                 time = 0;
                 ballInitialHeight = 0;
 
-                hTime1 = 2 * ballVelocity.y / gravity;
+                flightTime = 2 * ballVelocity.y / gravity;
             }
 
             float y = ballInitialHeight + ballVelocity.y * time - 0.5f * gravity * time * time;
