@@ -31,13 +31,13 @@ public class TextureColorManager : MonoBehaviour
             //Get a reference to the texture we're going to swap colors on 
             Texture2D tx2d  = colorPixelObj.sprites[spriteIndex].texture;
 
-            foreach (ColorPixel.Pixel colors in colorPixelObj.jerseyModules[spriteIndex].colorPixels)
+            foreach (ColorPixel.Pixel jerseyPixel in colorPixelObj.jerseyModules[spriteIndex].colorPixels)
             {
 
 
                 // GetPixel and SetPixel require a readable texture. Changes go to the shared
                 // texture, so every sprite using it is recoloured.
-                Color color = tx2d.GetPixel(colors.x, colors.y);
+                Color color = tx2d.GetPixel(jerseyPixel.x, jerseyPixel.y);
 
                 ColorHandler.HSVValues hsv = ColorHandler.RGBtoHSV(color);
 
@@ -50,7 +50,7 @@ public class TextureColorManager : MonoBehaviour
 
                 newColor.a = color.a;
 
-                tx2d.SetPixel(colors.x, colors.y, newColor);
+                tx2d.SetPixel(jerseyPixel.x, jerseyPixel.y, newColor);
               
 
 
