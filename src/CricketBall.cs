@@ -30,7 +30,7 @@ public class CricketBall : MonoBehaviour
     List<Vector3> currentBallPath;
     bool canSaveBallPath = false;
     int currentBallIndex = 0;
-    float spinDirection = 0.0f;
+    float spinVelocity = 0.0f;
     BowlingCotrols _controls;
 
     public float overTheWicketOffset = 0.5f;
@@ -124,8 +124,8 @@ public class CricketBall : MonoBehaviour
 
             // Spin only applies after the first bounce, added to the sideways speed once, as the
             // predictions in throwBall assume.
-            ballVelocity.x += spinDirection;
-            spinDirection = 0.0f;
+            ballVelocity.x += spinVelocity;
+            spinVelocity = 0.0f;
             ballStartPosition = transform.position;
         }
 
@@ -191,7 +191,7 @@ public class CricketBall : MonoBehaviour
 
         float releaseSpeed = _controls.speedValue;
 
-        spinDirection = _controls.spinValue;
+        spinVelocity = _controls.spinValue;
 
         setSaveBallPath(true);
 
@@ -244,9 +244,9 @@ public class CricketBall : MonoBehaviour
         // Sideways spin speed needed to add spinValue of drift between the bounce and
         // resetPositionY; no drift if the ball never bounces in range.
         if (totalTime < timeToReach)
-            spinDirection = 0;
+            spinVelocity = 0;
         else
-            spinDirection = totalSpin / (totalTime - timeToReach);
+            spinVelocity = totalSpin / (totalTime - timeToReach);
 
         //find ball position at the time the batsman hits the ball
         if (timeToReach <= ballReachTime)
@@ -256,7 +256,7 @@ public class CricketBall : MonoBehaviour
             ballPerfectPosition.x = targetPosition.x;
             float timeDiff = ballReachTime - timeToReach;
 
-            ballPerfectPosition.x += timeDiff * (ballVelocity.x + spinDirection); 
+            ballPerfectPosition.x += timeDiff * (ballVelocity.x + spinVelocity); 
 
             // Same 46% bounce rule as FixedUpdate, so the prediction matches the ball actually
             // shown.
@@ -283,7 +283,7 @@ public class CricketBall : MonoBehaviour
             ballKeeperPos.x = targetPosition.x;
             float timeDiff = keeperReachTime - timeToReach;
 
-            ballKeeperPos.x += timeDiff * (ballVelocity.x + spinDirection);
+            ballKeeperPos.x += timeDiff * (ballVelocity.x + spinVelocity);
 
             float peakVelocity = Mathf.Abs((ballVelocity.y + gravity * timeToReach) * 0.46f);
 
@@ -309,7 +309,7 @@ public class CricketBall : MonoBehaviour
         {
             wicketBallPos.x = targetPosition.x;
             float timeDiff = wicketReachTime - timeToReach;
-            wicketBallPos.x += timeDiff * (ballVelocity.x + spinDirection);
+            wicketBallPos.x += timeDiff * (ballVelocity.x + spinVelocity);
             float peakVelocity = Mathf.Abs((ballVelocity.y + gravity * timeToReach) * 0.46f);
             wicketBallPos.y = peakVelocity * timeDiff + 0.5f * gravity * timeDiff * timeDiff;
         }
