@@ -446,8 +446,7 @@ public class BattingControls : MonoBehaviour {
 					}
 				} else {
 					if(perfectBallPosition.y > 0.25f){
-						bool isTossBall = GameManager.getInstance()._cricketBall.isTossBall;
-						if(isTossBall){
+						if(GameManager.getInstance()._cricketBall.isTossBall){
 							battingShotId = (canPlayPowerShot)?13:6;
 							aiAngle1 = (canPlayPowerShot)? 360f : 280f;
 							aiAngle2 = (canPlayPowerShot)? 315f : 310f;
