@@ -9,9 +9,8 @@ public class OrthographicCamera : MonoBehaviour
 		Camera camera = this.GetComponent<Camera>();
 		float OriginalCameraSize = camera.orthographicSize;
 		float ScreenRatio = screenResolution.y / screenResolution.x;
-		float newScreenRatio =(float)Screen.height / (float)Screen.width;
-		float newCameraSize= OriginalCameraSize / ScreenRatio * newScreenRatio;
-		camera.orthographicSize = newCameraSize;
+		float newScreenRatio =(float)Screen.height / Screen.width;
+		camera.orthographicSize = OriginalCameraSize / ScreenRatio * newScreenRatio;
 	}
 	// Use this for initialization
 	void Start () {
