@@ -261,7 +261,7 @@ public class MainMenu : MonoBehaviour
 			signInNotificationObj.SetActive (true);
 			return;
 		} else {
-			if (GameManager.getInstance ()._rmsManager.userGameData.coinsEarned < 200) {
+			if (GameManager.getInstance ()._rmsManager.userGameData.coinsEarned < coinsRequired) {
 				coinsNotificationObj.SetActive (true);
 				return;
 			}

@@ -262,7 +262,7 @@ public class UpdatePlayers : MonoBehaviour {
 	public void onGetCoinsBtn()
 	{
 		this.gameObject.SetActive(false);
-		GameManager.getInstance().GetComponent<UIController>().mainMenuObj.GetComponent<MainMenu>().setCurrentTab(4);
+		GameManager.getInstance().GetComponent<UIController>().mainMenuObj.GetComponent<MainMenu>().setCurrentTab((int)MainMenu.MainMenuTab.TAB_SHOP_MENU);
 	}
 
 	public void onCancelCoinsBtn()
@@ -279,7 +279,7 @@ public class UpdatePlayers : MonoBehaviour {
 
 	public void onClosePlayersUpdate()
 	{
-		GameManager.getInstance().GetComponent<UIController>().mainMenuObj.GetComponent<MainMenu>().setCurrentTab(2);
+		GameManager.getInstance().GetComponent<UIController>().mainMenuObj.GetComponent<MainMenu>().setCurrentTab((int)MainMenu.MainMenuTab.TAB_SERIES_MENU);
 		this.gameObject.SetActive(false);
 		GameManager.getInstance().showInterstitialAd();
 
