@@ -513,7 +513,7 @@ public class UIController : MonoBehaviour {
 	public GameObject createAndShowMenuItem(GameObject prefObj){
 		Transform obj = canvasObj.Find (prefObj.name);
 		if (obj == null) {
-			GameObject newObj = Instantiate (prefObj, canvasObj) as GameObject;
+			GameObject newObj = Instantiate (prefObj, canvasObj);
 			// Drops the "(Clone)" suffix so the next lookup by the prefab's name finds this
 			// instance.
 			newObj.name = prefObj.name;
