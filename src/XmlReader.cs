@@ -25,9 +25,7 @@ public class XmlReader
 
 			// Assumes the second top-level node is the root, as in makeTournamentSchedule; returns
 			// null when the resource is missing.
-			XmlNodeList xmlData = doc.ChildNodes.Item (1).ChildNodes;
-			
-			return xmlData;
+			return doc.ChildNodes.Item (1).ChildNodes;
 		}
 
 		return null;
