@@ -79,15 +79,15 @@ public class LeaderBoards : MonoBehaviour {
     IEnumerator loadProfilePics(List<IUserProfile> profiles) {
         for (int i = 0; i < profiles.Count; i++) {
             yield return new WaitUntil(() => {
-                int loadedCount = 0;
+                int notLoadedCount = 0;
                 for (int j = 0; j < profiles.Count; j++) {
                     if (profiles[j].image == null) {
-                        loadedCount++;
+                        notLoadedCount++;
                     }
                 }
 
                 leaderBoardContainer.GetChild(i).GetChild(3).GetComponent<Image>().sprite = Sprite.Create(profiles[i].image, new Rect(0, 0, profiles[i].image.width, profiles[i].image.height), new Vector2(0.5f, 0.5f));
-                return loadedCount == 0;
+                return notLoadedCount == 0;
             });
         }
     }
