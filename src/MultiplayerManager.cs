@@ -122,14 +122,14 @@ public class MultiplayerManager : MonoBehaviour, RealTimeMultiplayerListener
 
         byte[] data = System.Text.Encoding.ASCII.GetBytes(message);
 
-        foreach (Participant some in participants)
+        foreach (Participant participant in participants)
         {
-            if (some.ParticipantId != selfId)
+            if (participant.ParticipantId != selfId)
             {
 
                 // false sends unreliably, so a message can be lost or arrive out of order relative
                 // to others.
-                PlayGamesPlatform.Instance.RealTime.SendMessage(false, some.ParticipantId, data);
+                PlayGamesPlatform.Instance.RealTime.SendMessage(false, participant.ParticipantId, data);
             }
         }
     }
