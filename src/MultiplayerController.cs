@@ -377,17 +377,17 @@ public class MultiplayerController : MonoBehaviour {
 			float bowlingSkill = float.Parse(dat[5], CultureInfo.InvariantCulture);
 			string bowlingType = dat[6];
 			string priority = dat[7];
-			GameManager.TeamPlayersData data2;
+			GameManager.TeamPlayersData playerData;
 
-			data2.playerName = playerName;
-			data2.battingHand = battingHand;
-			data2.battingSkill = battingSkill;
-			data2.bowlingHand = bowlingHand;
-			data2.bowlingSkill = bowlingSkill;
-			data2.bowlingType = bowlingType;
-			data2.priority = priority;
+			playerData.playerName = playerName;
+			playerData.battingHand = battingHand;
+			playerData.battingSkill = battingSkill;
+			playerData.bowlingHand = bowlingHand;
+			playerData.bowlingSkill = bowlingSkill;
+			playerData.bowlingType = bowlingType;
+			playerData.priority = priority;
 			
-			GameManager.getInstance().aiTeamPlayersData[pid] = data2;
+			GameManager.getInstance().aiTeamPlayersData[pid] = playerData;
 			playersIntroObj.transform.GetChild(2).GetChild(pid).GetChild(0).GetComponent<Text>().text = playerName;
 			playersIntroObj.transform.GetChild(1).GetChild(pid).GetChild(0).GetComponent<Text>().text = GameManager.getInstance().userTeamPlayersData[pid].playerName;
 			break;
