@@ -416,19 +416,19 @@ public class MultiplayerController : MonoBehaviour {
 			break;
 
 		case MessageIds.MULTIPLAYER_BATSMAN_INFO:
-			int batsma2Id = int.Parse(dat[0]);
-			int batsma1Id = int.Parse(dat[1]);
+			int batsma1Id = int.Parse(dat[0]);
+			int batsma2Id = int.Parse(dat[1]);
 			int onStrike = int.Parse(dat[2]);
-			if(batsma2Id > -1)
-			{
-				GameManager.getInstance().batsman.setMultiplayerBatsman(batsma2Id,0, onStrike);
-			}
 			if(batsma1Id > -1)
 			{
-				GameManager.getInstance().batsman.setMultiplayerBatsman(batsma1Id, 1, onStrike);
+				GameManager.getInstance().batsman.setMultiplayerBatsman(batsma1Id,0, onStrike);
+			}
+			if(batsma2Id > -1)
+			{
+				GameManager.getInstance().batsman.setMultiplayerBatsman(batsma2Id, 1, onStrike);
 			}
 
-			if(batsma2Id > -1 && batsma1Id > -1)
+			if(batsma1Id > -1 && batsma2Id > -1)
 			{
 				checkForNewBall();
 			}
