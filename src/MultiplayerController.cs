@@ -602,13 +602,13 @@ public class MultiplayerController : MonoBehaviour {
 		case MessageIds.MULTIPLAYER_BOWLING_PARAMS_REQUEST:
 			if(GameManager.getInstance().GetComponent<UIController>().bowlingControls.GetComponent<BowlingCotrols>().ballParamsstatus == 999)
 			{
-				bool h = GameManager.getInstance().bowler.isRightHandBowler;
-				bool o = GameManager.getInstance().bowler.isOverTheWicket;
+				bool isRightHandBowler = GameManager.getInstance().bowler.isRightHandBowler;
+				bool isOverTheWicket = GameManager.getInstance().bowler.isOverTheWicket;
 				string message = MessageIds.MULTIPLAYER_BOWLING_PARAMS.ToString () + ":" +
 						GameManager.getInstance().pitchPointer.transform.position.x.ToString(CultureInfo.InvariantCulture) + "," +
 							GameManager.getInstance().pitchPointer.transform.position.y.ToString(CultureInfo.InvariantCulture) + "," +
 							GameManager.getInstance().GetComponent<UIController>().bowlingControls.GetComponent<BowlingCotrols>().speedValue.ToString(CultureInfo.InvariantCulture) + "," +
-							GameManager.getInstance().GetComponent<UIController>().bowlingControls.GetComponent<BowlingCotrols>().spinValue.ToString(CultureInfo.InvariantCulture) + "," + (h?"1":"0") + "," + (o?"1":"0") + "," +
+							GameManager.getInstance().GetComponent<UIController>().bowlingControls.GetComponent<BowlingCotrols>().spinValue.ToString(CultureInfo.InvariantCulture) + "," + (isRightHandBowler?"1":"0") + "," + (isOverTheWicket?"1":"0") + "," +
 							GameManager.getInstance().GetComponent<UIController>().fieldSettings.GetComponent<FieldSettings>().currentFieldSetting + "," + (GameManager.getInstance().isNoBall?"1":"0");
 
 				GameManager.getInstance()._mpManager.sendMultiplayerData(message);
@@ -616,13 +616,13 @@ public class MultiplayerController : MonoBehaviour {
 			else if(isConnectedWithFakeUser)
 			{
 				GameManager.getInstance().pitchPointer.GetComponent<PitchPointer>().setForcePosition();
-				bool h = GameManager.getInstance().bowler.isRightHandBowler;
-				bool o = GameManager.getInstance().bowler.isOverTheWicket;
+				bool isRightHandBowler = GameManager.getInstance().bowler.isRightHandBowler;
+				bool isOverTheWicket = GameManager.getInstance().bowler.isOverTheWicket;
 				string message = MessageIds.MULTIPLAYER_BOWLING_PARAMS.ToString () + ":" +
 						GameManager.getInstance().pitchPointer.transform.position.x.ToString(CultureInfo.InvariantCulture) + "," +
 							GameManager.getInstance().pitchPointer.transform.position.y.ToString(CultureInfo.InvariantCulture) + "," +
 							GameManager.getInstance().GetComponent<UIController>().bowlingControls.GetComponent<BowlingCotrols>().speedValue.ToString(CultureInfo.InvariantCulture) + "," +
-							GameManager.getInstance().GetComponent<UIController>().bowlingControls.GetComponent<BowlingCotrols>().spinValue.ToString(CultureInfo.InvariantCulture) + "," + (h?"1":"0") + "," + (o?"1":"0") + "," +
+							GameManager.getInstance().GetComponent<UIController>().bowlingControls.GetComponent<BowlingCotrols>().spinValue.ToString(CultureInfo.InvariantCulture) + "," + (isRightHandBowler?"1":"0") + "," + (isOverTheWicket?"1":"0") + "," +
 							GameManager.getInstance().GetComponent<UIController>().fieldSettings.GetComponent<FieldSettings>().currentFieldSetting + "," + (GameManager.getInstance().isNoBall?"1":"0");
 				
 				onMultiplayerDataRecieved(message);
