@@ -181,25 +181,25 @@ public class RmsManager : MonoBehaviour {
 			string[] bowlingTypes = {"NA","LB","OB","F"};
 			for (int a = 0; a < 11; a++)
 			{
-				GameManager.TeamPlayersData temp;
-				temp.battingHand = (Random.Range (0, 10) < 5) ? 'R' : 'L';
+				GameManager.TeamPlayersData player;
+				player.battingHand = (Random.Range (0, 10) < 5) ? 'R' : 'L';
 				// Skills fall off by batting order: player 1 has batting 45 and bowling 0, player
 				// 11 has batting 25 and bowling 25.
-				temp.battingSkill = 45 - a * 2;
-				temp.bowlingHand = (Random.Range (0, 10) < 5) ? 'R' : 'L';
-				temp.bowlingSkill = a * 2.5f;
-				temp.bowlingType = bowlingTypes[Random.Range (0, bowlingTypes.Length)];
-				temp.playerName = "Player "+(a+1);
+				player.battingSkill = 45 - a * 2;
+				player.bowlingHand = (Random.Range (0, 10) < 5) ? 'R' : 'L';
+				player.bowlingSkill = a * 2.5f;
+				player.bowlingType = bowlingTypes[Random.Range (0, bowlingTypes.Length)];
+				player.playerName = "Player "+(a+1);
 				// Slots 0-4 are batters, slot 5 the keeper, 6-10 bowlers.
 				if (a < 5)
 				{
-					temp.priority = "BA";
+					player.priority = "BA";
 				} else if (a == 5){
-					temp.priority = "WK";
+					player.priority = "WK";
 				} else {
-					temp.priority = "BO";
+					player.priority = "BO";
 				}
-				userGameData.multiplayerPlayers [a] = temp;
+				userGameData.multiplayerPlayers [a] = player;
 			}
 		}
 		return;
