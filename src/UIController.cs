@@ -571,8 +571,8 @@ public class UIController : MonoBehaviour {
 		}
 		AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject context = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
-		AndroidJavaClass cls_Use = new AndroidJavaClass("com.dalrelia.notificationlib.DalreliaNotification");
-		cls_Use.CallStatic ("startJob", tickerTitle, contentText, context);
+		AndroidJavaClass notificationClass = new AndroidJavaClass("com.dalrelia.notificationlib.DalreliaNotification");
+		notificationClass.CallStatic ("startJob", tickerTitle, contentText, context);
     }
 	void resetUpdateTime(){
 		updateTime = 0;
