@@ -26,11 +26,11 @@ public class VideoAds : MonoBehaviour {
 	/// If no ad is ready, nothing is shown and the callback is never invoked. A new call replaces
 	/// any earlier stored callback.
 	/// </summary>
-	public void showRewardVideoAd(VideoAdsDelegate invokeVal)
+	public void showRewardVideoAd(VideoAdsDelegate rewardCallback)
 		{
 				ShowOptions options = new ShowOptions();
 				options.resultCallback = AdCallbackhandler;
-				_videoAdCallback = invokeVal;
+				_videoAdCallback = rewardCallback;
 				if (Advertisement.IsReady ()) {
 					Advertisement.Show (options);
 				}
