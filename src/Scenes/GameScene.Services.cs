@@ -200,7 +200,7 @@ public static partial class GameScene
 		MenuButton("main_menu_btn", opponentLeft.transform, "Main Menu");
 		mc.multiplayerOpponentLeftPref = Prefab(opponentLeft);
 
-		// null means no score message yet (GameManager:807 reads the fields of any non-null array).
+		// null means no score message yet (GameManager.onRunsScored reads the fields of any non-null array).
 		mc.lastBallScoreMsg = null;
 	}
 }
