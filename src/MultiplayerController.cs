@@ -377,17 +377,17 @@ public class MultiplayerController : MonoBehaviour {
 			float bowlingSkill = float.Parse(dat[5], CultureInfo.InvariantCulture);
 			string bowlingType = dat[6];
 			string priority = dat[7];
-			GameManager.TeamPlayersData data2;
+			GameManager.TeamPlayersData playerData;
 
-			data2.playerName = playerName;
-			data2.battingHand = battingHand;
-			data2.battingSkill = battingSkill;
-			data2.bowlingHand = bowlingHand;
-			data2.bowlingSkill = bowlingSkill;
-			data2.bowlingType = bowlingType;
-			data2.priority = priority;
+			playerData.playerName = playerName;
+			playerData.battingHand = battingHand;
+			playerData.battingSkill = battingSkill;
+			playerData.bowlingHand = bowlingHand;
+			playerData.bowlingSkill = bowlingSkill;
+			playerData.bowlingType = bowlingType;
+			playerData.priority = priority;
 			
-			GameManager.getInstance().aiTeamPlayersData[pid] = data2;
+			GameManager.getInstance().aiTeamPlayersData[pid] = playerData;
 			playersIntroObj.transform.GetChild(2).GetChild(pid).GetChild(0).GetComponent<Text>().text = playerName;
 			playersIntroObj.transform.GetChild(1).GetChild(pid).GetChild(0).GetComponent<Text>().text = GameManager.getInstance().userTeamPlayersData[pid].playerName;
 			break;
@@ -416,19 +416,19 @@ public class MultiplayerController : MonoBehaviour {
 			break;
 
 		case MessageIds.MULTIPLAYER_BATSMAN_INFO:
-			int batsma2Id = int.Parse(dat[0]);
-			int batsma1Id = int.Parse(dat[1]);
+			int batsma1Id = int.Parse(dat[0]);
+			int batsma2Id = int.Parse(dat[1]);
 			int onStrike = int.Parse(dat[2]);
-			if(batsma2Id > -1)
-			{
-				GameManager.getInstance().batsman.setMultiplayerBatsman(batsma2Id,0, onStrike);
-			}
 			if(batsma1Id > -1)
 			{
-				GameManager.getInstance().batsman.setMultiplayerBatsman(batsma1Id, 1, onStrike);
+				GameManager.getInstance().batsman.setMultiplayerBatsman(batsma1Id,0, onStrike);
+			}
+			if(batsma2Id > -1)
+			{
+				GameManager.getInstance().batsman.setMultiplayerBatsman(batsma2Id, 1, onStrike);
 			}
 
-			if(batsma2Id > -1 && batsma1Id > -1)
+			if(batsma1Id > -1 && batsma2Id > -1)
 			{
 				checkForNewBall();
 			}
@@ -602,13 +602,13 @@ public class MultiplayerController : MonoBehaviour {
 		case MessageIds.MULTIPLAYER_BOWLING_PARAMS_REQUEST:
 			if(GameManager.getInstance().GetComponent<UIController>().bowlingControls.GetComponent<BowlingCotrols>().ballParamsstatus == 999)
 			{
-				bool h = GameManager.getInstance().bowler.isRightHandBowler;
-				bool o = GameManager.getInstance().bowler.isOverTheWicket;
+				bool isRightHandBowler = GameManager.getInstance().bowler.isRightHandBowler;
+				bool isOverTheWicket = GameManager.getInstance().bowler.isOverTheWicket;
 				string message = MessageIds.MULTIPLAYER_BOWLING_PARAMS.ToString () + ":" +
 						GameManager.getInstance().pitchPointer.transform.position.x.ToString(CultureInfo.InvariantCulture) + "," +
 							GameManager.getInstance().pitchPointer.transform.position.y.ToString(CultureInfo.InvariantCulture) + "," +
 							GameManager.getInstance().GetComponent<UIController>().bowlingControls.GetComponent<BowlingCotrols>().speedValue.ToString(CultureInfo.InvariantCulture) + "," +
-							GameManager.getInstance().GetComponent<UIController>().bowlingControls.GetComponent<BowlingCotrols>().spinValue.ToString(CultureInfo.InvariantCulture) + "," + (h?"1":"0") + "," + (o?"1":"0") + "," +
+							GameManager.getInstance().GetComponent<UIController>().bowlingControls.GetComponent<BowlingCotrols>().spinValue.ToString(CultureInfo.InvariantCulture) + "," + (isRightHandBowler?"1":"0") + "," + (isOverTheWicket?"1":"0") + "," +
 							GameManager.getInstance().GetComponent<UIController>().fieldSettings.GetComponent<FieldSettings>().currentFieldSetting + "," + (GameManager.getInstance().isNoBall?"1":"0");
 
 				GameManager.getInstance()._mpManager.sendMultiplayerData(message);
@@ -616,13 +616,13 @@ public class MultiplayerController : MonoBehaviour {
 			else if(isConnectedWithFakeUser)
 			{
 				GameManager.getInstance().pitchPointer.GetComponent<PitchPointer>().setForcePosition();
-				bool h = GameManager.getInstance().bowler.isRightHandBowler;
-				bool o = GameManager.getInstance().bowler.isOverTheWicket;
+				bool isRightHandBowler = GameManager.getInstance().bowler.isRightHandBowler;
+				bool isOverTheWicket = GameManager.getInstance().bowler.isOverTheWicket;
 				string message = MessageIds.MULTIPLAYER_BOWLING_PARAMS.ToString () + ":" +
 						GameManager.getInstance().pitchPointer.transform.position.x.ToString(CultureInfo.InvariantCulture) + "," +
 							GameManager.getInstance().pitchPointer.transform.position.y.ToString(CultureInfo.InvariantCulture) + "," +
 							GameManager.getInstance().GetComponent<UIController>().bowlingControls.GetComponent<BowlingCotrols>().speedValue.ToString(CultureInfo.InvariantCulture) + "," +
-							GameManager.getInstance().GetComponent<UIController>().bowlingControls.GetComponent<BowlingCotrols>().spinValue.ToString(CultureInfo.InvariantCulture) + "," + (h?"1":"0") + "," + (o?"1":"0") + "," +
+							GameManager.getInstance().GetComponent<UIController>().bowlingControls.GetComponent<BowlingCotrols>().spinValue.ToString(CultureInfo.InvariantCulture) + "," + (isRightHandBowler?"1":"0") + "," + (isOverTheWicket?"1":"0") + "," +
 							GameManager.getInstance().GetComponent<UIController>().fieldSettings.GetComponent<FieldSettings>().currentFieldSetting + "," + (GameManager.getInstance().isNoBall?"1":"0");
 				
 				onMultiplayerDataRecieved(message);

@@ -513,7 +513,7 @@ public class UIController : MonoBehaviour {
 	public GameObject createAndShowMenuItem(GameObject prefObj){
 		Transform obj = canvasObj.Find (prefObj.name);
 		if (obj == null) {
-			GameObject newObj = Instantiate (prefObj, canvasObj) as GameObject;
+			GameObject newObj = Instantiate (prefObj, canvasObj);
 			// Drops the "(Clone)" suffix so the next lookup by the prefab's name finds this
 			// instance.
 			newObj.name = prefObj.name;
@@ -571,8 +571,8 @@ public class UIController : MonoBehaviour {
 		}
 		AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject context = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
-		AndroidJavaClass cls_Use = new AndroidJavaClass("com.dalrelia.notificationlib.DalreliaNotification");
-		cls_Use.CallStatic ("startJob", tickerTitle, contentText, context);
+		AndroidJavaClass notificationClass = new AndroidJavaClass("com.dalrelia.notificationlib.DalreliaNotification");
+		notificationClass.CallStatic ("startJob", tickerTitle, contentText, context);
     }
 	void resetUpdateTime(){
 		updateTime = 0;
