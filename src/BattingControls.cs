@@ -71,7 +71,7 @@ public class BattingControls : MonoBehaviour {
 			endPos = Input.mousePosition;
 			// isTap is true for a tap or a near-vertical swipe (under 20 pixels sideways), which
 			// nudges the batsman toward the tapped half of the screen.
-			bool isTap = Mathf.Abs (startPos.x - endPos.x) < 20f ? true : false;
+			bool isTap = Mathf.Abs (startPos.x - endPos.x) < 20f;
 			// A press that began before enableBattingControls was called keeps isDragging true, so
 			// its release moves the batsman instead of playing a shot.
 			if (canCalculateBattingShot && !isDragging) {
@@ -319,13 +319,13 @@ public class BattingControls : MonoBehaviour {
 		float aiAngle2 = 270f;
 		bool canPlayCrossShot = true;
 		int rightLeftCheck = Random.Range (0, 10);
-		canPlayCrossShot = rightLeftCheck < 5 ? true : false;
+		canPlayCrossShot = rightLeftCheck < 5;
 		int inningsBalls = GameManager.getInstance ().totalOvers * GameManager.getInstance().ballsPerOver;
 		int currentBallsPlayed = GameManager.getInstance ().inningStats [GameManager.getInstance ().currentInningIndex].ballsPlayed;
 		// Power-shot chance grows from 0 to 50% over the innings; integer division drops fractions
 		// before the float conversion.
 		float powerShotChance = currentBallsPlayed * 50 / inningsBalls;
-		bool canPlayPowerShot = Random.Range(0, 100) < powerShotChance ? true : false;
+		bool canPlayPowerShot = Random.Range(0, 100) < powerShotChance;
 		bool canPlayWithOtherDir = false;
 		bool isRightBat = true;
 		// isRightBat is fixed to true here; handedness is applied later from the batsman's info.

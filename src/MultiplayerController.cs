@@ -456,15 +456,15 @@ public class MultiplayerController : MonoBehaviour {
 			bool isFreeHit = GameManager.getInstance().isFreeHit;
 			GameManager.getInstance().resetGameManager();
 			GameManager.getInstance().isFreeHit = isFreeHit;
-			GameManager.getInstance().isNoBall = (dat[7] == "1")?true:false;
+			GameManager.getInstance().isNoBall = dat[7] == "1";
 			GameManager.getInstance().setGameState(GameManager.GameState.GAME_STATE_IDLE);
             setCurrentState(MultiplayerStates.MULTIPLAYER_IDLE);
 			GameManager.getInstance().pitchPointer.GetComponent<PitchPointer>().enabled = false;
 			GameManager.getInstance().pitchPointer.transform.position = bowlPos;
 			GameManager.getInstance().GetComponent<UIController>().bowlingControls.GetComponent<BowlingCotrols>().speedValue = speedValue;
 			GameManager.getInstance().GetComponent<UIController>().bowlingControls.GetComponent<BowlingCotrols>().spinValue = spinValue;
-			GameManager.getInstance().bowler.isRightHandBowler = (hand == "1")?true:false;
-			GameManager.getInstance().bowler.setOverTheWicket((overOrAroundTheWicket == "1")?true:false);
+			GameManager.getInstance().bowler.isRightHandBowler = hand == "1";
+			GameManager.getInstance().bowler.setOverTheWicket(overOrAroundTheWicket == "1");
 
 			GameManager.getInstance().bowler.resetBowler();
 

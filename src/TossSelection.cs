@@ -215,7 +215,7 @@ public class TossSelection : MonoBehaviour  {
 		tailsBtn.SetActive (false);
 
 		// 0..9 gives a 50% heads result.
-		bool tossresult = Random.Range (0, 10) < 5 ? true : false;
+		bool tossresult = Random.Range (0, 10) < 5;
 
 		if (tossresult) {
 			headsBtn.SetActive (true);
@@ -263,7 +263,7 @@ public class TossSelection : MonoBehaviour  {
 		else if ( GameManager.getInstance().getGameMode() !=  GameManager.GameModes.MULTIPLAYER)
 		{
 			// The AI's bat or bowl choice is a coin flip.
-			bool userBats = Random.Range (0, 10) < 5 ? true : false;
+			bool userBats = Random.Range (0, 10) < 5;
 			GameManager.getInstance ().isUserBatting = userBats;
 
 			instructionLabel.text = "You Lost The Toss";
