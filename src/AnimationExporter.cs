@@ -55,7 +55,6 @@ public class AnimationExporter : MonoBehaviour
 			Texture2D tex = sprite.texture;
 			int width = tex.width;
 			int height = tex.height;
-			Color[] pix = tex.GetPixels();
 
 			int hueRange = 20;
 

@@ -184,7 +184,6 @@ public class Batsman : MonoBehaviour
 	/// </summary>
 	IEnumerator	changeFrameColors()
 	{
-		float startTime = Time.realtimeSinceStartup;
 		
 		TournamentManager.TournamentTeamIds teamId;
 		

@@ -637,26 +637,21 @@ public class BattingControls : MonoBehaviour {
 		currentShotTiming = 0;
 		int yStepSign = 1;
 		int a = 1;
-		int b = 1;
 		int c = 1;
 		if(shotDirection < 90){
-			b = 1;
 			yStepSign = 1;
 			c = 1;
 			a = -1;
 		} else if (shotDirection < 180)  {
-			b = -1;
 			yStepSign = -1;
 			c = -1;
 			a = 1;
 		}  else if(shotDirection < 270 )  {
-			b = 1;
 			yStepSign = -1;
 			c = -1;
 			a = 1;
 		}
 		else if(shotDirection < 360 )  {
-			b = 1;
 			yStepSign = -1;
 			c = 1;
 			a = -1;
@@ -678,7 +673,6 @@ public class BattingControls : MonoBehaviour {
 		float fielderDist = 0f;
 		float fielderVelocity = GameManager.getInstance()._fielderManager.fielderVelocity;
 		bool canCheck = true;
-		float minDelay = float.MaxValue;
 		int loopLimit = 0;
 		float reduceLimit = 1f;
 		ballPathPoints = new List<FieldingPointTime>();
@@ -717,7 +711,6 @@ public class BattingControls : MonoBehaviour {
 				singlePoint.fieldStatus = -1;
 			}
 			ballPathPoints.Add(singlePoint);
-			minDelay = minSelTime;
 			distToPerfectPos -= reduceLimit;
 			perfectShotPos.x -= reduceLimit * Mathf.Cos((360f - shotDirection) * Mathf.Deg2Rad);
 			perfectShotPos.y -= yStepSign*reduceLimit*Mathf.Sin((360f - shotDirection) * Mathf.Deg2Rad);
@@ -768,8 +761,6 @@ public class BattingControls : MonoBehaviour {
 		// Half of gravity times flight time is the vertical launch speed that brings the ball down
 		// at the chosen point.
 		float verticalSpeed = GameManager.getInstance()._cricketBall.GetComponent<FieldBall>().gravity*duration*0.5f;
-		float y = GameManager.getInstance()._cricketBall.GetComponent<FieldBall>().gravity;
-		float ballY = GameManager.getInstance()._cricketBall.ballPerfectPosition.y;
 		velocity = Mathf.Sqrt(horizontalSpeed*horizontalSpeed+verticalSpeed*verticalSpeed);
 		heightAngle = Mathf.Atan(verticalSpeed/horizontalSpeed) * Mathf.Rad2Deg;
 	}

@@ -310,7 +310,6 @@ public class FielderManager : MonoBehaviour
 
     IEnumerator changeFrameColors()
     {
-        float startTime = Time.realtimeSinceStartup;
         TournamentManager.TournamentTeamIds teamId;
 
         if (GameManager.getInstance().isUserBatting)

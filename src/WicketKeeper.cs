@@ -115,7 +115,6 @@ public class WicketKeeper : MonoBehaviour {
     private IEnumerator changeFrameColors()
     {
 
-        float startTime = Time.realtimeSinceStartup;
         TournamentManager.TournamentTeamIds teamId;
 
         // The keeper belongs to the fielding side, which is the team not batting.
