@@ -184,7 +184,6 @@ public class Batsman : MonoBehaviour
 	/// </summary>
 	IEnumerator	changeFrameColors()
 	{
-		
 		TournamentManager.TournamentTeamIds teamId;
 		
 		if(GameManager.getInstance().isUserBatting)
